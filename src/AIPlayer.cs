@@ -1,0 +1,433 @@
+using Boo.Lang.Runtime;
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Computer boat steering toward the average of the next few checkpoints, with a reset when stuck
+/// or sunk.
+/// </summary>
+[Serializable]
+public class AIPlayer : NPC
+{
+	private bool mIsUpDown;
+	private bool mIsDownDown;
+	private bool mIsLeftDown;
+	private bool mIsRightDown;
+	protected int mAICPCount;
+	
+	protected float mThinkPeriodMotion;
+	protected float mEscapedTimeMotion;
+	private CheckPoint[] mCPList;
+	private float mCPDist;
+	
+	private Vector3 lastPosition;
+	private float lagTime,lagging;
+	private bool bHide;
+	private float fHighSpeed,fHighLagTime;
+	
+	public AIPlayer( BoatName boatname, CharacterName charactername, StartPoint sp, int index  ) : base(  )
+	{
+		mAICPCount = 2;
+		mThinkPeriodMotion = 0.3f;
+		mCPDist = 20;
+		lastPosition = Vector3.zero;
+		lagTime = 3;
+		fHighSpeed = 1.7f;
+		// Character ids for computer boats sit 9 above the player's, so the offset is added for
+		// Init and taken off again at the end.
+		fHighLagTime = 2;
+		((NPC)this).Init( boatname, (CharacterName)((int)charactername + 9), sp, index );; // 设置NPC船属性
+		if ( null != transform )
+		{
+			MaxSpeed = RuntimeServices.UnboxSingle( Speed_Type[ (int)boatname ] );
+			AngleSpeed = RuntimeServices.UnboxSingle( Angle_Type[ (int)boatname ] );
+			drag =  RuntimeServices.UnboxSingle( Drag_Type[ (int)boatname ] );
+			moveDirection = transform.TransformDirection( Vector3.forward );
+			AIControl control = ((AIControl)(boat.AddComponent("AIControl")));
+			control.SetIndex( index );
+
+            mCPList = G.LevelMgr.GetCurrentLevel().GetCheckpointList();
+            Rigidbody rigidbody = ((Rigidbody)(boat.GetObject().AddComponent("Rigidbody")));
+			rigidbody.mass = 1;
+			rigidbody.drag = drag;
+			GameObject obj = boat.GetBox();
+			// Adds 1 or 2 plus a fraction, truncated, so each boat looks 3 or 4 checkpoints ahead,
+			// e.g. 2 + (4.3 % 2 + 1) = 5.3 gives 3.
+			mAICPCount = (int)( mAICPCount + ( Time.realtimeSinceStartup % 2 + 1 ) );
+			mCharacterName = (CharacterName)((int)mCharacterName - 9);
+		}
+	}
+
+	public override    void  FixedUpdate( float  deltaTime  ) 
+	{
+		AIPlayer self = this;
+		if ( null != transform )
+		{
+			if ( !raceinfo.IsFinish() && G.RhMgr.IsBeginRace() )
+			{
+				self.UpdateDirection( deltaTime );
+				self.UpdateForce( deltaTime );
+				Vector3 movement = moveDirection * moveSpeed;
+				if(!isJump)
+				{
+					// Boats out of the host's view are pushed by 1.7 instead of 1.2 so they keep
+					// up unseen.
+					transform.rigidbody.AddForce(movement * transform.rigidbody.mass * (bHide?fHighSpeed:1.2f));
+					if ( ingrass )
+					{
+						transform.rigidbody.AddForce(-GetVelocity() * 0.1f * transform.rigidbody.mass*GetNowSpeed());
+					}
+				}else 
+				{
+					// While jumping, the direction held at take-off is used, at 0.8 strength.
+					movement = oldDirection * moveSpeed;
+					transform.rigidbody.AddForce(movement * transform.rigidbody.mass*0.8f);
+				}
+				if ( moveDirection != Vector3.zero ) transform.rigidbody.rotation = Quaternion.LookRotation( moveDirection );
+			}
+				
+			base.FixedUpdate( deltaTime );
+		}
+	}
+	
+	public override    void  Update( float  deltaTime  ) 
+	{
+		AIPlayer self = this;
+		
+		if ( null != transform  )
+		{
+			base.Update( deltaTime );
+			if ( !raceinfo.IsFinish() && G.RhMgr.IsBeginRace() )
+			{
+				self.ThinkAboutMotion( deltaTime );
+				self.AiInput();
+			}
+			
+			//hide
+			if((transform.position-((NPC)(G.PlayerMgr.GetHostPlayer())).GetPosition()).sqrMagnitude>35*35)
+				bHide = true;
+			else bHide = false;
+			//hide
+			
+			//死船复位
+            if (!(transform.position.y >= -0.7f))//y轴就要必须大于水面才行啊，否则会瞬间坠入无限深渊
+            {
+                // Below -0.7 on y counts as sunk; the boat goes back to its current checkpoint.
+                Reset(G.LevelMgr.GetCurrentLevel().GetCpData(GetNowCheckPoint()));
+            }
+        }
+	}
+	
+	public override  void  SetNotify( IPlayerControl notify  ) 
+	{
+		mNotify = notify;
+	}
+	
+	private void  AiInput(  ) 
+	{
+		if ( null != mNotify )
+		{
+			v = mNotify.Vertical();
+			h = mNotify.Horizontal() * mTurnFactor;
+		}
+	}
+	
+	public override    void  Release(  ) 
+	{
+		base.Release();
+		if ( null != mCPList  )
+		{
+			int i = 0;
+			foreach ( CheckPoint cp in mCPList )
+			{
+				mCPList[i] = null ;
+				i = i + 1;
+			}
+			mCPList = null;
+		}
+	}
+	
+	private void  UpdateDirection( float  deltaTime ) 
+	{
+		Vector3 vec = transform.forward;
+
+        // Rotating forward (x, z) a quarter turn gives the right-hand vector (z, -x) on the water
+        // plane.
+        Vector3 vec2 = new Vector3(vec.z, 0f, -vec.x); //向右
+        Vector3 movement = Vector3.zero; //移动方向
+		movement += vec2 * h + v * vec; //向左水平力+向前水平力。。。。不像玩家操作：向左就是左，向前就是前，
+		
+		//这里球型空间插入运算
+        Vector3 direct = Vector3.RotateTowards(moveDirection, movement, AngleSpeed * (float)Mathf.PI / 180f * deltaTime, (float)1000);
+		
+		direct = direct.normalized;
+		// y is cleared after normalising, so on a slope the length can fall slightly below 1.
+		direct.y = 0;
+		
+		moveDirection = direct;
+	}
+	
+	private void  UpdateForce( float  deltaTime ) 
+	{
+        if (!SpeedUp)
+        {
+            if (!bFish && !bBomb)//被攻击时减速
+            {
+                // With no input the speed decays toward a floor of 7; with input it rises up to
+                // MaxSpeed.
+                if (moveSpeed >= 7 && !mIsUpDown && !mIsDownDown) moveSpeed = v0 - walkSpeed * deltaTime;
+                else if (moveSpeed <= 7 && !mIsUpDown && !mIsDownDown) moveSpeed = 7;
+                else if (moveSpeed < MaxSpeed) { moveSpeed = v0 + walkSpeed * deltaTime; }
+                else moveSpeed = MaxSpeed;
+            }
+            else
+            {
+                if (moveSpeed >= 0)
+                {
+                    // When hit, speed falls at half the walk rate; a negative speed is clamped to
+                    // 0.
+                    moveSpeed = v0 - walkSpeed * deltaTime / 2;
+                }
+                else { moveSpeed = 0; }
+            }
+        }
+        else
+        {
+            AddSpeed(deltaTime);
+        }
+        // v0 keeps this step's speed as the base for the next.
+        v0 = moveSpeed;
+	}
+	
+	public virtual  float  GetVertical(  ) 
+	{
+        return mIsUpDown ? 0.7f : (mIsDownDown ? -0.7f : 0);
+	}
+	
+	public virtual  float  GetHorizontal(  ) 
+	{
+        return mIsLeftDown ? -0.7f : (mIsRightDown ? 0.7f : 0);
+	}
+	
+	private 	void  ResetKeyStatus(  ) 
+	{
+		mIsUpDown = false;
+		mIsDownDown = false;
+		mIsLeftDown = false;
+		mIsRightDown = false;
+	}
+	
+	private 	void  ThinkAboutMotion( float  deltaTime  ) 
+	{
+		AIPlayer self = this;
+		self.ResetKeyStatus();
+        self.MotionNormal(deltaTime);
+	}
+	
+	private void  MotionNormal( float  deltaTime  ) 
+	{
+		
+		AIPlayer self = this;
+		List<CheckPoint> targets = self.GetTargetCheckPoints();
+		if ( RuntimeServices.EqualityOperator( targets, null ) || targets.Count <= 0  ) return ;
+		Vector3 targetpos = Vector3.zero;
+		int count = 0;
+		int i;
+		// Null checkpoints are left out of both the sum and the count.
+		for ( i = 0; i < targets.Count; i++ ) if ( null != targets[i]  ) {{ targetpos += targets[i].mPoint; }{ count += 1; }}
+		// If every target is null, count is 0 and the division gives NaN.
+		targetpos = (targetpos / (float)count);
+		Vector3 vec = targetpos - transform.position;
+
+		// Moving over 10 units since the last mark resets the stuck timer; otherwise after 3 s, or
+		// 2 s when hidden, the boat jumps to the first target.
+		if ( ((lastPosition-transform.position).sqrMagnitude>10*10))
+		{
+			lastPosition = transform.position;
+			lagging = 0;
+		}else 
+			if(lagging>((bHide?fHighLagTime:lagTime)))
+			{
+				Reset( targets[0] );
+				lagging = 0;
+			}else lagging += deltaTime;
+		
+		float val = GetHozVecAngle(GetVelocity(), vec);
+		mIsUpDown = true; 
+		// Within 15 degrees either side of the target it just drives forward without steering.
+		if ( val > 15f ) mIsRightDown = true; 
+		else if ( val < -15f ) mIsLeftDown = true;
+	}
+
+	/// <summary>
+	/// Signed angle between two vectors on the horizontal plane: positive for a turn clockwise seen
+	/// from above, 0 or 180 when nearly parallel.
+	/// </summary>
+	public virtual  float  GetHozVecAngle( Vector3 vec1, Vector3 vec2  ) 
+	{
+		Vector3 clipvec1 = vec1;
+		clipvec1.y = 0;
+		clipvec1.Normalize();
+		Vector3 clipvec2 = vec2;
+		clipvec2.y = 0;
+		clipvec2.Normalize();
+		
+		float dot = Vector3.Dot( clipvec1, clipvec2 );
+		float angle;
+		
+		// Near-parallel cases are handled first, where the rotation axis is ill defined.
+		if ( dot > 0 && 1-dot < 0.01f ) angle = 0;
+		else if ( dot < 0 && -1-dot > -0.01f ) angle = 180;
+		else
+		{
+			Quaternion rot = Quaternion.identity;
+
+			rot.SetFromToRotation( clipvec1, clipvec2 );
+			float rotangle = 0;
+			Vector3 rotaxis = Vector3.up;
+			rot.ToAngleAxis( out rotangle, out rotaxis );
+			
+			angle = Mathf.Sign( rotaxis.y ) *rotangle;
+		}
+		
+		return angle;
+	}
+
+	private List<CheckPoint> GetTargetCheckPoints(  ) 
+	{
+		AIPlayer self = this;
+		return self.GetAiTargetCheckPoints( raceinfo.GetCurCheckPointID() );
+	}
+	
+	private List<CheckPoint> GetAiTargetCheckPoints( int curId  ) 
+	{
+			AIPlayer self = this;
+			if ( mAICPCount > 0  )
+			{
+				List<CheckPoint> cret = new List<CheckPoint>();
+				CheckPoint cur = self.GetCpData( curId );
+				if ( null != cur  )
+				{
+					int realcount = 0;
+					int i = default(int);
+					CheckPoint last = cur;
+					CheckPoint act = null;
+					// At a fork (more than one next point) 3 steps are looked ahead along branch
+					// 1.
+					int cnt = ( last.mNextPoint.Length <= 1 ) ? mAICPCount : 3 ;
+					for ( i = 1; i <= cnt; i++  )
+					{
+						if ( last.mNextPoint.Length > 1 )
+						{
+							act = self.GetCpData( last.mNextPoint[1] );
+						}
+						else
+						{
+							act = self.GetCpData( last.mNextPoint[0] );
+						}
+						if ( null != act )
+						{
+							// Only checkpoints within mCPDist (20) of the current one are counted;
+							// a far one still counts once if none were found, so at least one
+							// target is kept.
+							if ( (cur.GetPoint()-act.GetPoint()).sqrMagnitude < mCPDist*mCPDist )
+							{
+								realcount += 1;
+								last = act;
+							}
+							else
+							{
+								if ( realcount < 1  ) realcount += 1;
+								break;
+							}
+						}
+					}
+					
+					for (i = 0; i < realcount; i++)
+					{
+						// The collected targets follow branch 0, while counting followed branch 1
+						// at forks, so at a fork the two can differ.
+						cur = self.GetCpData( cur.mNextPoint[0] );
+						if ( null == cur  ) break;
+						cret.Add( cur.Clone() );
+					}
+				}
+				return cret;
+			}
+			return null;
+	}
+	
+	private CheckPoint GetCpData( int  id  ) 
+	{
+		// Out of range ids or a missing list give null, never an exception.
+		return ( null != mCPList  && id >= 0 && id < mCPList.Length ) ? mCPList[id] : null;
+	}
+	
+	public override    void OnTriggerEnter( Collider colliderInfo )
+	{
+		// Hidden boats react only to "JS" and "TT" among normal triggers; story points and fire
+		// walls are handled here, others are ignored.
+		if (bHide)
+		{
+			if(colliderInfo.CompareTag("JS") || colliderInfo.CompareTag("TT"))
+			{
+				base.OnTriggerEnter( colliderInfo );
+			}
+			else if(colliderInfo.CompareTag("JuQingDian"))
+			{
+				if(mUiDlg && (!G.GetIsShadow()))
+				{
+					//actionType,playerRank添加第一个船的头像
+					mUiDlg.SetUserHead(5, raceinfo.GetCurLapRank(), 0);
+					mUiDlg.SetIsHitJuQingDian(true);
+					// mCurLap starts at 0, so adding 1 gives the lap being run; dialogue shows
+					// only on laps 1 to 3 when rank is 2 or better.
+					int nRaceFinishCircle = raceinfo.mCurLap+1;
+					if (raceinfo.GetCurLapRank()<=2&&nRaceFinishCircle==1){mUiDlg.SetDialogContent(0, 0);}
+					else if(raceinfo.GetCurLapRank()<=2&&nRaceFinishCircle==2){mUiDlg.SetDialogContent(1, 0);}
+					else if(raceinfo.GetCurLapRank()<=2&&nRaceFinishCircle==3){mUiDlg.SetDialogContent(2, 0);}
+				}
+			}
+			else if(colliderInfo.CompareTag("FireWall"))
+			{
+				//做船着火的操作
+				if(!G.GetIsShadow())
+				{
+					if(mBoatName == BoatName.KAIXIN_TING)
+					{
+						// Steering is zeroed while the boat burns.
+						SetTurnFactor(0);
+						TempObject = GameObject.Find("Red Ship(Clone)/Scene Root/MODE/carmode/carbody/KaiXinTing");
+					}
+					else if(mBoatName == BoatName.XIAOXIN_TING)
+					{
+						SetTurnFactor(0);
+						TempObject = GameObject.Find("Green Ship(Clone)/Scene Root/MODE/carmode/carbody/XiaoXinTing");
+					}
+					else if(mBoatName == BoatName.CUXING_TING)
+					{
+						SetTurnFactor(0);
+						TempObject = GameObject.Find("Blue Ship(Clone)/Scene Root/MODE/carmode/carbody/CuXinShip");
+					}
+					else if(mBoatName == BoatName.TIANXIN_TING)
+					{
+						SetTurnFactor(0);
+						TempObject = GameObject.Find("TianXinTing(Clone)/Scene Root/MODE/carmode/carbody/TianXinTing");
+					}
+					else if(mBoatName == BoatName.HUAXIN_TING)
+					{
+						SetTurnFactor(0);
+						TempObject = GameObject.Find("TianXinTing(Clone)/Scene Root/MODE/carmode/carbody/HuaXinTing");
+					}
+					bEnterFire = true;
+					boat.BurnBoat(bEnterFire);
+				}
+			}
+		}else base.OnTriggerEnter( colliderInfo );
+		
+	}
+	
+	public override   void Main(  ){}
+
+}

@@ -1,0 +1,29 @@
+using UnityEngine;
+using Boo.Lang;
+
+[System.Serializable]
+public class BoatDataManager{
+	public BoatDataManager (){
+		// Five boat slots are created up front, so GetBoatData never has to allocate and returns
+		// null outside 0..4.
+		mBoatData = new BoatData[5];
+		int i = 0;
+		while( i<5){
+				mBoatData[i] = new BoatData(i);
+				i = ((int)(i))+1;
+		}
+	}
+
+	public virtual BoatData GetBoatData (int index){
+			if( ( (index) < (0) ) || ( (index) >= (5) ) ){
+				return null;
+			}
+			return mBoatData[index];
+	}
+
+	public virtual void Main (){
+			
+	}
+
+	private BoatData[] mBoatData;
+}

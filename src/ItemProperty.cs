@@ -1,0 +1,14 @@
+using UnityEngine;
+
+[System.Serializable]
+public class ItemProperty : MonoBehaviour{
+    
+    /// <summary>
+    /// Default respawn delay in seconds.
+    /// </summary>
+    public float rebornTime = 15;
+    public float Speed;
+    public int extra;
+    
+    public override void Main(){}
+}

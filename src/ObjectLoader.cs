@@ -1,0 +1,44 @@
+using UnityEngine;
+
+[System.Serializable]
+public class ObjectLoader{
+
+    public ObjectLoader () {
+	}
+	
+	/// <summary>
+	/// Returns a new instance, or null when the resource path does not exist.
+	/// </summary>
+	public static GameObject LoadGameObject(string path){
+		GameObject  pref = Resources.Load(path,typeof(GameObject)) as GameObject;
+		return pref != null ? GameObject.Instantiate(pref) as GameObject : null;
+	} 
+	
+
+	// Load Object with Pos
+	public static GameObject LoadGameObject(string path,Vector3 pos){
+		GameObject  pref = Resources.Load(path,typeof(GameObject)) as GameObject;
+		if(null == pref)
+			return null;
+		// Moves the loaded prefab asset itself, so the position carries over to later loads of the
+		// same path.
+		pref.transform.position = pos;
+		return GameObject.Instantiate(pref) as GameObject;
+	} 
+	
+	// Load 2d Texture
+	public static Texture2D LoadTexture2D (string path) {
+		Texture2D  tex = Resources.Load(path,typeof(Texture2D)) as Texture2D;
+		return tex;
+	}
+	
+	// loader Texture
+	public static Texture  LoadTexture (string path) {
+		Texture  tex = Resources.Load(path,typeof(Texture)) as Texture;
+		return tex ;
+	}
+	
+  		// 主函数入口
+  	public virtual void Main () {
+	}
+}

@@ -1,0 +1,25 @@
+using System;
+using UnityEngine;
+using Boo.Lang;
+using UnityScript.Lang;
+
+[Serializable]
+public class StationaryItemControl : MonoBehaviour
+{
+	public int mIndex = 0;
+
+	/// <summary>
+	/// Any collider entering the trigger hides the fixed item with this index.
+	/// </summary>
+	public virtual void OnTriggerEnter(Collider colliderInfo)
+	{
+		G.ItemMgr.GetStationaryItem(mIndex).Kill();
+	}
+	public virtual void SetIndex(int index)
+	{
+		this.mIndex = index;
+	}
+	public virtual void Main()
+	{
+	}
+} // StationaryItemControl

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no state or behaviour of its own.
+/// </summary>
+[System.Serializable]
+public class UipLocalRankList : MonoBehaviour
+{
+    public UipLocalRankList()
+    {
+    }
+
+    public virtual void Main()
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class UipLogo : MonoBehaviour
+{
+
+	public void Main ()
+	{
+	}
+}
