@@ -37,7 +37,7 @@ public class AIPlayer : NPC
 		// Character ids for computer boats sit 9 above the player's, so the offset is added for
 		// Init and taken off again at the end.
 		fHighLagTime = 2;
-		((NPC)this).Init( boatname, (CharacterName)((int)charactername + 9), sp, index );; // 设置NPC船属性
+		base.Init( boatname, (CharacterName)((int)charactername + 9), sp, index );; // 设置NPC船属性
 		if ( null != transform )
 		{
 			MaxSpeed = RuntimeServices.UnboxSingle( Speed_Type[ (int)boatname ] );
@@ -51,7 +51,7 @@ public class AIPlayer : NPC
             Rigidbody rigidbody = ((Rigidbody)(boat.GetObject().AddComponent("Rigidbody")));
 			rigidbody.mass = 1;
 			rigidbody.drag = drag;
-			GameObject obj = boat.GetBox();
+			boat.GetBox();
 			// Adds 1 or 2 plus a fraction, truncated, so each boat looks 3 or 4 checkpoints ahead,
 			// e.g. 2 + (4.3 % 2 + 1) = 5.3 gives 3.
 			mAICPCount = (int)( mAICPCount + ( Time.realtimeSinceStartup % 2 + 1 ) );

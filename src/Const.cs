@@ -300,3 +300,48 @@ public enum ESndUiSound
 	NewLap = 4,
 	Max = 5,
 }
+
+public enum ENUM_PLAYER_ID
+{
+	HOST = 0,
+	AI_1 = 1,
+	AI_2 = 2,
+	AI_3 = 3,
+	AI_4 = 4,
+}
+
+/// <summary>
+/// Control schemes saved as ControlStatus: left/right touch zones, or steering by the Horizontal axis.
+/// </summary>
+public class TouchControlType
+{
+	public const int CONTROL_TYPE_LR = 0;
+	public const int CONTROL_TYPE_AXIS = 1;
+}
+
+/// <summary>
+/// Portrait index for UipDialog.SetUserHead (0-5).
+/// </summary>
+public class USER_HEAD
+{
+	public const int HEADTYPE_PILOT_1 = 0;
+}
+
+/// <summary>
+/// Talk index (0-11) and bubble style for UipDialog.SetDialogContent; talks 0-2 are the lap lines that
+/// AIPlayer also uses.
+/// </summary>
+public class DIALOG_CONTENT
+{
+	public const int FRONT_NPCLEFT_FIGHT1 = 0;
+	public const int FRONT_NPCLEFT_FIGHT2 = 1;
+	public const int FRONT_NPCLEFT_FIGHT3 = 2;
+	public const int FRONT_MAINROLELEFT_FIGHT1 = 3;
+	public const int FRONT_MAINROLELEFT_FIGHT2 = 4;
+	public const int PROTRAY_FISH = 5;
+	public const int PROTRAY_BOMB = 6;
+	public const int TOUCH_FIRE = 7;
+
+	public const int STARTINGPOS_LEFT_1 = 0;
+	public const int STARTINGPOS_RIGHT_1 = 1;
+}

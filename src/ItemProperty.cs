@@ -10,5 +10,5 @@ public class ItemProperty : MonoBehaviour{
     public float Speed;
     public int extra;
     
-    public override void Main(){}
+    public virtual void Main(){}
 }

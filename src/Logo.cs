@@ -10,7 +10,7 @@ public class Logo : UiPage {
 	protected int mIndex = 0;
 	float mTimePass = 0;
 
-	public override void CreateChild ()
+	protected override void CreateChild ()
 	{
 		AddControl(mBG);
 	}
@@ -19,7 +19,7 @@ public class Logo : UiPage {
 	/// Shows each logo for mTimeLimit seconds in order, then waits mEndTime more before
 	/// EndLogoPage.
 	/// </summary>
-	public override void Tick (float deltaTime)
+	protected override void Tick (float deltaTime)
 	{
 		if (mIndex >= mLogos.Length)
 		{
@@ -45,7 +45,7 @@ public class Logo : UiPage {
 		}
 	}
 	
-	protected override void EndLogoPage()
+	protected virtual void EndLogoPage()
 	{
 	}
 }

@@ -315,7 +315,7 @@ public class NPC {
 		}
 	}
 	
-	protected virtual void SetNotify (IPlayerControl notify) {
+	public virtual void SetNotify (IPlayerControl notify) {
 	}
 	
 	protected virtual void UpdateAnimation () {

@@ -100,6 +100,8 @@ public class PlayerManager{
 			return ((Player)(playerList[PlayerData.PLAYER_INDEX]));
 	}
 
+	public virtual NPC GetPlayer (ENUM_PLAYER_ID id) { return GetPlayer((int)id); }
+
 	public virtual NPC GetPlayer (int index)
 	{
 			if( ( (index) < (0) ) || ( (index) > (PLAYER_COUNT-1) ) )

@@ -30,7 +30,7 @@ public class UiDialog : UiPage
 		_guiStyle					= new GUIStyle();
     }
 	
-	public override void ShowModal()
+	public virtual void ShowModal()
 	{
 		_isModal						= true;
 		G.UiMgr.OpenModal(this);
@@ -41,7 +41,7 @@ public class UiDialog : UiPage
 	/// Hides first, then unregisters from the manager, then clears the flag, so Hide here does not
 	/// come back into CloseModal.
 	/// </summary>
-	public override void CloseModal()
+	public virtual void CloseModal()
 	{
 		base.Hide();
 		G.UiMgr.CloseModal(this);

@@ -20,7 +20,7 @@ public class UiFollowTips : UiControl {
 	/// Heads are hidden once the host has finished, when there is no host, and while
 	/// G.GetIsShadow() is true.
 	/// </summary>
-	public override void  Draw(UiRenderState renderstate) {
+	protected override void  Draw(UiRenderState renderstate) {
         if (G.PlayerMgr.GetHostPlayer() != null && !G.PlayerMgr.GetHostPlayer().GetRaceInfo().IsFinish() && !G.GetIsShadow()) {
             UnityEngine.GUI.BeginGroup(GetRect());
             for(int i = 0; i < 4; i++)

@@ -169,7 +169,7 @@ public class UiPage : MonoBehaviour, IUiMsg {
 	/// so no removed control keeps focus.
 	/// </summary>
 	public virtual void DelControl( UiControl ctrl ) {
-		ctrl.SetParent( null );
+		ctrl.SetParent( (UiPage)null );
 		_controlList.Remove( ctrl );
 		DelFocusCtrl( ctrl );
 	}

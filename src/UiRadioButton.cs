@@ -75,7 +75,7 @@ public class UiRadioButton : UiControl {
 		}
 	}
 	
-	public override void Draw (UiRenderState renderState)
+	protected override void Draw (UiRenderState renderState)
 	{
 		// Mouse events pass through as well as Repaint, so press and release are handled in the
 		// same pass that draws.

@@ -90,7 +90,7 @@ public class UiRadioButtonList : UiControl {
 		
 		for (int i = 0; i < mListRadioButton.Length; ++ i)
 		{
-			mListRadioButton[i].Draw (renderState);
+			mListRadioButton[i].Render (renderState);
 		}
 	}
 

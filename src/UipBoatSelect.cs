@@ -137,7 +137,7 @@ public class UipBoatSelect : UiPage, IUiChangeSelectNotify
 
     #region IUiChangeSelectNotify 成员
 
-    public override void OnChange(UiSelect ui, bool bCanSelect)
+    public virtual void OnChange(UiSelect ui, bool bCanSelect)
     {
         if (bCanSelect)
         {

@@ -11,7 +11,7 @@ public class UipCGLogo : Logo
 
     public LogoTex logo;
 
-    public override void Init()
+    protected override void Init()
     {
         GameObject tempObject = null;
         tempObject = Resources.Load(LOGO_PATH, typeof(GameObject)) as GameObject;
@@ -29,7 +29,7 @@ public class UipCGLogo : Logo
     /// <summary>
     /// Runs the base logo timing first, then the page fade in and out.
     /// </summary>
-    public override void Tick(float deltaTime)
+    protected override void Tick(float deltaTime)
     {
 
         base.Tick(deltaTime);
@@ -53,7 +53,7 @@ public class UipCGLogo : Logo
         }
     }
 
-    public override void EndLogoPage()
+    protected override void EndLogoPage()
     {
         G.UiMgr.GetUiPage("UipOpening").Show();
         Hide();

@@ -10,7 +10,7 @@ public class UipControl : UiPage,IUiTouchButtonOnTouch
 {
     public UiTouchButton mTouchButton;
 
-    public override void CreateChild()
+    protected override void CreateChild()
     {
         AddControl(mTouchButton);
         mTouchButton.SetNotify(this);
@@ -30,7 +30,7 @@ public class UipControl : UiPage,IUiTouchButtonOnTouch
     {
     }
 
-    public override void SetSlow(bool bSlow)
+    public virtual void SetSlow(bool bSlow)
     {
         G.PlayerMgr.GetHostPlayer().SetSlow(bSlow);
     }
@@ -38,7 +38,7 @@ public class UipControl : UiPage,IUiTouchButtonOnTouch
     /// <summary>
     /// The turn value is passed unchanged as the player's horizontal input.
     /// </summary>
-    public override void Turn(int turn)
+    public virtual void Turn(int turn)
     {
         G.PlayerMgr.GetHostPlayer().SetHorizontal(turn);
     }

@@ -46,7 +46,7 @@ public class UipDialog : UiPage
 		for(int i = 0; i < mCurTalk.Length; i ++) AddControl(mCurTalk[i]);
 	}
 
-    public override int GetCurRank()
+    public virtual int GetCurRank()
     {
         return this.mCurRank;
     }
@@ -54,7 +54,7 @@ public class UipDialog : UiPage
     /// <summary>
     /// The rank is stored only when this overload is used.
     /// </summary>
-    public override void SetUserHead(int user, int rank, int tStyle)
+    public virtual void SetUserHead(int user, int rank, int tStyle)
     {
         if (user < 0 || user > 5)
         {
@@ -88,7 +88,7 @@ public class UipDialog : UiPage
             Show();
         }
     }
-    public override void SetUserHead(int user, int tStyle)
+    public virtual void SetUserHead(int user, int tStyle)
     {
         if (user < 0 || user > 5)
         {
@@ -125,7 +125,7 @@ public class UipDialog : UiPage
 	/// tStyle 0 and 1 pick a single bubble slot; any other value from 2 to 11 is also used as a
 	/// second talk index shown next to talkType.
 	/// </summary>
-	public override void SetDialogContent(int talkType, int tStyle)
+	public virtual void SetDialogContent(int talkType, int tStyle)
 	{
 
         if (talkType < 0 || talkType > 11 || tStyle < 0 || tStyle > 11)
@@ -177,7 +177,7 @@ public class UipDialog : UiPage
 		Show();
 	}
 
-    public override int GetCurPlayer()
+    public virtual int GetCurPlayer()
     {
         return this.mCurPlayer;
     }
@@ -209,12 +209,12 @@ public class UipDialog : UiPage
         }
     }
 
-    public override void SetIsHitJuQingDian(bool bHit)
+    public virtual void SetIsHitJuQingDian(bool bHit)
     {
         this.isHitJuQingDian = bHit;
     }
 
-    public override bool GetIsHitJuQingDian()
+    public virtual bool GetIsHitJuQingDian()
     {
         return this.isHitJuQingDian;
     }

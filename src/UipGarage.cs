@@ -12,20 +12,20 @@ public class UipGarage : UiPage
 
     private bool show;
 
-    public override void CreateChild()
+    protected override void CreateChild()
     {
         AddControl(mButton);
         Hide();
     }
 
-    public override void OnShow()
+    protected override void OnShow()
     {
         mAlpha = 0.5f;
         mFadeIn = true;
         mFadeOut = false;
     }
 
-    public override void Tick(float deltaTime)
+    protected override void Tick(float deltaTime)
     {
 
         if (PlayerData.GARAGE_TIP)

@@ -31,7 +31,7 @@ public class UipHelp : UiPage, IUiRadioButtonList
 
     private int mSelect;
 
-    public override void CreateChild()
+    protected override void CreateChild()
     {
         AddControl(mBG);
         AddControl(mBar);
@@ -57,7 +57,7 @@ public class UipHelp : UiPage, IUiRadioButtonList
     /// <summary>
     /// Always reopens on the first game-mode page; at least one game-mode texture is required.
     /// </summary>
-    public override void OnShow()
+    protected override void OnShow()
     {
 
         mRightBox2.Show();
@@ -157,7 +157,7 @@ public class UipHelp : UiPage, IUiRadioButtonList
     /// Each set is shown from its first page, so every texture array needs at least one entry; sets
     /// 0 and 1 use mRightBox2 and set 2 uses mRightBox.
     /// </summary>
-    public override void OnChange(UiRadioButtonList rbl)
+    public virtual void OnChange(UiRadioButtonList rbl)
     {
         if (rbl.GetCurSelect() == 0)
         {
@@ -199,7 +199,7 @@ public class UipHelp : UiPage, IUiRadioButtonList
         mShowIndex = 0;
     }
 
-    public override void Tick(float deltaTime)
+    protected override void Tick(float deltaTime)
     {
 		if(mFadeIn && mAlpha <= 1)
 		{

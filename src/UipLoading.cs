@@ -22,13 +22,13 @@ public class UipLoading : UiPage {
 		Hide();
 	}
 	
-	public override void Init ()
+	protected override void Init ()
 	{
 	
 	}
 	
 	
-	public override void OnShow ()
+	protected override void OnShow ()
 	{	
 		G.BgMPlayerMgr.Stop();
 		timePass = 0;
@@ -98,7 +98,7 @@ public class UipLoading : UiPage {
 	}
 
 	
-	public override void  Tick (float deltaTime)
+	protected override void  Tick (float deltaTime)
 	{
 		timePass += deltaTime;
 		if (timePass < loadingTime)

@@ -183,7 +183,7 @@ public class UipMainMenu : UiPage {
 		}
 	}
 
-	public override void Init ()
+	protected override void Init ()
 	{
 
 	}
@@ -197,7 +197,7 @@ public class UipMainMenu : UiPage {
 		}
 	}
 	
-	public override void OnActive ()
+	protected override void OnActive ()
 	{
 		mBtnRaceMode.Show();
 		mBtnShadowMode.Show();

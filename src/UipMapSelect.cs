@@ -193,7 +193,7 @@ public class UipMapSelect : UiPage, IUiChangeSelectNotify {
 	}
 		
 	
-	public override void OnChange (UiSelect ui, bool bCanSelect)
+	public virtual void OnChange (UiSelect ui, bool bCanSelect)
 	{
 		if (bCanSelect)
 		{

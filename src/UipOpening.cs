@@ -6,7 +6,7 @@ public class UipOpening : UiPage{
 	public UiBox mBG = null;
 	public UiButton mButton = null;
 	
-	public override void CreateChild ()
+	protected override void CreateChild ()
 	{
 		AddControl(mButton);
 		AddControl(mBG);
@@ -17,7 +17,7 @@ public class UipOpening : UiPage{
 		Hide ();
 	}
 	
-	public override void OnShow ()
+	protected override void OnShow ()
 	{
 		if (G.PlayerPreMgr.GetMusicStatus())
 		{
@@ -38,7 +38,7 @@ public class UipOpening : UiPage{
 		}
 	}
 	
-	public override void Tick (float deltaTime)
+	protected override void Tick (float deltaTime)
 	{
 		if (mFadeIn && mAlpha <= 1)
 		{

@@ -62,7 +62,7 @@ public class UipPointResult : UiPage
 	private bool bHit;
 
 	
-	public override void CreateChild()
+	protected override void CreateChild()
 	{
 		AddControl(mNext);
 		AddControl(mBG);
@@ -106,7 +106,7 @@ public class UipPointResult : UiPage
 		{
 			mUnFinish[i] = new UiBox();
 			mUnFinish[i].SetTexture(texUnFinish);
-			mUnFinish[i]._drawType=UiBox.TexDrawType.Stretch;
+			mUnFinish[i]._drawType=TexDrawType.Stretch;
 			mUnFinish[i].SetRect(rectUnFinish.x+offsetUnFinish.x, rectUnFinish.y+offsetUnFinish.y*i, rectUnFinish.width, rectUnFinish.height);
 			AddControl(mUnFinish[i]);
 		}
@@ -332,7 +332,7 @@ public class UipPointResult : UiPage
 			G.SoundMgr.PlaySound(ESndGameSound.Lost);
 	}
 	
-	public override void OnHide()
+	protected override void OnHide()
 	{
 		
 	}

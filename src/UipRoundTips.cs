@@ -19,7 +19,7 @@ public class UipRoundTips : UiPage
 	
 	private bool _Show;
 	
-	public override void CreateChild()
+	protected override void CreateChild()
 	{
 		AddControl(_Box);
 		Hide();
@@ -32,7 +32,7 @@ public class UipRoundTips : UiPage
 		_NowTextureIndex = 0;
 	}
 	
-	public override void OnShow()
+	protected override void OnShow()
 	{
 		_TimePass = 0;
 		if(_NowTextureIndex > _Texture.Length - 1)
@@ -49,7 +49,7 @@ public class UipRoundTips : UiPage
 		}
 	}
 	
-	public override void Tick(float deltaTime)
+	protected override void Tick(float deltaTime)
 	{
 		if (_Show == true)
 		{

@@ -361,7 +361,7 @@ public class UipScreenButton : UiPage, IUiMinMapNotify {
 		SetZOrder(next.GetZOrder()+1);
 	}
 	
-	public override void Waring(MapNode mapnode) {
+	public virtual void Waring(MapNode mapnode) {
 	}
 	
 	private void HideControl() {
@@ -371,7 +371,7 @@ public class UipScreenButton : UiPage, IUiMinMapNotify {
 		BtnMainmenu.Hide ();
 	}
 	
-	public override void OnActive() {
+	protected override void OnActive() {
 		BtnResume.Show ();
 		BtnRestart.Show ();
 		BtnAbout.Show ();

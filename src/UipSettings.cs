@@ -25,7 +25,7 @@ public class UipSettings : UiPage {
 	private int mCurSelect;
 	private int mOldZOrder;
 	
-	public override void CreateChild()
+	protected override void CreateChild()
 	{
 		AddControl(mBG);
 		AddControl(mBar);

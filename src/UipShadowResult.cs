@@ -21,7 +21,7 @@ public class UipShadowResult : UiPage {
 	
 	private int mOldZOrder;
 	
-	public override void CreateChild() {
+	protected override void CreateChild() {
 		AddControl(mBG);
 		AddControl(mResult);
 		AddControl(mSave);
@@ -33,16 +33,16 @@ public class UipShadowResult : UiPage {
 		Hide ();
 	}
 	
-	public override void Tick(float deltaTime) {
+	protected override void Tick(float deltaTime) {
 
 	}
 	
-	public override void Init() {
+	protected override void Init() {
 		mMyTime.SetTime(-1);
 		mBestTime.SetTime(-1);
 	}
 	
-	public override void OnShow() {
+	protected override void OnShow() {
 		bool isWin = false;
 		int curLv = G.GetLevel();
 		// Level data is indexed by level minus one.
@@ -95,7 +95,7 @@ public class UipShadowResult : UiPage {
 		
 	}
 
-	public override void OnHide() {
+	protected override void OnHide() {
 
 	}
 	

@@ -12,7 +12,7 @@ public class UipSolnenoLogo : Logo
 
     public LogoTex logo;
 
-    public override void Init()
+    protected override void Init()
     {
         GameObject tempObject = null;
         // Only the IPAD path is loaded; IPHONE_PATH is never read here.
@@ -27,7 +27,7 @@ public class UipSolnenoLogo : Logo
             Debug.Log("Cant");
     }
 
-    public override void EndLogoPage()
+    protected override void EndLogoPage()
     {
 
         G.UiMgr.GetUiPage("UipCGLogo").Show();

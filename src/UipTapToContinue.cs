@@ -5,7 +5,7 @@ public class UipTapToContinue : UiPage {
 	public UiBox box;
 	private bool show;
 	
-	public override void CreateChild() {
+	protected override void CreateChild() {
 		AddControl(box);		
 		Hide();
 	}
@@ -13,7 +13,7 @@ public class UipTapToContinue : UiPage {
 	/// <summary>
 	/// Flashes the prompt with alpha swinging between 0.5 and 1.
 	/// </summary>
-	public override void Tick(float deltaTime) {
+	protected override void Tick(float deltaTime) {
 		UiPageAnimation.Flash(this, deltaTime, show);
 		if (mAlpha >= 1)
 			show = false;

@@ -181,7 +181,7 @@ public class UipTimeCountDown : UiPage {
 		}
 	}
 	
-	public override void OnHide()
+	protected override void OnHide()
 	{
 		if (_Begin != null)
 			_Begin.Stop();
