@@ -84,8 +84,7 @@ public class PlayerPrefManager
 	
 	public virtual  int  GetControlStatus(   ) 
 	{
-		// Always returns 1; the value saved by SetControlStatus is never read here.
-		return 1;
+		return UnityEngine.PlayerPrefs.GetInt( CONTROL_STATUS, 1 );
 	}
 	
 	public virtual  int  GetPlayerPoint(   ) 

@@ -146,8 +146,7 @@ public class UiManager
 
     public virtual void BeginScale(UiScale scale)
     {
-        // The current matrix is saved before changes so a caller can go back to it; EndScale does
-        // nothing with it itself.
+        // The current matrix is saved before changes so that EndScale can go back to it.
         mBackupScaleMat = GUI.matrix;
         // Matrix4x4 is a struct, so the edits below change a copy and only take effect through the
         // assignment to GUI.matrix.
@@ -164,6 +163,7 @@ public class UiManager
 
     public virtual void EndScale()
     {
+        GUI.matrix = mBackupScaleMat;
     }
 
     #endregion
@@ -453,11 +453,11 @@ public class UiManager
         // 1. process manager's global interface
 
         // cheak out
-        if(Input.GetMouseButtonUp(0) && IsCapture())
+        if(!Input.GetMouseButton(0) && !Input.GetMouseButtonUp(0) && IsCapture())
         {
             Debug.Log("UiManager: release capture");
-            // Capture ends when the left button is released, even if the captured control never
-            // handles the release.
+            // Capture ends the frame after the left button is released, so the captured control
+            // still sees the release in OnGUI, and ends even if it never handles the release.
             ReleaseCapture();
         }
 

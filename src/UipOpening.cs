@@ -40,7 +40,7 @@ public class UipOpening : UiPage{
 	
 	protected override void Tick (float deltaTime)
 	{
-		if (mFadeIn && mAlpha <= 1)
+		if (mFadeIn && mAlpha < 1)
 		{
 			UiPageAnimation.FadeIn (this, deltaTime);
 		}

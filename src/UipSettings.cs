@@ -69,9 +69,11 @@ public class UipSettings : UiPage {
 	
 	protected override void Tick(float deltaTime)
 	{
-		// Radio tab 0 is the sound tab; the other tab is not switched to here.
+		// Radio tab 0 is the sound tab, the other the control tab.
 		if (mRbl.GetCurSelect () == 0) {
 			ShowMusic ();
+		} else {
+			ShowControl ();
 		}
 		if (mFadeIn && mAlpha <= 1) UiPageAnimation.FadeIn(this, deltaTime);
 		else mFadeIn = false;

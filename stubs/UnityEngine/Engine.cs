@@ -107,7 +107,8 @@ namespace UnityEngine
 			if (go != null)
 			{
 				foreach (Transform c in go.transform.children.ToArray()) DestroyNow(c.gameObject);
-				foreach (Component c in go.components.ToArray()) DestroyNow(c);
+				foreach (Component c in go.components.ToArray()) if (!(c is Transform)) DestroyNow(c);
+				go.transform.destroyed = true;
 				if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
 				go.destroyed = true;
 				objects.Remove(go);
@@ -211,7 +212,7 @@ namespace UnityEngine
 		static void Call(string name, params object[] args)
 		{
 			foreach (Component c in behaviours.ToArray())
-				if (Live(c) && ((MonoBehaviour)c).started) Send(c, name, args);
+				if (c is MonoBehaviour && Live(c) && ((MonoBehaviour)c).started) Send(c, name, args);
 		}
 
 		// One frame of the player loop: Start, FixedUpdate and physics, Update, coroutines, LateUpdate,
