@@ -85,10 +85,10 @@ public class CheckPointReader
                 break;
 
             int id = this.ReadInt();
-            // Lines are accepted only in strict id order 0,1,2,… Any line whose id is not the next
-            // expected one is skipped. Names must not contain spaces, because a space ends each
-            // item.
-            if (id != num)
+            // Lines are accepted only in strict id order 0,1,2,… up to the count. Any line whose id
+            // is not the next expected one is skipped. Names must not contain spaces, because a
+            // space ends each item.
+            if (id != num || num >= cpNum)
                 continue;
 
             checkpoint[num] = new CheckPoint();
@@ -134,9 +134,9 @@ public class CheckPointReader
     protected virtual int ReadInt()
     {
         this.ReadItem();
-        // An empty item reads as 0. A parse failure is logged and also reads as 0.
+        // An empty item (a blank line) reads as -1, no id. A parse failure is logged and reads as 0.
         if (this.mItemString.Length <= 0)
-            return 0;
+            return -1;
 
         int val;
         try
@@ -171,9 +171,9 @@ public class CheckPointReader
 
         try
         {
-            origin.x = System.Convert.ToSingle(rst[0]);
-            origin.y = System.Convert.ToSingle(rst[1]);
-            origin.z = System.Convert.ToSingle(rst[2]);
+            origin.x = System.Convert.ToSingle(rst[0], System.Globalization.CultureInfo.InvariantCulture);
+            origin.y = System.Convert.ToSingle(rst[1], System.Globalization.CultureInfo.InvariantCulture);
+            origin.z = System.Convert.ToSingle(rst[2], System.Globalization.CultureInfo.InvariantCulture);
         }
         catch (Exception e)
         {

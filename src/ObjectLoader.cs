@@ -20,10 +20,7 @@ public class ObjectLoader{
 		GameObject  pref = Resources.Load(path,typeof(GameObject)) as GameObject;
 		if(null == pref)
 			return null;
-		// Moves the loaded prefab asset itself, so the position carries over to later loads of the
-		// same path.
-		pref.transform.position = pos;
-		return GameObject.Instantiate(pref) as GameObject;
+		return GameObject.Instantiate(pref, pos, pref.transform.rotation) as GameObject;
 	} 
 	
 	// Load 2d Texture

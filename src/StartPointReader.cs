@@ -71,7 +71,7 @@ public class StartPointReader{
                 break;
             }
             startPointID = ReadInt();              // read id
-            if(startPointID != nCurSP){
+            if(startPointID != nCurSP || nCurSP >= spNum){
                 continue;
             }
             else{
@@ -112,9 +112,9 @@ public class StartPointReader{
     protected virtual int ReadInt()
     {
         ReadItem();
-        // An empty token reads as 0, which matches id 0.
+        // An empty token (a blank line) reads as -1, no id.
         if (mItemString.Length <= 0)
-            return 0;
+            return -1;
         int nVal = 0;
         try
         {
@@ -146,10 +146,9 @@ public class StartPointReader{
             return readValue;
         try
         {
-            // Uses the current culture, so decimal separators depend on the machine's locale.
-            readValue.x = System.Convert.ToSingle(subItemAry[0]);
-            readValue.y = System.Convert.ToSingle(subItemAry[1]);
-            readValue.z = System.Convert.ToSingle(subItemAry[2]);
+            readValue.x = System.Convert.ToSingle(subItemAry[0], System.Globalization.CultureInfo.InvariantCulture);
+            readValue.y = System.Convert.ToSingle(subItemAry[1], System.Globalization.CultureInfo.InvariantCulture);
+            readValue.z = System.Convert.ToSingle(subItemAry[2], System.Globalization.CultureInfo.InvariantCulture);
         }
         catch (System.Exception e)
         {

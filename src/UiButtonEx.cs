@@ -89,10 +89,6 @@ public class UiButtonEx : UiControl
 	}
 	protected override void Draw (UiRenderState renderState)
 	{
-		// The click flag is cleared on every draw, so IsClick is true only for the event in which
-		// GUI.Button reported a click.
-		_click = false;
-		
 		if (Event.current.type != EventType.Repaint &&
 			Event.current.type != EventType.MouseDown &&
 			Event.current.type != EventType.MouseDrag &&
@@ -127,7 +123,8 @@ public class UiButtonEx : UiControl
 		
 		bool clickState = GUI.Button( rect, string.Empty, _guiStyle );
 		// GUI.Button still reacts when the button is disabled, so a click is counted only when it
-		// is enabled.
-		_click = ((_isEnable == true) && (clickState == true));
+		// is enabled; it holds until ResetClick.
+		if ((_isEnable == true) && (clickState == true))
+			_click = true;
 	}
 }

@@ -58,9 +58,7 @@ public class UiControl
 			// Walks up the control chain, adding each offset; e.g. a control at (5,10) under a
 			// parent at global (100,50) is at (105,60).
 			parentRect					= _parentCtrl.GetGlobalRect();
-			parentRect.x				+= _posX;
-			parentRect.y				+= _posY;
-			return parentRect;
+			return new Rect(parentRect.x + _posX, parentRect.y + _posY, _width, _height);
 		}
 		
 		return GetRect();

@@ -253,7 +253,7 @@ public class UiManager
             objPage.transform.parent = GameObject.Find("UiPage").transform;
 
             // get component
-            UiPage page = (UiPage)objPage.GetComponent("UiPage");
+            UiPage page = objPage.GetComponent<UiPage>();
             if(page)
             {
                 AddUiPage(page);

@@ -44,11 +44,12 @@ public class UiScrollAnim {
 	}
 	
 	/// <summary>
-	/// Only the progress value moves here; mCurValue stays at the start value.
+	/// mCurValue moves from the start to the end value as the progress goes from 0 to 1.
 	/// </summary>
 	public virtual void Tick( float deltaTime ) {
 		if( mIsScrolling ) {
 			mProcessValue += deltaTime * mUseTime;
+			mCurValue = Mathf.Lerp( mStartValue, mEndValue, mProcessValue );
 			if( mProcessValue >= 1.0f ) {
 				mIsScrolling = false;
 			}

@@ -246,12 +246,10 @@ public class UiSelect : UiControl {
 			if (listButtonList[i].GetWidth () > maxwidth)
 				maxwidth = texSelectedRect.width;
 			
-			// Adds the vertical padding once per row, not once for the list, so the content height
-			// grows with each row.
-			rectContainRect.height += offContainOffset.y << 1;
-			
 			rectContainRect.width = maxwidth + (offContainOffset.x << 1);
 		}
+		
+		rectContainRect.height += offContainOffset.y << 1;
 		
 		rectContainRect.height += nListEndHgiht;
 	}
@@ -306,8 +304,7 @@ public class UiSelect : UiControl {
 			}
 		}
 		
-		// Indexes the data list with mCurSelected, so a selection of -1 throws here.
-		if (mCurSelected != mOldSelected)
+		if (mCurSelected != mOldSelected && mCurSelected != -1)
 		{
 			ShowItem (mCurSelected);
 			

@@ -175,6 +175,7 @@ public class UipMapSelect : UiPage, IUiChangeSelectNotify {
 				G.SetLastLevel (mMapList.GetCurSel());
 			}
 			this.Hide();
+			G.UiMgr.GetUiPage("UipGarage").Hide();
 			// Clearing play and win here keeps the next map select from advancing the cursor
 			// again.
 			GameParam.GAME_PLAY = false;

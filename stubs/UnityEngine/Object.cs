@@ -122,15 +122,19 @@ namespace UnityEngine
 		public Component AddComponent(string className) { return AddComponent(Engine.FindType(className)); }
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
+		// A blank placeholder (missing art) answers for its art components with blank ones.
 		public Component GetComponent(Type type)
 		{
 			foreach (Component c in components) if (type.IsInstanceOfType(c) && c) return c;
+			if (placeholder && (type == typeof(Animation) || type == typeof(ParticleEmitter))) return AddComponent(type);
+			if (placeholder && (type == typeof(Renderer) || type == typeof(MeshRenderer))) return AddComponent(typeof(MeshRenderer));
 			return null;
 		}
+		// By the exact class name.
 		public Component GetComponent(string type)
 		{
-			Type t = Engine.FindType(type, false);
-			return t == null ? null : GetComponent(t);
+			foreach (Component c in components) if (c.GetType().Name == type && c) return c;
+			return null;
 		}
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
 		public Component[] GetComponents(Type type) { return components.Where(c => type.IsInstanceOfType(c) && c).ToArray(); }
