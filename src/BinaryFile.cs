@@ -19,7 +19,7 @@ public class BinaryFileReader {
 		}
 
 		try{
-			mFileReader = new BinaryReader(File.Open(fileName, FileMode.Open));
+			mFileReader = new BinaryReader(File.OpenRead(fileName));
 		}catch(Exception e){
 			Debug.Log(e);
 		}

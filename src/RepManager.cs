@@ -74,7 +74,7 @@ public class RepManager
 		// File name is the prefix plus the slot id, e.g. id 3 gives "Rep3".
 		string repName = REP_PATH + id;
 		
-		string repPath = string.Empty;
+		string repPath = Application.persistentDataPath;
 		if( Application.isEditor )
 			repPath = Application.dataPath;
 		else
@@ -98,7 +98,7 @@ public class RepManager
 			}
 		}
 		
-		// On platforms not listed, repPath stays empty and the file is looked up at "/Rep<id>".
+		// On platforms not listed, repPath stays persistentDataPath.
 		string filePath = repPath + "/" + repName;
 		if( !System.IO.File.Exists(filePath) )
 		{
@@ -165,14 +165,14 @@ public class RepManager
 				}
 		
 		Rep rep = mStoreReps[id];
-		if(rep == null)
+		if(rep == null || rep.IsEmpty())
 			{
-							UnityEngine.Debug.Log("RepManager.SaveRep rep" + id + "is null.");					
+							UnityEngine.Debug.Log("RepManager.SaveRep rep" + id + "is null or empty.");					
 				return false;
 			}
 		
 		string repPath = REP_PATH + id;
-		string filePath = string.Empty;
+		string filePath = Application.persistentDataPath;
 		if( Application.isEditor )
 			filePath = Application.dataPath;
 		else
@@ -295,9 +295,9 @@ public class RepManager
 		}
 			
 		Rep rep = mStoreReps[id];
-		if(rep == null)
+		if(rep == null || rep.IsEmpty())
 				{
-						UnityEngine.Debug.Log("RepManager.StartRecord " +id + " is null.");
+						UnityEngine.Debug.Log("RepManager.StartRecord " +id + " is null or empty.");
 			return false;
 				}
 		
