@@ -155,6 +155,10 @@ public class UiScrollTouch : UiControl {
 	public override void  Tick(float deltaTime) {
 	    if (!mIsListen) return;
         UnityEngine.Touch touch;
+        int index = -1;
+        for (int i = 0, max = UnityEngine.Input.touchCount; i < max; i++) {
+            if (UnityEngine.Input.GetTouch(i).fingerId == mCurTouchID) index = i;
+        }
         if (mCurTouchID == -1) {
             UnityEngine.Vector2 pointPos;
             // The first finger in the Began phase inside the rect is claimed; fingers that began
@@ -178,12 +182,11 @@ public class UiScrollTouch : UiControl {
                 }
             }
         }
-        else if (mCurTouchID >= UnityEngine.Input.touchCount) {
+        else if (index == -1) {
             EndTouch();
         }
         else {
-            // GetTouch takes a list index, but the value passed here is the fingerId.
-            touch = UnityEngine.Input.GetTouch(mCurTouchID);
+            touch = UnityEngine.Input.GetTouch(index);
             mLastTouchInfoY.SetPhase(touch.phase);
             mLastTouchInfoX.SetPhase(touch.phase);
             mLastTouchInfoY.SetDeltaMove(touch.deltaPosition.y);

@@ -47,13 +47,9 @@ public class UiTouchButton : UiControl{
 		
 	protected override void Draw(UiRenderState renderState)
 	{
-		// The count is reset to zero on every draw, so the hit-test and draw loops below run no
-		// iterations, while DoButton still reads the first four entries.
-		mButtonCount = 0;
-		
 		Vector2 pos = Vector2.zero;
 		
-		if (Input.GetMouseButtonDown (0))
+		if (Input.GetMouseButton (0))
 		{
 				
 			pos = UiManager.ScreenToGUIPoint (Input.mousePosition);
