@@ -197,15 +197,6 @@ public class Boat
 					}
 				}
 			}
-			BoatBody = this.objBoat.transform.Find(this.CHARACETER_SITE);
-			if (!BoatBody)
-			{
-				Debug.LogError("Cant Found the boat!");
-			}
-			else
-			{
-				this.character.SetParent(BoatBody);
-			}
 		}
 	}
 	public virtual void GetBox()

@@ -264,9 +264,9 @@ public class CheckPointChanger : MonoBehaviour
         CheckPoint[] checkpoint = reader.Load("configs/checkpoints/" + mapName, thisTrack);
         reader.Close();
 
-        // write
+        // write beside the game's data, not to drive D:, which not every machine has
         CheckPointWriter writer = new CheckPointWriter();
-        writer.Write("D:\\" + mapName + ".txt", checkpoint);
+        writer.Write(System.IO.Path.Combine(Application.dataPath, mapName + ".txt"), checkpoint);
         writer.Close();
     }
 }

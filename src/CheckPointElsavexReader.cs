@@ -46,9 +46,9 @@ public class CheckPointElsavexReader : CheckPointReader
 
         try
         {
-            origin.x = System.Convert.ToSingle(rst[0]);
-            origin.z = System.Convert.ToSingle(rst[1]);
-            origin.y = System.Convert.ToSingle(rst[2]);
+            origin.x = System.Convert.ToSingle(rst[0], System.Globalization.CultureInfo.InvariantCulture);
+            origin.z = System.Convert.ToSingle(rst[1], System.Globalization.CultureInfo.InvariantCulture);
+            origin.y = System.Convert.ToSingle(rst[2], System.Globalization.CultureInfo.InvariantCulture);
         }
         catch (Exception e)
         {

@@ -118,7 +118,8 @@ public class CheckPointWriter
         string str;
         try
         {
-            str = System.Convert.ToString(val);
+            // A point decimal in any culture, as CheckPointReader reads it.
+            str = System.Convert.ToString(val, System.Globalization.CultureInfo.InvariantCulture);
         }
         catch (Exception e)
         {

@@ -196,6 +196,10 @@ public class EffectManager{
 			// Every time bomb gets a fixed duration of 10.
 			TimeBomb tb = new  TimeBomb(target, 10.0f);
 			mTimeBombs.Add(index, tb);
+			// The race HUD's mini-map warns of the bomb on its carrier.
+			UipScreenButton hud = G.UiMgr.GetUiPageOnly("UipScreenButton") as UipScreenButton;
+			if (hud && hud.IsVisible())
+				hud.minMap.SetBomb(target);
 			return index;
 	}
 

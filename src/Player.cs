@@ -317,9 +317,6 @@ public class Player : NPC {
 				if(!IsJump())
 					G.SoundMgr.PlaySound(ESndGameSound.Grass);
 			}
-			else if(colliderInfo.CompareTag("Bomb")){
-				G.SoundMgr.PlaySound(ESndGameSound.Bomb);
-			}
 			else if(colliderInfo.CompareTag("Point")){
 				G.SoundMgr.PlaySound(ESndGameSound.Point);
 			}
@@ -333,5 +330,5 @@ public class Player : NPC {
 		base.OnTriggerEnter(colliderInfo);//要放在所有判断之后，否则又的碰撞检测失效
 	}
 
-	public virtual void SetSound(bool on) { mSound = on; }
+	public virtual void SetSound(bool on) { mSound = on; if(mySound != null) { if(on) mySound.ContinuePlay(); else mySound.Stop(); } }
 }

@@ -123,8 +123,9 @@ public class UiButton : UiControl
 						int x = (int)(mousePos.x - globalRect.x);
 						int y = (int)(mousePos.y - globalRect.y);
 						// GetPixel's y axis starts at the bottom and GUI's at the top, so y is
-						// flipped. A fully transparent pixel rejects the hit.
-						if(mAlphaHitTest.GetPixel(x, mAlphaHitTest.height-y).a == 0)
+						// flipped: GUI row 0 is pixel row height-1. A fully transparent pixel
+						// rejects the hit.
+						if(mAlphaHitTest.GetPixel(x, mAlphaHitTest.height-1-y).a == 0)
 							_RetSet = false;
 					}
 					if(_RetSet== true)

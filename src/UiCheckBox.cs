@@ -37,9 +37,7 @@ public class UiCheckBox : UiControl
 						_guiStyle.normal.background = G.UiMgr.GetCheckBoxNormalBg();
 		
 		_guiStyle.onNormal.textColor = _textColor;
-		// Checked by _normalTexture, not _checkTexture, so a missing check texture gives a null
-		// checked background.
-		if( _normalTexture )
+		if( _checkTexture )
 						_guiStyle.onNormal.background = _checkTexture; 
 		else
 						_guiStyle.onNormal.background = G.UiMgr.GetCheckBoxCheckBg();

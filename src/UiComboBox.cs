@@ -119,6 +119,14 @@ public class UiComboBox : UiControl
         GUI.BeginGroup(GetRect());
         _edit.Render(renderState);
 
+        // A click on the button opens the list. The button has no page to send its click to, so
+        // the combobox takes it, with the capture, before the button sees the release.
+        if (Input.GetMouseButtonUp(0) && G.UiMgr.GetCapture() == _button &&
+            _button.GetGlobalRect().Contains(UiManager.ScreenToGUIPoint(Input.mousePosition)))
+        {
+            G.UiMgr.ReleaseCapture();
+            _isPopupChooseWindow = true;
+        }
         _button.Render(renderState);
 
         GUI.EndGroup();

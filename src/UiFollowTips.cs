@@ -98,9 +98,7 @@ public class UiFollowTips : UiControl {
             distance = (int)(GapWdith * UnityEngine.Mathf.Min(dis, MAX_DISTANCE));
         }
         else {
-            // The negative side is clamped at MIN_DISTANCE, not MAX_DISTANCE, so the marker's
-            // range is asymmetric.
-            distance = (int)(GapWdith * UnityEngine.Mathf.Max(dis, -MIN_DISTANCE));
+            distance = (int)(GapWdith * UnityEngine.Mathf.Max(dis, -MAX_DISTANCE));
         }
         return (0 - distance);
     }

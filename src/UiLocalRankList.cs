@@ -126,8 +126,8 @@ public class UiLocalRankList : UiControl
         {
             mRankItem[i].SetY(offsetY);
             offsetY += mRankItem[i].GetHeight() + mContainSpace;
-            // Row spacing moves each row down but is not added to the content height.
-            mContainRect.height += mRankItem[i].GetHeight();
+            // Row spacing sits between rows, so it is added for each row after the first.
+            mContainRect.height += mRankItem[i].GetHeight() + (i > 0 ? mContainSpace : 0);
             // Despite its name, maxHeight tracks the widest row, which sets the content width.
             if (mRankItem[i].GetWidth() > maxHeight)
             {

@@ -130,7 +130,7 @@ public class UiRadioButton : UiControl {
 							int y = (int) (mousepos.y- globalRect.y);
 						
 							// Fully transparent pixels of the hit-test mask do not count as hits.
-							if (mAlphaHitTest.GetPixel (x, mAlphaHitTest.height - y).a == 0)
+							if (mAlphaHitTest.GetPixel (x, mAlphaHitTest.height - 1 - y).a == 0)
 							{
 								isDraw = false;
 							}

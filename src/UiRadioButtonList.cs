@@ -30,6 +30,11 @@ public class UiRadioButtonList : UiControl {
 	{
 		mCount = mListRadioButton.Length;
 		
+		// The buttons are drawn in the page's group, so their hit test needs the page's offset.
+		for (int i = 0; i < mListRadioButton.Length; ++ i)
+			if (mListRadioButton[i] != null)
+				mListRadioButton[i].SetParent (GetParent ());
+		
 		// Lays the buttons out in steps of mOffset from mRbRect, e.g. y 100 with offset 40 puts
 		// the third button at y 180.
 		if (mSameSize == true)

@@ -70,9 +70,8 @@ public class UiRenderBox : UiControl {
 		Rect rect = GetRect();
 		GUI.BeginGroup( rect );
 		if( drawClipRect ) {
-			// The offsets move the stretched texture back by the clip origin, so the clipped part
-			// matches where it would sit undipped. The Normal draw below does not use these
-			// offsets.
+			// The offsets move the texture back by the clip origin, so the clipped part
+			// matches where it would sit unclipped.
 			GUI.BeginGroup( _clipRect.ToRect() );
 			textureOffsetX -= _clipRect.x;
 			textureOffsetY -= _clipRect.y;
@@ -81,7 +80,7 @@ public class UiRenderBox : UiControl {
 		// 普通贴图的画法
 		if( _drawType == TexDrawType.Normal ) {
 			GUI.DrawTexture( 
-				new Rect(0, 0, _texture.width, _texture.height), 
+				new Rect(textureOffsetX, textureOffsetY, _texture.width, _texture.height), 
 				_texture,
 				ScaleMode.StretchToFill,
 				_alphablendState );

@@ -195,8 +195,7 @@ public class UipPointResult : UiPage
 		// is discarded in every other case.
 		if(ld.nBestTime != -1)
 		{
-			if(((NPC)G.PlayerMgr.GetHostPlayer()).GetRaceInfo().IsFinish())
-				if( ((NPC)G.PlayerMgr.GetHostPlayer()).GetRaceInfo().GetTotalFinishTime() < ld.nBestTime)
+			if(((NPC)G.PlayerMgr.GetHostPlayer()).GetRaceInfo().IsFinish() && ((NPC)G.PlayerMgr.GetHostPlayer()).GetRaceInfo().GetTotalFinishTime() < ld.nBestTime)
 				{
 					G.PlayerPreMgr.SetMapBestTime((int)G.GetLevel(), ((NPC)G.PlayerMgr.GetHostPlayer()).GetRaceInfo().GetTotalFinishTime());
 					G.ShadowRec.FinishRecord(G.GetLevel());

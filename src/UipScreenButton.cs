@@ -336,6 +336,7 @@ public class UipScreenButton : UiPage, IUiMinMapNotify {
 			G.MapMgr.Release();
 			// Level 0 marks that no race level is selected when going back to the main menu.
 			G.SetLevel(0);
+			GameParam.GAME_PLAY = false;
 			newPage.Show();
 			FadePage(newPage);
 		}	

@@ -47,6 +47,8 @@ public class UipTimeCountDown : UiPage {
 		_Box.SetRect(new Rect((GetWidth() / 2) - _Box.GetTexture().width / 2 ,
 		_Box.GetY() , _Box.GetTexture().width, _Box.GetTexture().height));
 		_Show = true;
+		if (!G.RhMgr.IsBeginRace())
+			Star = ObjectLoader.LoadGameObject("Effects/Ship/Star",((NPC)G.PlayerMgr.GetHostPlayer()).GetPosition());
 		if (GameParam.SOUND_ON) 
 		{
 			if (!G.RhMgr.IsBeginRace())
@@ -55,7 +57,6 @@ public class UipTimeCountDown : UiPage {
 				// The sound is created and stopped at once; PlaySound resumes or pauses it each
 				// tick to follow Time.timeScale.
 				_Begin.Stop ();
-				Star = ObjectLoader.LoadGameObject("Effects/Ship/Star",((NPC)G.PlayerMgr.GetHostPlayer()).GetPosition());
 			}else
 			{
 				_End = G.SoundMgr.PlaySound(ESndGameSound.End);
@@ -65,7 +66,10 @@ public class UipTimeCountDown : UiPage {
 		if (!G.PlayerMgr.GetPlayer(PlayerData.PLAYER_INDEX).GetRaceInfo().IsFinish())
 			_Box.Show();
 		else
+		{
 			_FinishBox._posY = 200;
+			_Box.Hide();
+		}
 		_FinishBox.Hide();
 	}
 	

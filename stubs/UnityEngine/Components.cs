@@ -11,6 +11,7 @@ namespace UnityEngine
 	{
 		static readonly List<Camera> cameras = new List<Camera>();
 		internal static void Add(Camera c) { cameras.Add(c); }
+		internal static void Reset() { cameras.Clear(); }
 		public float fieldOfView = 60;
 		public float depth;
 		public RenderTexture targetTexture;

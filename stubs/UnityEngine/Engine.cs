@@ -38,6 +38,7 @@ namespace UnityEngine
 			Input.Reset();
 			GUI.Reset();
 			Physics.Reset();
+			Camera.Reset();
 			PlayerPrefs.Reload();
 			Application.loadedLevel = 0;
 		}

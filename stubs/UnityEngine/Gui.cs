@@ -100,7 +100,7 @@ namespace UnityEngine
 			if (GetMouseButtonDown(0)) list.Add(new Event(EventType.MouseDown, gui, delta));
 			else if (buttons[0] && delta != Vector2.zero) list.Add(new Event(EventType.MouseDrag, gui, delta));
 			if (GetMouseButtonUp(0)) list.Add(new Event(EventType.MouseUp, gui, delta));
-			foreach (KeyCode k in keys.Where(k => !lastKeys.Contains(k)).ToList()) list.Add(new Event(EventType.KeyDown, gui, delta) { keyCode = k });
+			foreach (KeyCode k in keys.Where(k => !lastKeys.Contains(k)).ToList()) list.Add(new Event(EventType.KeyDown, gui, delta) { keyCode = k, character = k >= KeyCode.Space && (int)k < 127 ? (char)k : '\0' });
 			foreach (KeyCode k in lastKeys.Where(k => !keys.Contains(k)).ToList()) list.Add(new Event(EventType.KeyUp, gui, delta) { keyCode = k });
 			list.Add(new Event(EventType.Repaint, gui, Vector2.zero));
 			return list;
@@ -209,9 +209,11 @@ namespace UnityEngine
 
 	public static class GUI
 	{
-		struct Clip { public Vector2 offset; public Vector2 scroll; }
+		struct Clip { public Vector2 offset; public Vector2 scroll; public Rect visible; }
 		static readonly Stack<Clip> groups = new Stack<Clip>();
 		static Vector2 origin;
+		static Rect visible = Everywhere;
+		static Rect Everywhere { get { return new Rect(-1e6f, -1e6f, 2e6f, 2e6f); } }
 		static int controlId, hotControl, keyboardControl;
 		static Dictionary<int, string> controlNames = new Dictionary<int, string>();
 		static string nextName;
@@ -223,11 +225,31 @@ namespace UnityEngine
 		static GUISkin currentSkin;
 		public static GUISkin skin { get { return currentSkin ?? (currentSkin = new GUISkin()); } set { currentSkin = value; } }
 
+		// A host or test may watch the drawing: what is drawn (texture or text), its rect and the part
+		// of it that the groups around it leave visible, both in screen GUI coordinates.
+		public static Action<object, Rect, Rect> drawn;
+		static void Draw(object what, Rect position)
+		{
+			if (drawn == null) return;
+			Rect r = ToScreen(position);
+			drawn(what, r, Cut(r, visible));
+		}
+		static Rect ToScreen(Rect r)
+		{
+			return new Rect((r.x + origin.x) * matrix[0, 0] + matrix[0, 3], (r.y + origin.y) * matrix[1, 1] + matrix[1, 3], r.width * matrix[0, 0], r.height * matrix[1, 1]);
+		}
+		static Rect Cut(Rect a, Rect b)
+		{
+			float x = Math.Max(a.xMin, b.xMin), y = Math.Max(a.yMin, b.yMin);
+			return new Rect(x, y, Math.Max(0, Math.Min(a.xMax, b.xMax) - x), Math.Max(0, Math.Min(a.yMax, b.yMax) - y));
+		}
+
 		// Called before each OnGUI pass: colours, matrix and groups as at the start of a pass.
 		internal static void Reset()
 		{
 			groups.Clear();
 			origin = Vector2.zero;
+			visible = Everywhere;
 			color = backgroundColor = contentColor = Color.white;
 			matrix = Matrix4x4.identity;
 			depth = 0;
@@ -246,13 +268,15 @@ namespace UnityEngine
 		static Vector2 Mouse { get { return Event.current == null ? new Vector2(-1e6f, -1e6f) : Event.current.mousePosition; } }
 		static EventType Type { get { return Event.current == null ? EventType.Ignore : Event.current.type; } }
 
+		// A group moves the origin and clips what is drawn inside it.
 		public static void BeginGroup(Rect position)
 		{
-			groups.Push(new Clip { offset = origin });
+			groups.Push(new Clip { offset = origin, visible = visible });
+			visible = Cut(visible, ToScreen(position));
 			origin += new Vector2(position.x, position.y);
 		}
 		public static void BeginGroup(Rect position, GUIStyle style) { BeginGroup(position); }
-		public static void EndGroup() { if (groups.Count > 0) origin = groups.Pop().offset; }
+		public static void EndGroup() { if (groups.Count > 0) { Clip c = groups.Pop(); origin = c.offset; visible = c.visible; } }
 
 		public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect)
 		{
@@ -262,21 +286,22 @@ namespace UnityEngine
 		// the scroll wheel, which this host never sends.
 		public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect, bool alwaysShowHorizontal, bool alwaysShowVertical)
 		{
-			groups.Push(new Clip { offset = origin });
+			groups.Push(new Clip { offset = origin, visible = visible });
+			visible = Cut(visible, ToScreen(position));
 			origin += new Vector2(position.x - scrollPosition.x, position.y - scrollPosition.y);
 			return scrollPosition;
 		}
 		public static void EndScrollView() { EndGroup(); }
 
-		public static void DrawTexture(Rect position, Texture image) { }
-		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) { }
-		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend) { }
-		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend, float imageAspect) { }
-		public static void Label(Rect position, string text) { }
-		public static void Label(Rect position, string text, GUIStyle style) { }
-		public static void Label(Rect position, Texture image) { }
-		public static void Label(Rect position, GUIContent content, GUIStyle style) { }
-		public static void Box(Rect position, string text) { }
+		public static void DrawTexture(Rect position, Texture image) { Draw(image, position); }
+		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) { Draw(image, position); }
+		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend) { Draw(image, position); }
+		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend, float imageAspect) { Draw(image, position); }
+		public static void Label(Rect position, string text) { Draw(text, position); }
+		public static void Label(Rect position, string text, GUIStyle style) { Draw(text, position); }
+		public static void Label(Rect position, Texture image) { Draw(image, position); }
+		public static void Label(Rect position, GUIContent content, GUIStyle style) { Draw(content.image != null ? (object)content.image : content.text, position); }
+		public static void Box(Rect position, string text) { Draw(text, position); }
 
 		static int NextId()
 		{
@@ -310,14 +335,14 @@ namespace UnityEngine
 		public static bool Toggle(Rect position, bool value, GUIContent content, GUIStyle style) { return Toggle(position, value, ""); }
 
 		public static int SelectionGrid(Rect position, int selected, string[] texts, int xCount) { return SelectionGrid(position, selected, texts, xCount, null); }
-		// Cells in rows of xCount across the rect; a click on a cell selects it.
+		// Cells in rows of xCount across the rect, one control as in Unity; a click on a cell selects it.
 		public static int SelectionGrid(Rect position, int selected, string[] texts, int xCount, GUIStyle style)
 		{
 			if (texts.Length == 0) return selected;
 			int rows = (texts.Length + xCount - 1) / xCount;
 			float w = position.width / xCount, h = position.height / rows;
-			for (int i = 0; i < texts.Length; i++)
-				if (Clicked(new Rect(position.x + (i % xCount) * w, position.y + (i / xCount) * h, w, h))) { selected = i; changed = true; }
+			Vector2 m = Mouse;
+			if (Clicked(position)) { selected = Math.Min(texts.Length - 1, (int)((m.y - position.y) / h) * xCount + (int)((m.x - position.x) / w)); changed = true; }
 			return selected;
 		}
 
@@ -365,11 +390,16 @@ namespace UnityEngine
 		}
 
 		public delegate void WindowFunction(int id);
-		// The window's contents are laid out inside its rect.
+		// The window's contents are laid out inside its rect, which is on the screen, not in the groups
+		// the window is called from.
 		public static Rect Window(int id, Rect clientRect, WindowFunction func, string text, GUIStyle style)
 		{
+			groups.Push(new Clip { offset = origin, visible = visible });
+			origin = Vector2.zero;
+			visible = Everywhere;
 			BeginGroup(clientRect);
 			func(id);
+			EndGroup();
 			EndGroup();
 			return clientRect;
 		}

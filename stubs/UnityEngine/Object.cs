@@ -128,13 +128,15 @@ namespace UnityEngine
 			foreach (Component c in components) if (type.IsInstanceOfType(c) && c) return c;
 			if (placeholder && (type == typeof(Animation) || type == typeof(ParticleEmitter))) return AddComponent(type);
 			if (placeholder && (type == typeof(Renderer) || type == typeof(MeshRenderer))) return AddComponent(typeof(MeshRenderer));
+			if (placeholder && (type == typeof(Collider) || type == typeof(BoxCollider))) return Physics.PlaceholderBox(this);
 			return null;
 		}
 		// By the exact class name.
 		public Component GetComponent(string type)
 		{
 			foreach (Component c in components) if (c.GetType().Name == type && c) return c;
-			return null;
+			Type t = typeof(Component).Assembly.GetType("UnityEngine." + type);
+			return placeholder && t != null ? GetComponent(t) : null;
 		}
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
 		public Component[] GetComponents(Type type) { return components.Where(c => type.IsInstanceOfType(c) && c).ToArray(); }

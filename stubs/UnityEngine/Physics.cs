@@ -1,5 +1,8 @@
 // Stand-in for Unity (UnityEngine): rigid bodies, colliders and the messages that their overlaps send,
 // written for this project. Bodies move on flat water: they never sink below the height they started at.
+// A blank placeholder (a prefab whose model is missing art) asked for its box collider gets a placeholder
+// box, and so does a body on a placeholder that has no collider at its first step, so that it still touches
+// what it meets; a body keeps one placeholder box.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -127,9 +130,16 @@ namespace UnityEngine
 
 		// One fixed step: forces, gravity and drag change the velocity, which moves the body; it floats
 		// at the height where it first moved.
+		internal static readonly Vector3 PlaceholderSize = new Vector3(2, 1, 4);
+
 		internal void Step(float dt)
 		{
-			if (waterLevel == null) waterLevel = transform.position.y;
+			if (waterLevel == null)
+			{
+				waterLevel = transform.position.y;
+				if (gameObject.placeholder && gameObject.GetComponentsInChildren<Collider>().Length == 0)
+					Physics.PlaceholderBox(gameObject);
+			}
 			if (nextRotation.HasValue) { transform.rotation = nextRotation.Value; nextRotation = null; }
 			if (nextPosition.HasValue) { transform.position = nextPosition.Value; nextPosition = null; }
 			if (isKinematic) { force = Vector3.zero; return; }
@@ -155,6 +165,20 @@ namespace UnityEngine
 		internal static void Add(Collider c) { colliders.Add(c); }
 		internal static void Remove(Collider c) { colliders.Remove(c); }
 		internal static void Reset() { colliders.Clear(); touching.Clear(); }
+
+		// A box of the placeholder size on a placeholder, made once per body: an earlier box of the same
+		// body on another of its objects moves here.
+		internal static BoxCollider PlaceholderBox(GameObject go)
+		{
+			BoxCollider box = go.AddComponent<BoxCollider>();
+			box.size = Rigidbody.PlaceholderSize;
+			Rigidbody body = box.attachedRigidbody;
+			if (body)
+				foreach (BoxCollider other in body.gameObject.GetComponentsInChildren<BoxCollider>(true))
+					if (other != box && other.gameObject.placeholder && other.size == Rigidbody.PlaceholderSize)
+						Engine.DestroyNow(other);
+			return box;
+		}
 
 		static bool Live(Collider c) { return c && c.enabled && c.gameObject.activeInHierarchy && !c.gameObject.isAsset; }
 
