@@ -23,7 +23,7 @@ public class AIControl : MonoBehaviour, IPlayerControl
 		}
 
 		aiplayer.SetNotify((IPlayerControl)this);
-		// Marks the lap as begun so the first line crossing counts.
+		// Marks the lap as begun, so the first line crossing adds no lap.
 		aiplayer.GetRaceInfo().SetBeginLap(true);
 	}
 	

@@ -333,9 +333,9 @@ public class RaceHandlerManager{
         if (player.GetRaceInfo().IsNewLap())
         {
             bool notifyFinish = false;
-            // Once the lap counter reaches the race's total, the next completed lap finishes the
-            // race instead of incrementing.
-            if (player.GetRaceInfo().GetCurLap() < race.GetTotalLap())
+            // The lap counter counts completed laps; the lap that would bring it to the race's
+            // total finishes the race instead.
+            if (player.GetRaceInfo().GetCurLap() + 1 < race.GetTotalLap())
                 player.SetRaceCurrentLap(player.GetRaceInfo().mCurLap + 1);
             else
             {
@@ -346,10 +346,11 @@ public class RaceHandlerManager{
                 player.SetRaceBestLapTime(player.GetRaceInfo().mCurLapTime);
             if (mNotify != null)
             {
-                // OnRaceFinish fires before OnRaceNewLap on the final lap, and both fire.
+                // The final lap only finishes; it starts no new lap.
                 if (notifyFinish)
                     mNotify.OnRaceFinish(player);
-                mNotify.OnRaceNewLap(player);
+                else
+                    mNotify.OnRaceNewLap(player);
             }
             player.SetRaceCurrentLapTime(0.0f);
             player.GetRaceInfo().SetNewLap(false);

@@ -6,6 +6,8 @@ public class ShadowPlayer : NPC {
     public ShadowPlayer(BoatName boatname, CharacterName charactername, StartPoint sp, int index):base() {
 		// Ghost models sit five entries after the real ones in both enums.
 		Init((BoatName)((int)boatname + 5), (CharacterName)((int)charactername + 5), sp, index);	
+		// No control component is attached to the ghost, so its lap begins here as PlayerControl does.
+		GetRaceInfo().SetBeginLap(true);
     }
 
 	public override void FixedUpdate(float deltaTime)
