@@ -161,8 +161,7 @@ public class Player : NPC {
 		// Auto drive always throttles forward; pulling back with the keyboard only eases it to
 		// 0.8.
 		if(AutoDrive){
-			if(mNotify!=null)	v=1;
-			else if(Input.GetAxis("Vertical")<0) v=0.8f; else v=1;
+			if((mNotify!=null ? mNotify.Vertical() : Input.GetAxis("Vertical"))<0) v=0.8f; else v=1;
 		}
 		else if(!bFish){
 			if(mNotify!=null)	v=mNotify.Vertical();

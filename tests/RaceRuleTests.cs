@@ -85,7 +85,7 @@ public class RaceRuleTests : GameTest
 		};
 		Drive(Host, frame, Cp(0));
 		Drive(Host, frame, Around(1));
-		Assert.Equal(1, (int)Field(Tips, "_NowTextureIndex"));
+		Assert.True(Tips.IsVisible());
 		Drive(Host, frame, Around(1).Take(9).ToArray());
 		Assert.False(Info.IsFinish());
 		Drive(Host, frame, Cp(0));

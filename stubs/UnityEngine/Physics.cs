@@ -215,7 +215,8 @@ namespace UnityEngine
 				return;
 			}
 			Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
-			Vector3 rel = (ra ? ra.velocity : Vector3.zero) - (rb ? rb.velocity : Vector3.zero);
+			// Each side sees the other's velocity relative to its own, and a normal from the other toward itself.
+			Vector3 rel = (rb ? rb.velocity : Vector3.zero) - (ra ? ra.velocity : Vector3.zero);
 			Vector3 point = (a.bounds.center + b.bounds.center) / 2;
 			Tell(a, "OnCollision" + phase, new Collision { collider = b, relativeVelocity = rel, contacts = new[] { new ContactPoint { point = point, normal = (a.bounds.center - b.bounds.center).normalized, thisCollider = a, otherCollider = b } } });
 			Tell(b, "OnCollision" + phase, new Collision { collider = a, relativeVelocity = -rel, contacts = new[] { new ContactPoint { point = point, normal = (b.bounds.center - a.bounds.center).normalized, thisCollider = b, otherCollider = a } } });
