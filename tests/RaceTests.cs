@@ -4,8 +4,6 @@ using Xunit;
 
 public class RaceTests : GameTest
 {
-	static NPC Host { get { return G.PlayerMgr.GetPlayer(0); } }
-
 	// From the main menu: Race, map 1, Start, until the countdown has started the race.
 	static void RaceOnMap1()
 	{
@@ -14,25 +12,6 @@ public class RaceTests : GameTest
 		Click("UipMapSelect", "mBtnStart");
 		for (int i = 0; i < 100 && Application.loadedLevel != 1; i++) Wait(0.1f);
 		for (int i = 0; i < 100 && !G.RhMgr.IsBeginRace(); i++) Wait(0.1f);
-	}
-
-	// Steers the host with the arrow keys toward the coming gates, taking the next one when near.
-	static void Drive(float seconds, System.Func<bool> until = null)
-	{
-		Level level = G.LevelMgr.GetCurrentLevel();
-		int target = level.GetCpData(Host.GetRaceInfo().mCurCheckPointID).GetNextPointId(0);
-		for (float t = 0; t < seconds && (until == null || !until()); t += 0.04f)
-		{
-			Vector3 head = Host.GetDirect(), aim = level.GetCpData(target).mPoint - Host.GetPosition();
-			if (aim.magnitude < 20) target = level.GetCpData(target).GetNextPointId(0);
-			float cross = head.x * aim.z - head.z * aim.x;
-			bool turn = Vector3.Angle(new Vector3(head.x, 0, head.z), aim) > 4;
-			Input.SetKey(KeyCode.LeftArrow, turn && cross > 0);
-			Input.SetKey(KeyCode.RightArrow, turn && cross <= 0);
-			Wait(0.04f);
-		}
-		Input.SetKey(KeyCode.LeftArrow, false);
-		Input.SetKey(KeyCode.RightArrow, false);
 	}
 
 	[Fact]
