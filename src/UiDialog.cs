@@ -70,7 +70,7 @@ public class UiDialog : UiPage
 		UiRenderState renderState = new UiRenderState();
 		
 		// Returns before any scaling starts, so no BeginScale is left without its EndScale.
-		if (G.UiMgr.IsSkipEventModal(this))
+		if (G.UiMgr.IsSkipEventModal(this, renderState))
 			return;
 		
 		if (mScale.IsVaild())

@@ -325,10 +325,13 @@ public class UiManager
         }
     }
 
-    public virtual bool IsSkipEventModal(UiPage page)
+    public virtual bool IsSkipEventModal(UiPage page, UiRenderState renderState)
     {
-        // Only the modal page added last receives input; it throws when the modal list is empty.
-        return (Event.current.type != EventType.Repaint) && mIsModal && (page != mModalPageList[mModalPageList.Count - 1]);
+        // Only the modal page added last receives input; a lower one still draws, as the back of
+        // the modal. It throws when the modal list is empty.
+        bool back = mIsModal && (page != mModalPageList[mModalPageList.Count - 1]);
+        renderState.mRenderBackModal = back;
+        return (Event.current.type != EventType.Repaint) && back;
     }
 
     public virtual void OpenModal(UiPage page)

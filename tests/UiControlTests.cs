@@ -17,6 +17,12 @@ public class UiControlTests : GameTest
 		public void OnChange(UiRadioButtonList list) { Log.Add("radio " + list.GetCurSelect()); }
 	}
 
+	public class ClickDialog : UiDialog
+	{
+		public int Clicks;
+		public override void OnButtonClick(UiButton button, int type) { Clicks++; }
+	}
+
 	class Warnings : IUiMinMapNotify
 	{
 		public readonly List<MapNode> Nodes = new List<MapNode>();
@@ -359,8 +365,11 @@ public class UiControlTests : GameTest
 		Start();
 		UiCheckBox back = new UiCheckBox(), lower = new UiCheckBox(), upper = new UiCheckBox();
 		foreach (UiCheckBox c in new[] { back, lower, upper }) c.SetRect(10, 10, 20, 20);
+		UiButton lowerButton = new UiButton();
+		lowerButton.SetRect(50, 10, 20, 20);
+		lowerButton.mNormalTexture = new Texture2D(20, 20);
 		AddPage<TestPage>("TestPage", 0, 0, back);
-		UiDialog first = AddPage<UiDialog>("First", 100, 100, lower);
+		ClickDialog first = AddPage<ClickDialog>("First", 100, 100, lower, lowerButton);
 		UiDialog second = AddPage<UiDialog>("Second", 300, 100, upper);
 		Wait(Engine.FrameStep);
 		first.ShowModal();
@@ -368,8 +377,12 @@ public class UiControlTests : GameTest
 		Press(20, 20);
 		Press(120, 120);
 		Press(320, 120);
+		Press(160, 120);
 		Assert.Equal(new[] { false, false, true }, new[] { back._isCheck, lower._isCheck, upper._isCheck });
+		Assert.Equal(0, first.Clicks);
 		second.Hide();
+		Press(160, 120);
+		Assert.Equal(1, first.Clicks);
 		Press(120, 120);
 		Assert.True(lower._isCheck);
 		first._dragHoldDialog = true;
