@@ -398,17 +398,17 @@ public class AIPlayer : NPC
 					{
 						// Steering is zeroed while the boat burns.
 						SetTurnFactor(0);
-						TempObject = GameObject.Find("Red Ship(Clone)/Scene Root/MODE/carmode/carbody/KaiXinTing");
+						TempObject = GameObject.Find("KaiXinTing(Clone)/Scene Root/MODE/carmode/carbody/KaiXinTing");
 					}
 					else if(mBoatName == BoatName.XIAOXIN_TING)
 					{
 						SetTurnFactor(0);
-						TempObject = GameObject.Find("Green Ship(Clone)/Scene Root/MODE/carmode/carbody/XiaoXinTing");
+						TempObject = GameObject.Find("XiaoXinTing(Clone)/Scene Root/MODE/carmode/carbody/XiaoXinTing");
 					}
 					else if(mBoatName == BoatName.CUXING_TING)
 					{
 						SetTurnFactor(0);
-						TempObject = GameObject.Find("Blue Ship(Clone)/Scene Root/MODE/carmode/carbody/CuXinShip");
+						TempObject = GameObject.Find("CuXinTing(Clone)/Scene Root/MODE/carmode/carbody/CuXinShip");
 					}
 					else if(mBoatName == BoatName.TIANXIN_TING)
 					{
@@ -418,7 +418,7 @@ public class AIPlayer : NPC
 					else if(mBoatName == BoatName.HUAXIN_TING)
 					{
 						SetTurnFactor(0);
-						TempObject = GameObject.Find("TianXinTing(Clone)/Scene Root/MODE/carmode/carbody/HuaXinTing");
+						TempObject = GameObject.Find("HuaXinTing(Clone)/Scene Root/MODE/carmode/carbody/HuaXinTing");
 					}
 					bEnterFire = true;
 					boat.BurnBoat(bEnterFire);

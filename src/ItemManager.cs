@@ -72,12 +72,17 @@ public class ItemManager{
 			//加载火墙配置文件
 			fireWallPoint = spr.Load(STATIONARY_ITEM_CONFIG_PATH_HQ + STATIONARY_ITEM_ITEM_PATH_HQ + lvl) as StationaryItemPoint[];
 			
-			// The trigger timers and flags are reset so a reload doesn't carry state over from the
-			// previous race.
+			// The trigger timers, flags and items are reset so a reload doesn't carry state over
+			// from the previous race.
 			bOpenNum = true;
 			mItemTimePass = 0;
 			isTriggerShuiLei = false;
 			isTriggerFireWall = false;
+			fireTime = 0;
+			shuiLeiTime = 0;
+			FireWallItem = null;
+			ShuiLeiItem = null;
+			JpyItem = null;
 
 			int i = 0;
 			if( mip!=null){
@@ -240,24 +245,23 @@ public class ItemManager{
 								fireTime = 0;
 							}
 						}
-						
-						// The timer runs once per frame for every item tagged "Bomb", not just
-						// once.
-						if( ((((((item).GetmItem()).tag)==("Bomb")))  && (this.isTriggerShuiLei==true)))
-						{
-							shuiLeiTime = ((float)(shuiLeiTime))+Time.deltaTime;
-							// Once triggered, the mine is shown again about every 8 seconds.
-							if( (shuiLeiTime > (8)))
-							{
-								if (ShuiLeiItem != null)
-								{
-									ShuiLeiItem.Show(true);
-								}
-								shuiLeiTime = 0;
-							}
-						}
 					}
 					item.Update(deltaTime);
+				}
+			
+				// The triggered mine's timer advances once per frame.
+				if( this.isTriggerShuiLei==true)
+				{
+					shuiLeiTime = ((float)(shuiLeiTime))+Time.deltaTime;
+					// Once triggered, the mine is shown again about every 8 seconds.
+					if( (shuiLeiTime > (8)))
+					{
+						if (ShuiLeiItem != null)
+						{
+							ShuiLeiItem.Show(true);
+						}
+						shuiLeiTime = 0;
+					}
 				}
 			
 			
@@ -288,9 +292,12 @@ public class ItemManager{
 					switch (itemType)
 					{
 						case 1:
-							isTriggerShuiLei=true;
-							ShuiLeiItem.SetRebornTime(-1);
-							ShuiLeiItem.Show(true);
+							if (ShuiLeiItem != null)
+							{
+								isTriggerShuiLei=true;
+								ShuiLeiItem.SetRebornTime(-1);
+								ShuiLeiItem.Show(true);
+							}
 							break;
 						case 2:
 							if (JpyItem != null)
@@ -299,9 +306,12 @@ public class ItemManager{
 							}
 							break;
 						case 3:
-							isTriggerFireWall=true;
-							FireWallItem.SetRebornTime(0f);
-							FireWallItem.Show(true);
+							if (FireWallItem != null)
+							{
+								isTriggerFireWall=true;
+								FireWallItem.SetRebornTime(0f);
+								FireWallItem.Show(true);
+							}
 							break;
 					}
 					uidlg.SetUserHead(Random.Range(0, 5),2);

@@ -87,9 +87,9 @@ public class MoveItem : Item
 			// to be of unit length for speed to mean units per second.
 			this.mTransform.position += (this.moveSpeed * this.moveDirection) * deltaTime;
 			Vector3 dirLefTime = (this.EndPos - this.mTransform.position);
-			// Squared distance below 1 means closer than one unit. A step longer than that per
-			// frame can pass the end point without ever resetting.
-			if (dirLefTime.sqrMagnitude < 1)
+			// Squared distance below 1 means closer than one unit; an end point left behind by a long
+			// step also resets the item.
+			if (dirLefTime.sqrMagnitude < 1 || Vector3.Dot(dirLefTime, this.moveDirection) < 0)
 			{
 				this.Reset();
 			}

@@ -66,9 +66,8 @@ public class MoveItemPointReader
 					continue;
 				}
 				line = line.Remove(0, (int)(tempPos + 1));
-				// The result of Trim is discarded. Convert.ToInt32 still accepts surrounding
-				// whitespace, so "FishPos = 3" gives 3.
-				line.Trim();
+				// Convert.ToInt32 rejects surrounding whitespace, so "FishPos = 3" is trimmed first.
+				line = line.Trim();
 				fishPosCount = System.Convert.ToInt32(line, 10);
 				break;
 			}
@@ -87,7 +86,7 @@ public class MoveItemPointReader
 			this.mCurReadString = this.mStringReader.ReadLine();
 			if (string.Empty == this.mCurReadString)
 			{
-				break;
+				continue;
 			}
 			int index = this.ReadInt();
 			// Lines must come in index order starting at 0. Any line whose index isn't the next
@@ -122,6 +121,7 @@ public class MoveItemPointReader
 		if ((-1) == tempPos)
 		{
 			this.mItemString = this.mCurReadString;
+			this.mCurReadString = string.Empty;
 		}
 		else if (0 == tempPos)
 		{
@@ -144,7 +144,7 @@ public class MoveItemPointReader
 			float tempFloat;
 			try
 			{
-				tempFloat = System.Convert.ToSingle(this.mItemString);
+				tempFloat = System.Convert.ToSingle(this.mItemString, System.Globalization.CultureInfo.InvariantCulture);
 			}
 			catch (Exception ex)
 			{
@@ -198,9 +198,9 @@ public class MoveItemPointReader
 			// convert floats
 			try
 			{
-				tempVec.x = System.Convert.ToSingle(strArray[0]);
-				tempVec.y = System.Convert.ToSingle(strArray[1]);
-				tempVec.z = System.Convert.ToSingle(strArray[2]);
+				tempVec.x = System.Convert.ToSingle(strArray[0], System.Globalization.CultureInfo.InvariantCulture);
+				tempVec.y = System.Convert.ToSingle(strArray[1], System.Globalization.CultureInfo.InvariantCulture);
+				tempVec.z = System.Convert.ToSingle(strArray[2], System.Globalization.CultureInfo.InvariantCulture);
 			}
 			catch (Exception ex)
 			{

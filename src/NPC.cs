@@ -117,7 +117,7 @@ public class NPC {
 		transform = boat.GetBoatTransform();
 		raceinfo = new RaceInfo();
 		mIndex = index;
-		mUiDlg = G.UiMgr.GetUiPageOnly("UipDialog") as UipDialog;
+		mUiDlg = G.UiMgr.GetUiPage("UipDialog") as UipDialog;
 		Transform transformBody = null;
 		if (boatname == BoatName.KAIXIN_TING)
 		{
@@ -654,17 +654,17 @@ public class NPC {
 												if (mBoatName == BoatName.KAIXIN_TING)
 												{
 													SetTurnFactor(3);
-													TempObject = GameObject.Find("Red Ship(Clone)/Scene Root/MODE/carmode/carbody/KaiXinTing");
+													TempObject = GameObject.Find("KaiXinTing(Clone)/Scene Root/MODE/carmode/carbody/KaiXinTing");
 												}
 												else if (mBoatName == BoatName.XIAOXIN_TING)
 												{
 													SetTurnFactor(5);
-													TempObject = GameObject.Find("Green Ship(Clone)/Scene Root/MODE/carmode/carbody/XiaoXinTing");
+													TempObject = GameObject.Find("XiaoXinTing(Clone)/Scene Root/MODE/carmode/carbody/XiaoXinTing");
 												}
 												else if (mBoatName == BoatName.CUXING_TING)
 												{
 													SetTurnFactor(5);
-													TempObject = GameObject.Find("Blue Ship(Clone)/Scene Root/MODE/carmode/carbody/CuXinShip");
+													TempObject = GameObject.Find("CuXinTing(Clone)/Scene Root/MODE/carmode/carbody/CuXinShip");
 												}
 												else if (mBoatName == BoatName.TIANXIN_TING)
 												{
@@ -677,13 +677,13 @@ public class NPC {
 													// Looks up the hull by a fixed scene path; if
 													// nothing matches, TempObject stays null and only
 													// the tinting is skipped.
-													TempObject = GameObject.Find("TianXinTing(Clone)/Scene Root/MODE/carmode/carbody/HuaXinTing");
+													TempObject = GameObject.Find("HuaXinTing(Clone)/Scene Root/MODE/carmode/carbody/HuaXinTing");
 												}
 												bEnterFire = true;
 												boat.BurnBoat(bEnterFire);
-												// Removing the sphere collider makes each fire wall
+												// Removing the box collider makes each fire wall
 												// trigger only once.
-												Object.Destroy(colliderInfo.GetComponent("SphereCollider"));
+												Object.Destroy(colliderInfo.GetComponent("BoxCollider"));
 											}
 										}
 									}

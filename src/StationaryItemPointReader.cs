@@ -62,9 +62,8 @@ public class StationaryItemPointReader
 					continue;
 				}
 				line = line.Remove(0, (int)(tempPos + 1));
-				// As in the moving reader, the Trim result is discarded and Convert tolerates the
-				// spaces.
-				line.Trim();
+				// As in the moving reader, the spaces are trimmed before Convert.
+				line = line.Trim();
 				bombPosCount = System.Convert.ToInt32(line, 10);
 				break;
 			}
@@ -79,9 +78,9 @@ public class StationaryItemPointReader
 		while (this.mStringReader.Peek() != -1)
 		{
 			this.mCurReadString = this.mStringReader.ReadLine();
-			if (null == this.mCurReadString)
+			if (string.Empty == this.mCurReadString)
 			{
-				break;
+				continue;
 			}
 			int index = this.ReadInt();
 			// Entries must be numbered 0,1,2 in order. Out-of-sequence lines are skipped.
@@ -106,6 +105,7 @@ public class StationaryItemPointReader
 		if ((-1) == tempPos)
 		{
 			this.mItemString = this.mCurReadString;
+			this.mCurReadString = string.Empty;
 		}
 		else if (0 == tempPos)
 		{
@@ -128,7 +128,7 @@ public class StationaryItemPointReader
 			float tempFloat;
 			try
 			{
-				tempFloat = System.Convert.ToSingle(this.mItemString);
+				tempFloat = System.Convert.ToSingle(this.mItemString, System.Globalization.CultureInfo.InvariantCulture);
 			}
 			catch (Exception ex)
 			{
@@ -183,9 +183,9 @@ public class StationaryItemPointReader
 		// convert floats
 		try
 		{
-			tempVec.x = System.Convert.ToSingle(strArray[0]);
-			tempVec.y = System.Convert.ToSingle(strArray[1]);
-			tempVec.z = System.Convert.ToSingle(strArray[2]);
+			tempVec.x = System.Convert.ToSingle(strArray[0], System.Globalization.CultureInfo.InvariantCulture);
+			tempVec.y = System.Convert.ToSingle(strArray[1], System.Globalization.CultureInfo.InvariantCulture);
+			tempVec.z = System.Convert.ToSingle(strArray[2], System.Globalization.CultureInfo.InvariantCulture);
 		}
 		catch (Exception ex)
 		{

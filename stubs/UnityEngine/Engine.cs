@@ -90,6 +90,10 @@ namespace UnityEngine
 				if (!b.gameObject.activeInHierarchy) continue;
 				if (on && !b.awoken) Wake(b);
 			}
+			// An animation set to play automatically starts its clip when its object becomes active.
+			if (on)
+				foreach (Animation a in go.GetComponentsInChildren<Animation>())
+					if (a.playAutomatically && a.enabled) a.Play();
 		}
 
 		internal static void EnabledChanged(Behaviour b)
