@@ -42,8 +42,6 @@ public class TimeBomb{
 			mBehaviour = mGameObject.GetComponent<TimeBombBehaviour>();
 			if(mBehaviour == null)
 				mBehaviour = mGameObject.AddComponent<TimeBombBehaviour>();
-			// The behaviour hears a boat touching the bomb only through a trigger.
-			mGameObject.collider.isTrigger = true;
 			mBehaviour.Initialize(this);
 		}
 	}

@@ -29,7 +29,7 @@ public class UipScreenButton : UiPage, IUiMinMapNotify {
 	
 	private float dist;
 	private bool bHide = false;
-	private int tempRank;
+	private int tempRank = -1;
 	
 	//create control here
 	protected override void CreateChild ()

@@ -116,13 +116,15 @@ public class RaceTests : GameTest
 	public void HudShowsTheRaceAndWrongWayResetsToTheLastGate()
 	{
 		RaceOnMap1();
+		Wait(0.1f);
+		Assert.Equal(1, Host.GetRaceInfo().GetCurLapRank());
 		Drive(10);
 		UipScreenButton hud = Page<UipScreenButton>();
 		Assert.True(hud.IsVisible());
 		Assert.Equal((int)(Host.GetNowSpeed() * 12), (int)(uint)Field(hud.mSpeed.mSpeed, "_curValue"));
 		Assert.Equal((uint)1, (uint)Field(hud.mLap._curRound, "_curValue"));
 		Assert.Equal((uint)2, (uint)Field(hud.mLap._totalRound, "_curValue"));
-		Assert.InRange(Host.GetRaceInfo().GetCurLapRank(), 1, 5);
+		Assert.Equal((int)Field(hud.mRank, "mCurRank"), Host.GetRaceInfo().GetCurLapRank());
 		Vector3 normal = G.LevelMgr.GetCurrentLevel().GetCpData(Host.GetRaceInfo().mCurCheckPointID).GetNormal();
 		Input.SetKey(KeyCode.LeftArrow, true);
 		for (int i = 0; i < 100 && Vector3.Dot(Host.GetDirect(), normal) > -0.9f; i++) Wait(0.02f);

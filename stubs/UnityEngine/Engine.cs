@@ -232,6 +232,7 @@ namespace UnityEngine
 				{
 					m.started = true;
 					Send(m, "Start");
+					Physics.Started(m);
 				}
 			}
 			fixedAccumulator += FrameStep * Time.timeScale;

@@ -2,7 +2,8 @@
 // written for this project. Bodies move on flat water: they never sink below the height they started at.
 // A blank placeholder (a prefab whose model is missing art) asked for its box collider gets a placeholder
 // box, and so does a body on a placeholder that has no collider at its first step, so that it still touches
-// what it meets; a body keeps one placeholder box.
+// what it meets; a body keeps one placeholder box. A placeholder without a body whose script listens for
+// trigger messages gets a placeholder trigger box when the script starts.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -166,14 +167,22 @@ namespace UnityEngine
 		internal static void Remove(Collider c) { colliders.Remove(c); }
 		internal static void Reset() { colliders.Clear(); touching.Clear(); }
 
+		internal static void Started(MonoBehaviour m)
+		{
+			GameObject go = m.gameObject;
+			if (!go.placeholder || go.components.Any(c => c is Collider || c is Rigidbody)) return;
+			if (Engine.Has(m, "OnTriggerEnter", 1) || Engine.Has(m, "OnTriggerStay", 1)) PlaceholderBox(go, true);
+		}
+
 		// A box of the placeholder size on a placeholder, made once per body: an earlier box of the same
 		// body on another of its objects moves here.
-		internal static BoxCollider PlaceholderBox(GameObject go)
+		internal static BoxCollider PlaceholderBox(GameObject go, bool trigger = false)
 		{
 			BoxCollider box = go.AddComponent<BoxCollider>();
 			box.size = Rigidbody.PlaceholderSize;
+			box.isTrigger = trigger;
 			Rigidbody body = box.attachedRigidbody;
-			if (body)
+			if (body && !trigger)
 				foreach (BoxCollider other in body.gameObject.GetComponentsInChildren<BoxCollider>(true))
 					if (other != box && other.gameObject.placeholder && other.size == Rigidbody.PlaceholderSize)
 						Engine.DestroyNow(other);
