@@ -34,11 +34,6 @@ namespace UnityScript.Lang
 		public Array(params object[] values) { items.AddRange(values); }
 		public object this[int index] { get { return items[index]; } set { items[index] = value; } }
 		public int Count { get { return items.Count; } }
-		public int length { get { return items.Count; } }
-		public void Add(object value) { items.Add(value); }
-		public void Push(object value) { items.Add(value); }
-		public void Clear() { items.Clear(); }
-		public void RemoveAt(int index) { items.RemoveAt(index); }
 		public IEnumerator GetEnumerator() { return items.GetEnumerator(); }
 	}
 

@@ -63,7 +63,6 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		public Color color = Color.white;
-		public Texture mainTexture;
 	}
 
 	public class Renderer : Component
@@ -71,8 +70,6 @@ namespace UnityEngine
 		public bool enabled = true;
 		Material mat;
 		public Material material { get { return mat ?? (mat = new Material()); } set { mat = value; } }
-		public Material sharedMaterial { get { return material; } set { material = value; } }
-		public Material[] materials { get { return new[] { material }; } set { if (value.Length > 0) mat = value[0]; } }
 	}
 	public class MeshRenderer : Renderer { }
 	public class SkinnedMeshRenderer : Renderer { }
@@ -81,8 +78,6 @@ namespace UnityEngine
 	{
 		public bool emit = true;
 		public bool enabled = true;
-		public void Emit() { }
-		public void ClearParticles() { }
 	}
 
 	public class AudioClip : Object
@@ -111,7 +106,6 @@ namespace UnityEngine
 		public void Play() { playing = true; startTime = Time.time; }
 		public void Stop() { playing = false; }
 		public void Pause() { playing = false; }
-		public void PlayOneShot(AudioClip c) { }
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
 	}
 

@@ -176,13 +176,6 @@ namespace UnityEngine
 			return co;
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner) { coroutines.RemoveAll(r => r.owner == owner); }
-
-		internal static void Invoke(MonoBehaviour owner, string method, float time)
-		{
-			coroutines.Add(new Coroutine { owner = owner, routine = InvokeLater(owner, method), waitingOn = Time.time + time });
-		}
-		static IEnumerator InvokeLater(MonoBehaviour owner, string method) { Send(owner, method); yield break; }
 
 		// Runs a coroutine to its next yield and notes what it waits on.
 		static void Step(Coroutine co)
@@ -283,7 +276,7 @@ namespace UnityEngine
 		}
 
 		// Copies an object with its children and components; references inside the copied tree point at the copies.
-		internal static Object Clone(Object original, object unused)
+		internal static Object Clone(Object original)
 		{
 			GameObject src = original as GameObject ?? ((Component)original).gameObject;
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();

@@ -23,7 +23,6 @@ namespace UnityEngine
 		public Vector2 position { get; set; }
 		public Vector2 deltaPosition { get; set; }
 		public float deltaTime { get; set; }
-		public int tapCount { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 
@@ -61,10 +60,7 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int b) { return buttons[b] && !lastButtons[b]; }
 		public static bool GetMouseButtonUp(int b) { return !buttons[b] && lastButtons[b]; }
 		public static bool GetKey(KeyCode k) { return keys.Contains(k); }
-		public static bool GetKeyDown(KeyCode k) { return keys.Contains(k) && !lastKeys.Contains(k); }
-		public static bool GetKeyUp(KeyCode k) { return !keys.Contains(k) && lastKeys.Contains(k); }
 		public static bool GetKey(string name) { return GetKey(KeyFromName(name)); }
-		public static bool GetKeyDown(string name) { return GetKeyDown(KeyFromName(name)); }
 		static KeyCode KeyFromName(string name)
 		{
 			switch (name)
@@ -86,7 +82,6 @@ namespace UnityEngine
 			if (axis == "Vertical") return (GetKey(KeyCode.UpArrow) ? 1 : 0) - (GetKey(KeyCode.DownArrow) ? 1 : 0);
 			throw new ArgumentException("Input Axis " + axis + " is not setup.");
 		}
-		public static float GetAxisRaw(string axis) { return GetAxis(axis); }
 		public static Touch[] touches { get { return touchList.ToArray(); } }
 		public static int touchCount { get { return touchList.Length; } }
 		public static Touch GetTouch(int i) { return touchList[i]; }
@@ -122,35 +117,17 @@ namespace UnityEngine
 		public Vector2 delta;
 		public KeyCode keyCode;
 		public char character;
-		public int button;
-		public int clickCount = 1;
 		public Event(EventType type, Vector2 guiPosition, Vector2 delta) { this.type = type; screenGui = guiPosition; this.delta = delta; }
 		public static Event current { get; set; }
 		// In the coordinates of the current GUI group and matrix.
 		public Vector2 mousePosition { get { return GUI.ToLocal(screenGui); } }
 		public bool isKey { get { return type == EventType.KeyDown || type == EventType.KeyUp; } }
-		public bool isMouse { get { return type == EventType.MouseDown || type == EventType.MouseUp || type == EventType.MouseDrag; } }
 		public void Use() { type = EventType.Used; }
 	}
 
 	public enum ScaleMode { StretchToFill = 0, ScaleAndCrop = 1, ScaleToFit = 2 }
 	public enum TextAnchor { UpperLeft = 0, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 	public enum FontStyle { Normal = 0, Bold = 1, Italic = 2, BoldAndItalic = 3 }
-	public enum ImagePosition { ImageLeft = 0, ImageAbove = 1, ImageOnly = 2, TextOnly = 3 }
-
-	public class Font : Object { }
-
-	public class GUIContent
-	{
-		public string text = "";
-		public Texture image;
-		public string tooltip = "";
-		public GUIContent() { }
-		public GUIContent(string text) { this.text = text; }
-		public GUIContent(Texture image) { this.image = image; }
-		public GUIContent(string text, Texture image) { this.text = text; this.image = image; }
-		public static GUIContent none { get { return new GUIContent(); } }
-	}
 
 	public class GUIStyleState
 	{
@@ -158,58 +135,26 @@ namespace UnityEngine
 		public Color textColor = Color.black;
 	}
 
-	public class RectOffset
-	{
-		public int left, right, top, bottom;
-		public RectOffset() { }
-		public RectOffset(int left, int right, int top, int bottom) { this.left = left; this.right = right; this.top = top; this.bottom = bottom; }
-	}
-
 	[Serializable]
 	public class GUIStyle
 	{
 		public string name = "";
-		public GUIStyleState normal = new GUIStyleState(), hover = new GUIStyleState(), active = new GUIStyleState(), focused = new GUIStyleState();
-		public GUIStyleState onNormal = new GUIStyleState(), onHover = new GUIStyleState(), onActive = new GUIStyleState(), onFocused = new GUIStyleState();
-		public RectOffset border = new RectOffset(), margin = new RectOffset(), padding = new RectOffset(), overflow = new RectOffset();
-		public Font font;
+		public GUIStyleState normal = new GUIStyleState(), hover = new GUIStyleState(), active = new GUIStyleState(), onNormal = new GUIStyleState();
 		public int fontSize;
 		public FontStyle fontStyle;
 		public TextAnchor alignment;
-		public bool wordWrap, richText, stretchWidth, stretchHeight;
-		public ImagePosition imagePosition;
 		public float fixedWidth, fixedHeight;
-		public Vector2 contentOffset;
-		public GUIStyle() { }
-		public GUIStyle(GUIStyle other)
-		{
-			if (other == null) return;
-			foreach (var f in typeof(GUIStyle).GetFields()) f.SetValue(this, f.GetValue(other));
-		}
-		public static GUIStyle none { get { return new GUIStyle(); } }
-		public static implicit operator GUIStyle(string name) { return GUI.skin.GetStyle(name); }
 	}
 
 	public class GUISkin : Object
 	{
-		public Font font;
-		public GUIStyle box = new GUIStyle(), label = new GUIStyle(), textField = new GUIStyle(), textArea = new GUIStyle();
-		public GUIStyle button = new GUIStyle(), toggle = new GUIStyle(), window = new GUIStyle();
-		public GUIStyle horizontalSlider = new GUIStyle(), horizontalSliderThumb = new GUIStyle();
-		public GUIStyle verticalSlider = new GUIStyle(), verticalSliderThumb = new GUIStyle();
+		public GUIStyle toggle = new GUIStyle();
 		public GUIStyle horizontalScrollbar = new GUIStyle { fixedHeight = 15 }, verticalScrollbar = new GUIStyle { fixedWidth = 15 };
-		public GUIStyle scrollView = new GUIStyle();
-		public GUIStyle[] customStyles = new GUIStyle[0];
-		public GUIStyle GetStyle(string name)
-		{
-			GUIStyle s = customStyles.FirstOrDefault(c => c != null && c.name == name);
-			return s ?? new GUIStyle { name = name };
-		}
 	}
 
 	public static class GUI
 	{
-		struct Clip { public Vector2 offset; public Vector2 scroll; public Rect visible; }
+		struct Clip { public Vector2 offset; public Rect visible; }
 		static readonly Stack<Clip> groups = new Stack<Clip>();
 		static Vector2 origin;
 		static Rect visible = Everywhere;
@@ -221,7 +166,6 @@ namespace UnityEngine
 		public static Color color = Color.white, backgroundColor = Color.white, contentColor = Color.white;
 		public static Matrix4x4 matrix = Matrix4x4.identity;
 		public static int depth;
-		public static bool enabled = true, changed;
 		static GUISkin currentSkin;
 		public static GUISkin skin { get { return currentSkin ?? (currentSkin = new GUISkin()); } set { currentSkin = value; } }
 
@@ -253,7 +197,6 @@ namespace UnityEngine
 			color = backgroundColor = contentColor = Color.white;
 			matrix = Matrix4x4.identity;
 			depth = 0;
-			enabled = true;
 			controlId = 0;
 			nextName = null;
 			if (Event.current == null) { hotControl = 0; keyboardControl = 0; controlNames.Clear(); }
@@ -300,7 +243,6 @@ namespace UnityEngine
 		public static void Label(Rect position, string text) { Draw(text, position); }
 		public static void Label(Rect position, string text, GUIStyle style) { Draw(text, position); }
 		public static void Label(Rect position, Texture image) { Draw(image, position); }
-		public static void Label(Rect position, GUIContent content, GUIStyle style) { Draw(content.image != null ? (object)content.image : content.text, position); }
 		public static void Box(Rect position, string text) { Draw(text, position); }
 
 		static int NextId()
@@ -315,7 +257,7 @@ namespace UnityEngine
 		{
 			int id = NextId();
 			bool inside = position.Contains(Mouse);
-			if (Type == EventType.MouseDown && inside && enabled) { hotControl = id; keyboardControl = id; Event.current.Use(); }
+			if (Type == EventType.MouseDown && inside) { hotControl = id; keyboardControl = id; Event.current.Use(); }
 			else if (Type == EventType.MouseUp && hotControl == id)
 			{
 				hotControl = 0;
@@ -328,11 +270,9 @@ namespace UnityEngine
 		public static bool Button(Rect position, string text) { return Clicked(position); }
 		public static bool Button(Rect position, string text, GUIStyle style) { return Clicked(position); }
 		public static bool Button(Rect position, Texture image) { return Clicked(position); }
-		public static bool Button(Rect position, GUIContent content, GUIStyle style) { return Clicked(position); }
 
 		public static bool Toggle(Rect position, bool value, string text) { return Clicked(position) ? !value : value; }
 		public static bool Toggle(Rect position, bool value, string text, GUIStyle style) { return Toggle(position, value, text); }
-		public static bool Toggle(Rect position, bool value, GUIContent content, GUIStyle style) { return Toggle(position, value, ""); }
 
 		public static int SelectionGrid(Rect position, int selected, string[] texts, int xCount) { return SelectionGrid(position, selected, texts, xCount, null); }
 		// Cells in rows of xCount across the rect, one control as in Unity; a click on a cell selects it.
@@ -342,7 +282,7 @@ namespace UnityEngine
 			int rows = (texts.Length + xCount - 1) / xCount;
 			float w = position.width / xCount, h = position.height / rows;
 			Vector2 m = Mouse;
-			if (Clicked(position)) { selected = Math.Min(texts.Length - 1, (int)((m.y - position.y) / h) * xCount + (int)((m.x - position.x) / w)); changed = true; }
+			if (Clicked(position)) { selected = Math.Min(texts.Length - 1, (int)((m.y - position.y) / h) * xCount + (int)((m.x - position.x) / w)); }
 			return selected;
 		}
 
@@ -359,7 +299,6 @@ namespace UnityEngine
 			else if (ch >= ' ' && (maxLength < 0 || text.Length < maxLength)) text += ch;
 			else return text;
 			Event.current.Use();
-			changed = true;
 			return text;
 		}
 		public static string PasswordField(Rect position, string password, char maskChar, int maxLength, GUIStyle style)
@@ -376,7 +315,6 @@ namespace UnityEngine
 			{
 				float t = horizontal ? (m.x - position.x) / position.width : (m.y - position.y) / position.height;
 				value = start + Mathf.Clamp01(t) * (end - start);
-				changed = true;
 				Event.current.Use();
 			}
 			if (hotControl == id && Type == EventType.MouseUp) hotControl = 0;

@@ -61,11 +61,6 @@ namespace UnityEngine
 		}
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
 		public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
-		public static Vector3 Project(Vector3 v, Vector3 n)
-		{
-			float s = Dot(n, n);
-			return s < 1e-10f ? zero : n * (Dot(v, n) / s);
-		}
 		// Turns current toward target by at most maxRadians and changes its length by at most maxMagnitude.
 		public static Vector3 RotateTowards(Vector3 current, Vector3 target, float maxRadians, float maxMagnitude)
 		{
@@ -335,7 +330,6 @@ namespace UnityEngine
 		public static Color white { get { return new Color(1, 1, 1, 1); } }
 		public static Color black { get { return new Color(0, 0, 0, 1); } }
 		public static Color clear { get { return new Color(0, 0, 0, 0); } }
-		public static Color red { get { return new Color(1, 0, 0, 1); } }
 		public static Color operator *(Color c, float d) { return new Color(c.r * d, c.g * d, c.b * d, c.a * d); }
 		public static bool operator ==(Color x, Color y) { return x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a; }
 		public static bool operator !=(Color x, Color y) { return !(x == y); }
@@ -349,7 +343,6 @@ namespace UnityEngine
 		public const float PI = (float)Math.PI;
 		public const float Deg2Rad = PI / 180f;
 		public const float Rad2Deg = 180f / PI;
-		public const float Infinity = float.PositiveInfinity;
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static int Abs(int i) { return Math.Abs(i); }
 		public static float Sin(float f) { return (float)Math.Sin(f); }
@@ -357,10 +350,8 @@ namespace UnityEngine
 		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
 		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
 		public static float Floor(float f) { return (float)Math.Floor(f); }
-		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
 		// Halves round to even, as Unity's Round does.
 		public static float Round(float f) { return (float)Math.Round(f); }
-		public static int RoundToInt(float f) { return (int)Math.Round(f); }
 		public static float Sign(float f) { return f >= 0 ? 1 : -1; }
 		public static float Min(float a, float b) { return a < b ? a : b; }
 		public static int Min(int a, int b) { return a < b ? a : b; }
@@ -398,10 +389,6 @@ namespace UnityEngine
 			}
 			return output;
 		}
-		public static float SmoothDampAngle(float current, float target, ref float velocity, float smoothTime)
-		{
-			return SmoothDampAngle(current, target, ref velocity, smoothTime, Infinity);
-		}
 		public static float SmoothDampAngle(float current, float target, ref float velocity, float smoothTime, float maxSpeed)
 		{
 			target = current + DeltaAngle(current, target);
@@ -411,10 +398,8 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		static System.Random rng = new System.Random(1);
-		// A fixed seed, so that a run repeats exactly; the host may reseed.
-		public static void InitState(int seed) { rng = new System.Random(seed); }
-		public static float value { get { return (float)rng.NextDouble(); } }
+		// A fixed seed, so that a run repeats exactly.
+		static readonly System.Random rng = new System.Random(1);
 		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
 		// The int form leaves max out, as Unity's does.
 		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }

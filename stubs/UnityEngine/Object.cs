@@ -34,24 +34,22 @@ namespace UnityEngine
 		// Destroyed at the end of the frame, or once t seconds of game time have passed.
 		public static void Destroy(Object obj) { Destroy(obj, 0); }
 		public static void Destroy(Object obj, float t) { if (obj) Engine.QueueDestroy(obj, t); }
-		public static void DestroyImmediate(Object obj) { if (obj) Engine.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object obj)
 		{
 			GameObject go = obj as GameObject ?? (obj is Component ? ((Component)obj).gameObject : null);
 			if (go) go.transform.root.gameObject.keepOnLoad = true;
 		}
 
-		public static Object Instantiate(Object original) { return Engine.Clone(original, null); }
+		public static Object Instantiate(Object original) { return Engine.Clone(original); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			Object o = Engine.Clone(original, null);
+			Object o = Engine.Clone(original);
 			Transform t = o is GameObject ? ((GameObject)o).transform : ((Component)o).transform;
 			t.position = position;
 			t.rotation = rotation;
 			return o;
 		}
 
-		public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
 		public static Object[] FindObjectsOfType(Type type)
 		{
 			return Engine.SceneObjects().SelectMany(g => g.components).Where(c => type.IsInstanceOfType(c) && c).ToArray();
@@ -95,7 +93,7 @@ namespace UnityEngine
 		public bool CompareTag(string t) { return tagName == t; }
 
 		// True when this object and all its parents are active.
-		public bool activeInHierarchy
+		internal bool activeInHierarchy
 		{
 			get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
 		}
@@ -104,7 +102,7 @@ namespace UnityEngine
 			get { return activeInHierarchy; }
 			set { SetActive(value); }
 		}
-		public void SetActive(bool value)
+		internal void SetActive(bool value)
 		{
 			if (activeSelf == value) return;
 			activeSelf = value;
@@ -141,8 +139,6 @@ namespace UnityEngine
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
 		public Component[] GetComponents(Type type) { return components.Where(c => type.IsInstanceOfType(c) && c).ToArray(); }
 		public T[] GetComponents<T>() where T : Component { return GetComponents(typeof(T)).Cast<T>().ToArray(); }
-		public Component GetComponentInChildren(Type type) { return GetComponentsInChildren(type).FirstOrDefault(); }
-		public T GetComponentInChildren<T>() where T : Component { return (T)GetComponentInChildren(typeof(T)); }
 		public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
 		{
@@ -170,8 +166,6 @@ namespace UnityEngine
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
 
-		public void SendMessage(string method) { foreach (Component c in components.ToArray()) Engine.Send(c, method); }
-		public void SendMessage(string method, object value) { foreach (Component c in components.ToArray()) Engine.Send(c, method, value); }
 
 		// A root name, or a path "A/b/c" from a root ("/A/b" must start at a root).
 		public static GameObject Find(string name)
@@ -189,12 +183,6 @@ namespace UnityEngine
 				foreach (GameObject g in Engine.SceneObjects())
 					if (g.name == name && g.activeInHierarchy) return g;
 			return null;
-		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-		public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			return Engine.SceneObjects().Where(g => g.tagName == tag && g.activeInHierarchy).ToArray();
 		}
 	}
 
@@ -218,12 +206,9 @@ namespace UnityEngine
 		public T GetComponent<T>() where T : Component { return owner.GetComponent<T>(); }
 		public Component[] GetComponents(Type type) { return owner.GetComponents(type); }
 		public T[] GetComponents<T>() where T : Component { return owner.GetComponents<T>(); }
-		public Component GetComponentInChildren(Type type) { return owner.GetComponentInChildren(type); }
-		public T GetComponentInChildren<T>() where T : Component { return owner.GetComponentInChildren<T>(); }
 		public Component[] GetComponentsInChildren(Type type) { return owner.GetComponentsInChildren(type); }
 		public T[] GetComponentsInChildren<T>() where T : Component { return owner.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return owner.GetComponentsInChildren<T>(includeInactive); }
-		public void SendMessage(string method) { owner.SendMessage(method); }
 	}
 
 	public class Behaviour : Component
@@ -255,9 +240,6 @@ namespace UnityEngine
 		internal bool awoken, started;
 		public bool useGUILayout = true;
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
-		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
-		public void Invoke(string method, float time) { Engine.Invoke(this, method, time); }
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class Transform : Component, IEnumerable
@@ -271,7 +253,6 @@ namespace UnityEngine
 		public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
 		public Quaternion localRotation { get { return localRot; } set { localRot = value; } }
 		public Vector3 localScale { get { return localScl; } set { localScl = value; } }
-		public Vector3 localEulerAngles { get { return localRot.eulerAngles; } set { localRot = Quaternion.Euler(value); } }
 		public Vector3 lossyScale { get { return parentT == null ? localScl : Vector3.Scale(parentT.lossyScale, localScl); } }
 
 		public Vector3 position
@@ -296,7 +277,6 @@ namespace UnityEngine
 			return new Vector3(s.x == 0 ? 0 : l.x / s.x, s.y == 0 ? 0 : l.y / s.y, s.z == 0 ? 0 : l.z / s.z);
 		}
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
 		// Setting the parent keeps the world position and rotation, as Unity does.
 		public Transform parent
@@ -315,7 +295,6 @@ namespace UnityEngine
 		}
 		public Transform root { get { return parentT == null ? this : parentT.root; } }
 		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int i) { return children[i]; }
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
 		// A child by name or by path "a/b/c". On a blank placeholder the missing children are made as
@@ -340,9 +319,7 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform FindChild(string name) { return Find(name); }
 
-		public void Translate(Vector3 d) { position += rotation * d; }
 		public void Rotate(Vector3 euler) { localRot = localRot * Quaternion.Euler(euler); }
 		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 		public void Rotate(Vector3 axis, float angle) { localRot = localRot * Quaternion.AngleAxis(angle, axis); }

@@ -28,7 +28,6 @@ namespace UnityEngine
 	public struct ContactPoint
 	{
 		public Vector3 point, normal;
-		public Collider thisCollider, otherCollider;
 	}
 
 	public class Collision
@@ -36,9 +35,6 @@ namespace UnityEngine
 		public Collider collider;
 		public Vector3 relativeVelocity;
 		public ContactPoint[] contacts;
-		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 	}
 
 	public class Collider : Component
@@ -86,27 +82,15 @@ namespace UnityEngine
 		internal override Vector3 LocalSize { get { return Vector3.one * radius * 2; } }
 	}
 
-	public class CapsuleCollider : Collider
-	{
-		public Vector3 center = Vector3.zero;
-		public float radius = 0.5f, height = 2;
-		internal override Vector3 LocalCenter { get { return center; } }
-		internal override Vector3 LocalSize { get { return new Vector3(radius * 2, height, radius * 2); } }
-	}
-
-	public class MeshCollider : Collider
-	{
-		public bool convex;
-	}
+	public class MeshCollider : Collider { }
 
 	public class Rigidbody : Component
 	{
-		public Vector3 velocity = Vector3.zero, angularVelocity = Vector3.zero;
-		public float mass = 1, drag, angularDrag = 0.05f;
-		public bool useGravity = true, isKinematic, freezeRotation;
+		public Vector3 velocity = Vector3.zero;
+		public float mass = 1, drag;
+		public bool useGravity = true;
 		internal Vector3 force;
 		internal Quaternion? nextRotation;
-		internal Vector3? nextPosition;
 		internal float? waterLevel;
 
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
@@ -122,12 +106,7 @@ namespace UnityEngine
 				case ForceMode.VelocityChange: velocity += f; break;
 			}
 		}
-		public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z)); }
-		public void AddRelativeForce(Vector3 f) { AddForce(transform.TransformDirection(f)); }
 		public void MoveRotation(Quaternion rot) { nextRotation = rot; }
-		public void MovePosition(Vector3 pos) { nextPosition = pos; }
-		public void Sleep() { velocity = Vector3.zero; }
-		public void WakeUp() { }
 
 		// One fixed step: forces, gravity and drag change the velocity, which moves the body; it floats
 		// at the height where it first moved.
@@ -142,8 +121,6 @@ namespace UnityEngine
 					Physics.PlaceholderBox(gameObject);
 			}
 			if (nextRotation.HasValue) { transform.rotation = nextRotation.Value; nextRotation = null; }
-			if (nextPosition.HasValue) { transform.position = nextPosition.Value; nextPosition = null; }
-			if (isKinematic) { force = Vector3.zero; return; }
 			velocity += force * dt;
 			if (useGravity) velocity += Physics.gravity * dt;
 			force = Vector3.zero;
@@ -227,8 +204,8 @@ namespace UnityEngine
 			// Each side sees the other's velocity relative to its own, and a normal from the other toward itself.
 			Vector3 rel = (rb ? rb.velocity : Vector3.zero) - (ra ? ra.velocity : Vector3.zero);
 			Vector3 point = (a.bounds.center + b.bounds.center) / 2;
-			Tell(a, "OnCollision" + phase, new Collision { collider = b, relativeVelocity = rel, contacts = new[] { new ContactPoint { point = point, normal = (a.bounds.center - b.bounds.center).normalized, thisCollider = a, otherCollider = b } } });
-			Tell(b, "OnCollision" + phase, new Collision { collider = a, relativeVelocity = -rel, contacts = new[] { new ContactPoint { point = point, normal = (b.bounds.center - a.bounds.center).normalized, thisCollider = b, otherCollider = a } } });
+			Tell(a, "OnCollision" + phase, new Collision { collider = b, relativeVelocity = rel, contacts = new[] { new ContactPoint { point = point, normal = (a.bounds.center - b.bounds.center).normalized } } });
+			Tell(b, "OnCollision" + phase, new Collision { collider = a, relativeVelocity = -rel, contacts = new[] { new ContactPoint { point = point, normal = (b.bounds.center - a.bounds.center).normalized } } });
 		}
 
 		// To the collider's object, and to its body's object when that is another.

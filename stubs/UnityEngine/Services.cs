@@ -57,7 +57,6 @@ namespace UnityEngine
 		public static string persistentDataPath { get { return dataPath; } }
 		// The old scene is cleared and the new one built at the end of this frame.
 		public static void LoadLevel(int index) { Engine.pendingLevel = index; }
-		public static void Quit() { }
 	}
 
 	public static class Screen
@@ -104,12 +103,8 @@ namespace UnityEngine
 		public static IEnumerable<KeyValuePair<string, string>> All() { return Values.OrderBy(p => p.Key, StringComparer.Ordinal); }
 		public static void Save() { File.WriteAllLines(FilePath, All().Select(p => p.Key + "\t" + p.Value)); }
 		static void Set(string key, string value) { Values[key] = value; Save(); }
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-		public static void DeleteAll() { Values.Clear(); Save(); }
 		public static void SetInt(string key, int value) { Set(key, value.ToString(CultureInfo.InvariantCulture)); }
 		public static void SetFloat(string key, float value) { Set(key, value.ToString("R", CultureInfo.InvariantCulture)); }
-		public static void SetString(string key, string value) { Set(key, value); }
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue)
 		{
@@ -122,8 +117,6 @@ namespace UnityEngine
 			string s; float v;
 			return Values.TryGetValue(key, out s) && float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out v) ? v : defaultValue;
 		}
-		public static string GetString(string key) { return GetString(key, ""); }
-		public static string GetString(string key, string defaultValue) { string s; return Values.TryGetValue(key, out s) ? s : defaultValue; }
 	}
 
 	public class TextAsset : Object
@@ -131,7 +124,6 @@ namespace UnityEngine
 		readonly string content;
 		internal TextAsset(string text) { content = text; }
 		public string text { get { return content; } }
-		public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(content); } }
 	}
 
 	// Text assets are read from Resources/<path>.txt; any other asset is a blank placeholder (missing art).
