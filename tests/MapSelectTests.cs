@@ -6,8 +6,6 @@ using Xunit;
 
 public class MapSelectTests : GameTest
 {
-	static string Texture(UiBox box) { return ((Texture2D)Field(box, "_texture")).name; }
-
 	void ToMapSelect()
 	{
 		ToMainMenu();

@@ -3,8 +3,6 @@ using Xunit;
 
 public class MenuTests : GameTest
 {
-	static string Texture(UiBox box) { return ((Texture2D)Field(box, "_texture")).name; }
-
 	[Fact]
 	public void FirstStartShowsLogosThenOpeningWithMusicThenMainMenu()
 	{

@@ -8,10 +8,7 @@ public class RaceTests : GameTest
 	static void RaceOnMap1()
 	{
 		ToMainMenu();
-		Click("UipMainMenu", "mBtnRaceMode");
-		Click("UipMapSelect", "mBtnStart");
-		for (int i = 0; i < 100 && Application.loadedLevel != 1; i++) Wait(0.1f);
-		for (int i = 0; i < 100 && !G.RhMgr.IsBeginRace(); i++) Wait(0.1f);
+		RaceFromMenu("mBtnRaceMode");
 	}
 
 	[Fact]

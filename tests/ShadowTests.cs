@@ -6,22 +6,14 @@ public class ShadowTests : GameTest
 {
 	static NPC Ghost { get { return G.PlayerMgr.GetPlayer(1); } }
 
-	// From the main menu or map select: Shadow, map 1, Start, until the countdown has started the race.
-	static void ShadowOnMap1()
-	{
-		if (Page<UipMainMenu>().IsVisible()) Click("UipMainMenu", "mBtnShadowMode");
-		Click("UipMapSelect", "mBtnStart");
-		for (int i = 0; i < 100 && Application.loadedLevel != 1; i++) Wait(0.1f);
-		Wait(0.1f);
-		for (int i = 0; i < 100 && !G.RhMgr.IsBeginRace(); i++) Wait(0.1f);
-	}
+	static void ShadowOnMap1() { RaceFromMenu("mBtnShadowMode"); }
 
 	static void WaitFor(string page)
 	{
 		for (int i = 0; i < 600 && !(G.UiMgr.GetUiPageOnly(page) && G.UiMgr.GetUiPageOnly(page).IsVisible()); i++) Wait(0.1f);
 	}
 
-	static string Result { get { return ((Texture2D)Field(Page<UipShadowResult>().mResult, "_texture")).name; } }
+	static string Result { get { return Texture(Page<UipShadowResult>().mResult); } }
 
 	// Positions of the host by whole seconds of race time, while it drives the course to the finish.
 	static Dictionary<int, Vector3> DriveToFinish()

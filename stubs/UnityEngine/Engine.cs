@@ -62,13 +62,20 @@ namespace UnityEngine
 		internal static Component AddComponent(GameObject go, Type type)
 		{
 			if (type == typeof(Transform)) return go.transform;
+			Component c = Attach(go, type);
+			if (!go.isAsset && go.activeInHierarchy && c is MonoBehaviour) Wake((MonoBehaviour)c);
+			return c;
+		}
+
+		// A new component of the type on go, known to the loop, the physics and the cameras.
+		static Component Attach(GameObject go, Type type)
+		{
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.gameObject = go;
 			go.components.Add(c);
 			if (c is Behaviour) behaviours.Add(c);
 			if (c is Collider) Physics.Add((Collider)c);
 			if (c is Camera) Camera.Add((Camera)c);
-			if (!go.isAsset && go.activeInHierarchy && c is MonoBehaviour) Wake((MonoBehaviour)c);
 			return c;
 		}
 
@@ -302,16 +309,7 @@ namespace UnityEngine
 			g.transform.localRotation = src.transform.localRotation;
 			g.transform.localScale = src.transform.localScale;
 			foreach (Component c in src.components)
-			{
-				if (c is Transform) continue;
-				Component n = (Component)Activator.CreateInstance(c.GetType(), true);
-				n.gameObject = g;
-				g.components.Add(n);
-				if (n is Behaviour) behaviours.Add(n);
-				if (n is Collider) Physics.Add((Collider)n);
-				if (n is Camera) Camera.Add((Camera)n);
-				map[c] = n;
-			}
+				if (!(c is Transform)) map[c] = Attach(g, c.GetType());
 			foreach (Transform ch in src.transform.children) CopyTree(ch.gameObject, g.transform, map);
 			return g;
 		}

@@ -67,13 +67,8 @@ namespace UnityEngine
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, new Type[0]) { }
-		public GameObject(string name, params Type[] types)
+		public GameObject(string name, params Type[] types) : this(name, false)
 		{
-			this.name = name;
-			Transform t = new Transform();
-			t.gameObject = this;
-			components.Add(t);
-			Engine.Register(this);
 			foreach (Type type in types) AddComponent(type);
 		}
 		internal GameObject(string name, bool asset)
