@@ -40,6 +40,7 @@ namespace UnityEngine
 			Physics.Reset();
 			Camera.Reset();
 			PlayerPrefs.Reload();
+			Resources.Reset();
 			Application.loadedLevel = 0;
 		}
 

@@ -166,5 +166,6 @@ namespace UnityEngine
 			return o;
 		}
 		public static void UnloadUnusedAssets() { }
+		internal static void Reset() { loaded.Clear(); }
 	}
 }
