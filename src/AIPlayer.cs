@@ -324,7 +324,7 @@ public class AIPlayer : NPC
 						}
 						else
 						{
-							act = self.GetCpData( last.mNextPoint[0] );
+							act = self.GetCpData( last.GetNextPointId(0) );
 						}
 						if ( null != act )
 						{
@@ -346,9 +346,9 @@ public class AIPlayer : NPC
 					
 					for (i = 0; i < realcount; i++)
 					{
-						// The collected targets follow branch 0, while counting followed branch 1
-						// at forks, so at a fork the two can differ.
-						cur = self.GetCpData( cur.mNextPoint[0] );
+						// The collected targets follow the branch that was counted: branch 1 at
+						// forks.
+						cur = self.GetCpData( cur.GetNextPointId( ( cur.mNextPoint.Length > 1 ) ? 1 : 0 ) );
 						if ( null == cur  ) break;
 						cret.Add( cur.Clone() );
 					}

@@ -187,9 +187,10 @@ public class CheckPointReader
         this.ReadItem();
         this.mItemString = this.mItemString.TrimStart("{"[0]);
         this.mItemString = this.mItemString.TrimEnd("}"[0]);
-        int[] arr = null;
+        int[] arr = new int[0];
         string[] strArr = this.mItemString.Split(",".ToCharArray());
-        if (strArr.Length <= 0)
+        // An empty list "{}" gives an empty array, no link.
+        if (strArr.Length <= 0 || this.mItemString.Length <= 0)
             return arr;
 
         arr = new int[strArr.Length];

@@ -29,8 +29,8 @@ public class CraftShadow{
 	
 	// 更新阴阳位置
 	public virtual void  UpdateShadowPos (bool  show) {
-		// Runs before the null checks, so this line needs mShadowCaster to exist.
-		mShadowCaster.active = show;
+		if(this.mShadowCaster !=null)
+			mShadowCaster.active = show;
 		if(this.mCraftToAttach ==null)
 			return;
 		

@@ -25,7 +25,9 @@ public class GuiCtrl : MonoBehaviour
 		TextureFormat format = tex.format;
 		// Only these formats count as having alpha. Any other format is drawn opaque unless
 		// blending is forced.
-		if( format == TextureFormat.ARGB4444 ||
+		if( format == TextureFormat.Alpha8 ||
+				format == TextureFormat.ARGB4444 ||
+				format == TextureFormat.RGBA32 ||
 				format == TextureFormat.ARGB32 ||
 				format == TextureFormat.DXT5 ||
 				format == TextureFormat.PVRTC_RGBA2 ||

@@ -38,8 +38,8 @@ public class InitG : MonoBehaviour{
 			// The first load does not start background music here.
 			SetupOnAwake();
 			mInited = true;
-		}else if(G.PlayerPreMgr.GetMusicStatus()){
-			// music on ?
+		}else if(G.PlayerPreMgr.GetMusicStatus() && !GameParam.GAME_PLAY){
+			// music on ? Not over the map selection page of a game in progress.
 			G.BgMPlayerMgr.Play(ESndBgMusic.MainMenu);
 		}else{
 			G.BgMPlayerMgr.Stop();

@@ -62,7 +62,7 @@ public class MoveItem : Item
 		if (this.effectObj)
 		{
 			// The effect is hidden until Kill shows it where the item was touched.
-			this.effectObj.transform.rotation = Quaternion.LookRotation(this.moveDirection) * Quaternion.LookRotation(new Vector3(0, 90, 0));
+			this.effectObj.transform.rotation = Quaternion.LookRotation(this.moveDirection) * Quaternion.Euler(new Vector3(0, 90, 0));
 			this.effectObj.SetActiveRecursively(false);
 		}
 		this.mTransform.position = this.Pos;

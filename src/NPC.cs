@@ -250,7 +250,7 @@ public class NPC {
 			// restores white, giving an irregular flicker; frame 35 tints red.
 			if (countTime % 7 == 0 && TempObject != null)
 			{
-					TempObject.renderer.material.color = new Color(200, 0, 0, 150);
+					TempObject.renderer.material.color = new Color(200 / 255f, 0, 0, 150 / 255f);
 			}
 			else if (countTime % 5 == 0 && TempObject != null)
 			{

@@ -529,12 +529,12 @@ public class RaceHandlerManager{
             return;
         Vector3 cpNormal = resetCP.GetNormal();
         player.SetRaceCurrentCheckPoint(resetCPId);
-        // Clears this frame's passes and re-seeds the watched set so the teleport is not seen as a
-        // crossing next frame.
-        player.GetRaceInfo().ClearTickPassCP();
-        AssumePossibleCheckPoints(player, level);
         if (mNotify != null)
             mNotify.OnRaceResetCheckpoint(player);
+        // Clears this frame's passes and re-seeds the watched set at the new position, so the
+        // teleport is not seen as a crossing next frame.
+        player.GetRaceInfo().ClearTickPassCP();
+        AssumePossibleCheckPoints(player, level);
     }
 
     public virtual void Main()

@@ -91,7 +91,9 @@ public class TimeBomb{
 		this.mIsFinished = true;
 		
 		targetNpc = G.PlayerMgr.GetPlayer(this.mBindingTargetID);
-		targetNpc.StopTimeBomb();
+		// The carrier may be gone, as Update allows.
+		if(targetNpc != null)
+			targetNpc.StopTimeBomb();
 	}
 
 	public virtual void OnTriggerEnter (Collider colliderInfo) {

@@ -249,8 +249,10 @@ public class UiManager
         GameObject objPage = ObjectLoader.LoadGameObject("UiPage/" + name);
         if(objPage)
         {
-            // parent
-            objPage.transform.parent = GameObject.Find("UiPage").transform;
+            // parent, where the scene has the root page object
+            GameObject root = GameObject.Find("UiPage");
+            if(root)
+                objPage.transform.parent = root.transform;
 
             // get component
             UiPage page = objPage.GetComponent<UiPage>();
@@ -366,10 +368,8 @@ public class UiManager
     //
     public virtual int GenerateWindowId()
     {
-        // The mask keeps ids below the special range, e.g. 0xCFFF + 1 gives 0xD000 & 0xCFFF =
-        // 0x0000; the mask also clears bits inside that range, so issued ids are not all
-        // consecutive.
-        _windowIdSuite = (_windowIdSuite + 1) & 0xCFFF;
+        // The modulo keeps ids below the special range, e.g. 0xCFFF + 1 gives 0x0000.
+        _windowIdSuite = (_windowIdSuite + 1) % 0xD000;
 
         return _windowIdSuite;
     }

@@ -93,13 +93,13 @@ public class UiMinMap : UiControl {
 	}
 	
 	/// <summary>
-	/// Assumes InitNode already filled this slot; an empty slot or a released array throws here.
+	/// A slot that InitNode left empty, or a released array, takes no position.
 	/// </summary>
 	public virtual void UpdatePos(Vector3 pos, int index)
 	{
 		if (index < 0 || index > (G.PlayerMgr.PLAYER_COUNT - 1)) return;
 		
-		if (pos == Vector3.zero) return;
+		if (pos == Vector3.zero || mNodeList == null || mNodeList[index] == null) return;
 		
 		mNodeList[index].position = pos;
 	}
@@ -110,6 +110,8 @@ public class UiMinMap : UiControl {
 	public virtual void SetBomb(int index)
 	{
 		if (index < 0 || index > (G.PlayerMgr.PLAYER_COUNT - 1)) return;
+		
+		if (mNodeList == null || mNodeList[index] == null) return;
 		
 		if (!mNodeList[index].bBomb)
 		mNodeList[index].bBomb = true;
@@ -138,7 +140,8 @@ public class UiMinMap : UiControl {
 			GUI.DrawTexture(targetRect, _texture,
 			ScaleMode.StretchToFill, _alphablendState);            
 		}
-		// Throws if no node was ever initialised, since mNodeList is still null then.
+		// No blips before any node is initialised or after ReleaseNode.
+		if (mNodeList != null)
 		foreach (MapNode node in mNodeList)
 		{
 			DrawBlip(node);

@@ -120,9 +120,9 @@ public class UiNumber : UiControl
 
         Texture2D NumTex = _numberTexture[num];
         GUI.BeginGroup(new Rect(posx, 0, _textureRect.width, _textureRect.height));
-        // _textureRect.x and y shift the texture so only that sub-area shows through the group's
-        // clip.
-        GUI.DrawTexture(new Rect(0 - _textureRect.x, 0 - _textureRect.y, _textureRect.width, _textureRect.height), NumTex, ScaleMode.StretchToFill, GuiCtrl.HasAlpha(NumTex));
+        // _textureRect.x and y shift the whole texture so only that sub-area shows through the
+        // group's clip.
+        GUI.DrawTexture(new Rect(0 - _textureRect.x, 0 - _textureRect.y, NumTex.width, NumTex.height), NumTex, ScaleMode.StretchToFill, GuiCtrl.HasAlpha(NumTex));
         GUI.EndGroup();		
 	}
 	

@@ -117,9 +117,8 @@ public class UiProcessBar : UiControl {
 		// begin group 开始绘制
 		GUI.BeginGroup( GetRect() );
 		
-		// _fillTexture must be non-null here, and the draw further down also needs
-		// _backgroundTexture; the guard above only returns when both are null.
-		if( _fillTexture.GetTexture() && _curValue != 0 ) {
+		// Either box may be missing; the guard above only returns when both are.
+		if( _fillTexture != null && _fillTexture.GetTexture() && _curValue != 0 ) {
 			// Any value at or above the maximum draws a full bar. Values at or below the minimum
 			// draw no fill.
 			if( _curValue >= _maxValue ) {
@@ -138,7 +137,8 @@ public class UiProcessBar : UiControl {
 			}
 		}
 		// The background is rendered after the fill, so it draws on top of it.
-		_backgroundTexture.Render( renderState );
+		if( _backgroundTexture != null )
+			_backgroundTexture.Render( renderState );
 		// end 结束绘制
 		GUI.EndGroup();
 	}

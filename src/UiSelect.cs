@@ -502,15 +502,16 @@ public class UiSelect : UiControl {
 	}
 	
 	/// <summary>
-	/// Clears the rows; the lists stay allocated, so rows can be added again.
+	/// Clears the rows; the row lists stay allocated, so rows can be added again, and the data lists
+	/// go, so the next rows may be of either kind.
 	/// </summary>
 	public virtual void Release ()
 	{
 		if (listLevelData != null)
-		listLevelData.Clear ();
+		listLevelData = null;
 		
 		if (listBoatData != null)
-		listBoatData.Clear ();
+		listBoatData = null;
 		
 		if (listButtonList != null)
 		listButtonList.Clear ();

@@ -60,6 +60,8 @@ public class UipPointResult : UiPage
 	/// </summary>
 	private readonly System.Collections.ArrayList unlockBoatArray = new System.Collections.ArrayList(new int[]{180, 190, 250, 285});
 	private bool bHit;
+	// The host's highlight row as the scene places it, before OnShow moves it to the host's rank.
+	private int mPlayerBGY;
 
 	
 	protected override void CreateChild()
@@ -68,6 +70,7 @@ public class UipPointResult : UiPage
 		AddControl(mBG);
 		
 		AddControl(mPlayerBG);
+		mPlayerBGY = (int)mPlayerBG.GetRect().y;
 		
 		AddControl(mUnlockTitle);
 		
@@ -170,6 +173,7 @@ public class UipPointResult : UiPage
 			else
 			{
 				mTimeCounts[j].Hide();
+				mUnFinish[j].Show();
 			}
 			
 			// set name texture
@@ -186,7 +190,7 @@ public class UipPointResult : UiPage
 		}
 		
 		// set playerBG position
-		mPlayerBG.SetPos((int)mPlayerBG.GetRect().x,(int)( mPlayerBG.GetRect().y+((NPC)G.PlayerMgr.GetHostPlayer()).GetRaceInfo().mFinishRank*offsetPlayerBG.y));
+		mPlayerBG.SetPos((int)mPlayerBG.GetRect().x,(int)( mPlayerBGY+((NPC)G.PlayerMgr.GetHostPlayer()).GetRaceInfo().mFinishRank*offsetPlayerBG.y));
 		
 		// player record BestTime
 		LevelData ld = G.LevelMgr.GetLevelData((int)(G.GetLevel()-1));

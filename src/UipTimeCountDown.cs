@@ -59,6 +59,8 @@ public class UipTimeCountDown : UiPage {
 				_Begin.Stop ();
 			}else
 			{
+				// A begin sound of an earlier show is done; the end sound is the one to follow.
+				_Begin = null;
 				_End = G.SoundMgr.PlaySound(ESndGameSound.End);
 				_End.Stop ();
 			}

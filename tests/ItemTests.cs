@@ -167,7 +167,7 @@ public class ItemTests : GameTest
 		GameObject hull = (GameObject)Field(host, "TempObject");
 		Assert.Same(host.GetTransform(), hull.transform.root);
 		bool red = false;
-		for (int i = 0; i < 20; i++, Wait(0.02f)) red |= hull.renderer.material.color == new Color(200, 0, 0, 150);
+		for (int i = 0; i < 20; i++, Wait(0.02f)) red |= hull.renderer.material.color == new Color(200 / 255f, 0, 0, 150 / 255f);
 		Assert.True(red);
 		Assert.Empty(wall.GetmItem().GetComponents<Collider>());
 		Wait(3.4f);

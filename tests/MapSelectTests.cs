@@ -120,6 +120,13 @@ public class MapSelectTests : GameTest
 		Assert.Empty(Engine.Errors);
 		list.CalculateContainRect();
 		Assert.Equal(7 * (56 + 5) + 2 * 5 + list.nListEndHgiht, list.rectContainRect.height);
+		// Emptied, the list takes rows of the other kind.
+		list.Release();
+		list.AddBoatDataControl(0);
+		list.SetCurSel(0);
+		Wait(0.1f);
+		Assert.Equal(1, list.GetItemCount());
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -151,6 +158,7 @@ public class MapSelectTests : GameTest
 			CheckPoint[] cps = new CheckPointReader().Load("Course/cp_extra");
 			Assert.Equal(2, cps.Length);
 			Assert.Equal("a", cps[0].mName);
+			Assert.Empty(cps[0].mPrevPoint);
 			Assert.Equal(1.5f, cps[1].mPoint.x);
 			StartPoint[] sps = new StartPointReader().Load("Course/sp_extra");
 			Assert.Equal("s0", sps[0].mName);

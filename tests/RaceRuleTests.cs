@@ -148,6 +148,8 @@ public class RaceRuleTests : GameTest
 		Assert.InRange(WrongWay(West, 20), 150, 151);
 		Assert.Equal(Cp(0), Host.GetPosition());
 		Assert.Equal(0, Info.GetCurCheckPointID());
+		// The gates are watched from where the boat was put, on the line, not from the grid behind it.
+		Assert.True(Info.GetTickPossibleCPStatus(0).mPrevFront);
 		Drive(Host, Tick, Cp(1), Cp(2), Cp(3), Cp(4), Cp(4) + West * 10);
 		Assert.False(Reverse.IsVisible());
 		Assert.InRange(WrongWay(Vector3.right, 20), 150, 151);

@@ -29,6 +29,10 @@ public class RaceTests : GameTest
 		Wait(1);
 		Assert.True(Host.GetPosition().x > start.x + 5);
 		Assert.False(Page<UipTimeCountDown>().IsVisible());
+		// Shown again once the race is on, it counts down to the end with the end sound.
+		Page<UipTimeCountDown>().Show();
+		Wait(0.1f);
+		Assert.True(((Sound)Field(Page<UipTimeCountDown>(), "_End")).IsPlaying());
 	}
 
 	[Fact]
@@ -152,6 +156,7 @@ public class RaceTests : GameTest
 		for (int i = 0; i < 100 && Application.loadedLevel != 0; i++) Wait(0.1f);
 		Wait(0.5f);
 		Assert.True(Page<UipMapSelect>().IsVisible());
+		Assert.False(G.BgMPlayerMgr.IsPlaying());
 		Assert.Equal(G.LevelMgr.GetLevelData(1).bIsLock ? 0 : 1, Page<UipMapSelect>().mMapList.GetCurSel());
 		Assert.Empty(Engine.Errors);
 	}
@@ -177,6 +182,27 @@ public class RaceTests : GameTest
 		Assert.True(PlayerData.GARAGE_TIP);
 		Assert.False(G.LevelMgr.GetLevelData(1).bIsLock);
 		Assert.False(G.BoatDataMgr.GetBoatData(1).bIsLock);
+	}
+
+	// Shown a second time, the results put the host's highlight on its row again and mark who didn't finish.
+	[Fact]
+	public void ResultsShownAgainMarkTheHostAndTheUnfinishedAsBefore()
+	{
+		RaceOnMap1();
+		UipPointResult result = Page<UipPointResult>();
+		result.offsetPlayerBG = new UiOffset { y = 40 };
+		G.PlayerMgr.GetPlayer(1).SetRaceIsFinished(true, 40);
+		G.PlayerMgr.GetPlayer(1).GetRaceInfo().mFinishRank = 0;
+		Host.SetRaceIsFinished(true, 50);
+		Host.GetRaceInfo().mFinishRank = 1;
+		result.Show();
+		int y = result.mPlayerBG.GetY();
+		Click("UipPointResult", "mNext");
+		result.Hide();
+		result.Show();
+		Assert.Equal(y, result.mPlayerBG.GetY());
+		Assert.False(result.mUnFinish[1]._isVisible);
+		Assert.True(result.mUnFinish[2]._isVisible);
 	}
 
 	[Fact]

@@ -173,6 +173,14 @@ public class UiControlTests : GameTest
 		bar.SetProcessBarType(UiProcessBarType.Vertical_BottomToTop);
 		bar.SetCurValue(95);
 		Assert.Equal(new Rect(110, 65, 200, 15), Of(Frame(), fill).Visible);
+		// A bar with only one of its two boxes draws that one.
+		UiBox background = bar._backgroundTexture;
+		bar._backgroundTexture = null;
+		Assert.Equal(new Rect(110, 65, 200, 15), Of(Frame(), fill).Visible);
+		bar._backgroundTexture = background;
+		bar._fillTexture = null;
+		Of(Frame(), background._texture);
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -248,14 +256,20 @@ public class UiControlTests : GameTest
 		UiTimeCount time = new UiTimeCount { _numberTextureRect = new UiRect(0, 0, 10, 16), _numberTexture = Digit, _splitTexture = Tex(4, 16) };
 		UiRound lap = new UiRound { _quanShuImage = new UiBox(), _slant = new UiBox(), _curRound = Number(0), _totalRound = Number(0) };
 		UiSpeed speed = new UiSpeed { mSpeed = Number(0) };
-		OnPage(number, time, lap, speed);
+		// A digit's sub-area: the texture at its own size, moved back by the area's corner.
+		UiNumber trimmed = new UiNumber { _textureRect = new UiRect(2, 3, 6, 10), _numberTexture = Digit };
+		trimmed.SetRect(10, 40, 100, 16);
+		trimmed.SetCurValue(9);
+		OnPage(number, time, lap, speed, trimmed);
 		time.SetTime(83.5f);
 		lap.SetCurRound(2);
 		lap.SetTotalRound(3);
 		speed.SetSpeed(126);
 		List<Drawn> drawn = Frame();
-		Assert.Equal("00407" + "012350" + "23" + "126", Digits(drawn));
+		Assert.Equal("00407" + "012350" + "23" + "126" + "9", Digits(drawn));
 		Assert.Equal(new[] { 110f, 122, 134, 146, 158 }, drawn.Where(d => Digit.Contains(d.What)).Take(5).Select(d => d.At.x));
+		Assert.Equal(new Rect(108, 87, 10, 16), Of(drawn, Digit[9]).At);
+		Assert.Equal(new Rect(110, 90, 6, 10), Of(drawn, Digit[9]).Visible);
 	}
 
 	[Fact]
@@ -397,6 +411,15 @@ public class UiControlTests : GameTest
 	}
 
 	[Fact]
+	public void APageLookedUpInASceneWithoutThePageRootIsLoadedWhereItIs()
+	{
+		Start();
+		GameObject.Find("/UiPage").name = "Pages";
+		Assert.Null(G.UiMgr.GetUiPage("UipNone"));
+		Assert.Null(GameObject.Find("UipNone(Clone)").transform.parent);
+	}
+
+	[Fact]
 	public void MiniMapPlacesEachBoatAndWarnsOfTheTimeBombOneCarries()
 	{
 		ToRace();
@@ -412,6 +435,16 @@ public class UiControlTests : GameTest
 		Assert.Equal(boat, node.position);
 		float across = (boat.x - corner.x) / (2 * (centre.x - corner.x)) * map.GetRect().width; // its share of the map's width
 		Assert.InRange(Of(drawn, node.texture).At.center.x - map.GetRect().x - across, -1, 1);
+
+		// Released, or with a slot left empty: no blips, and updates of those slots are ignored.
+		map.ReleaseNode();
+		map.UpdatePos(boat, 2);
+		map.SetBomb(2);
+		Frame();
+		map.InitNode(node.texture, Vector3.zero, 1);
+		map.UpdatePos(boat, 1);
+		map.SetBomb(1);
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
