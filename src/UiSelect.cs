@@ -507,10 +507,8 @@ public class UiSelect : UiControl {
 	/// </summary>
 	public virtual void Release ()
 	{
-		if (listLevelData != null)
 		listLevelData = null;
 		
-		if (listBoatData != null)
 		listBoatData = null;
 		
 		if (listButtonList != null)
