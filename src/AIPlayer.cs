@@ -150,13 +150,13 @@ public class AIPlayer : NPC
 	
 	private void  UpdateDirection( float  deltaTime ) 
 	{
-		Vector3 vec = transform.forward;
+		Vector3 forward = transform.forward;
 
         // Rotating forward (x, z) a quarter turn gives the right-hand vector (z, -x) on the water
         // plane.
-        Vector3 vec2 = new Vector3(vec.z, 0f, -vec.x); //向右
+        Vector3 right = new Vector3(forward.z, 0f, -forward.x); //向右
         Vector3 movement = Vector3.zero; //移动方向
-		movement += vec2 * h + v * vec; //向左水平力+向前水平力。。。。不像玩家操作：向左就是左，向前就是前，
+		movement += right * h + v * forward; //向左水平力+向前水平力。。。。不像玩家操作：向左就是左，向前就是前，
 		
 		//这里球型空间插入运算
         Vector3 direct = Vector3.RotateTowards(moveDirection, movement, AngleSpeed * (float)Mathf.PI / 180f * deltaTime, (float)1000);

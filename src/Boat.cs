@@ -256,7 +256,7 @@ public class Boat
 		}
 		// While exploding, gravity is off and the box collider becomes a trigger. Stopping
 		// restores both.
-		this.GetBomb(!play);
+		this.SetNormalPhysics(!play);
 	}
 	public virtual bool IsBomb()
 	{
@@ -264,7 +264,7 @@ public class Boat
 		{
 			// When the explosion animation has finished, passing true restores gravity and the
 			// solid collider.
-			this.GetBomb(!objBoat.animation.isPlaying);
+			this.SetNormalPhysics(!objBoat.animation.isPlaying);
 			if (objBoat.animation.isPlaying)
 			{
 				return true;
@@ -340,16 +340,16 @@ public class Boat
 		}
 		return this.objBoat.AddComponent(Component_Name);
 	}
-	public virtual void GetBomb(bool show)
+	public virtual void SetNormalPhysics(bool normal)
 	{
 		if (this.objBoat)
 		{
-			this.objBoat.rigidbody.useGravity = show;
+			this.objBoat.rigidbody.useGravity = normal;
 		}
 		if (this.objBox)
 		{
 			BoxCollider box = (BoxCollider)this.objBox.GetComponent("BoxCollider");
-			box.isTrigger = !show;
+			box.isTrigger = !normal;
 		}
 	}
 	/// <summary>

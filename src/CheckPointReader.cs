@@ -112,22 +112,22 @@ public class CheckPointReader
     /// </summary>
     protected virtual void ReadItem()
     {
-        int temp = this.mCurReadString.IndexOf(' ');
-        if (temp == -1)
+        int spaceIndex = this.mCurReadString.IndexOf(' ');
+        if (spaceIndex == -1)
         {
             this.mItemString = this.mCurReadString;
         }
-        else if (temp == 0)
+        else if (spaceIndex == 0)
         {
             this.mCurReadString = this.mCurReadString.Remove(0, 1);
             this.mItemString = string.Empty;
         }
         else
         {
-            char[] array = new char[temp];
-            this.mCurReadString.CopyTo(0, array, 0, temp);
+            char[] array = new char[spaceIndex];
+            this.mCurReadString.CopyTo(0, array, 0, spaceIndex);
             this.mItemString = new string(array);
-            this.mCurReadString = this.mCurReadString.Remove(0, temp + 1);
+            this.mCurReadString = this.mCurReadString.Remove(0, spaceIndex + 1);
         }
     }
 

@@ -180,8 +180,8 @@ public class EffectManager{
 	}
 
 	public virtual int GenerateObjectId (){
-			mEffectIdSuite = ((int)(mEffectIdSuite))+1;
-			return mEffectIdSuite;
+			mLastId = ((int)(mLastId))+1;
+			return mLastId;
 	}
 
 	protected virtual Quaternion Vector3ToQuaternion (Vector3 vec){
@@ -217,7 +217,7 @@ public class EffectManager{
 			
 	}
 
-	private int mEffectIdSuite = 0;
+	private int mLastId = 0;
 
 	private  System.Collections.Generic.Dictionary<int, EffectObj> mEffects = null;
 

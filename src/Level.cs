@@ -292,21 +292,21 @@ public class Level
 
             do
             {
-                CheckPoint temp1 = this.GetCpData(cur.GetPrevPointId(0));
-                if (null == temp1)
+                CheckPoint prev = this.GetCpData(cur.GetPrevPointId(0));
+                if (null == prev)
                 {
                     break;
                 }
-                Vector3 dirVector = (temp1.mPoint - cur.mPoint);
+                Vector3 dirVector = (prev.mPoint - cur.mPoint);
                 dirVector.Normalize();
-                _distance = Vector3.Dot((temp1.mPoint - prePos), dirVector);
+                _distance = Vector3.Dot((prev.mPoint - prePos), dirVector);
                 distanceToStart -= _distance;
                 if (distanceToStart <= distance)
                 {
-                    locAim = temp1.mPoint - dirVector * (distance - distanceToStart);
+                    locAim = prev.mPoint - dirVector * (distance - distanceToStart);
                     break;
                 }
-                cur = temp1;
+                cur = prev;
                 prePos = cur.mPoint;
                 deepLimit++;
             }

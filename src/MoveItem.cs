@@ -86,10 +86,10 @@ public class MoveItem : Item
 			// Position advances by speed times direction per second, so the direction is expected
 			// to be of unit length for speed to mean units per second.
 			this.mTransform.position += (this.moveSpeed * this.moveDirection) * deltaTime;
-			Vector3 dirLefTime = (this.EndPos - this.mTransform.position);
+			Vector3 toEnd = (this.EndPos - this.mTransform.position);
 			// Squared distance below 1 means closer than one unit; an end point left behind by a long
 			// step also resets the item.
-			if (dirLefTime.sqrMagnitude < 1 || Vector3.Dot(dirLefTime, this.moveDirection) < 0)
+			if (toEnd.sqrMagnitude < 1 || Vector3.Dot(toEnd, this.moveDirection) < 0)
 			{
 				this.Reset();
 			}

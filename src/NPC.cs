@@ -286,7 +286,7 @@ public class NPC {
 	
 	public virtual void Finish () {
 		//引爆可能存在的time bomb
-		boat.GetBomb(false);
+		boat.SetNormalPhysics(false);
 	}
 	
 	public virtual float Swing () {

@@ -191,8 +191,8 @@ public class Player : NPC {
 
 	private void UpdateSmoothedMovementDirection(float deltaTime)
 	{
-		var cameraTransform = transform;
-		var tmpForward = cameraTransform.forward;
+		var boatTransform = transform;
+		var tmpForward = boatTransform.forward;
 		var tmpRight = new Vector3(tmpForward.z, 0, -tmpForward.x);
 		var targetDirection = Vector3.zero;
 		

@@ -12,7 +12,7 @@ public class PlayerData{
 	public static int UNLOCK_MAP;
 	
 	// 可用的船的数量
-	public static int UNLOCK_OAT;
+	public static int UNLOCK_BOAT;
 	
 
 	//当前选择的船是谁？ 0： 1：2：3：4： 

@@ -147,7 +147,7 @@ public class RaceHandlerManager{
         if (mNotify != null)
             mNotify.OnRaceHideReverseTip(player);
         ResetToCheckPoint(player, level);
-        player.GetRaceInfo().SetReverseEscapedTime(0.0f);
+        player.GetRaceInfo().SetReverseElapsedTime(0.0f);
     }
 
     /// <summary>
@@ -263,15 +263,15 @@ public class RaceHandlerManager{
                         {
                             // Prefer a predecessor already passed this lap; if none is, fall back
                             // to the first predecessor.
-                            bool hasBeenPassed = true;
+                            bool noPrevPassed = true;
                             for (int i = 0; i < lastPassedCP.GetPrevCount(); ++i)
                                 if (player.GetRaceInfo().IsLapPassedCP(lastPassedCP.GetPrevPointId(i)))
                                 {
                                     player.SetRaceCurrentCheckPoint(lastPassedCP.GetPrevPointId(i));
-                                    hasBeenPassed = false;
+                                    noPrevPassed = false;
                                     break;
                                 }
-                            if (hasBeenPassed)
+                            if (noPrevPassed)
                                 player.SetRaceCurrentCheckPoint(lastPassedCP.GetPrevPointId(0));
                         }           
                     }
@@ -456,7 +456,7 @@ public class RaceHandlerManager{
         Vector3 cpNormal = curCP.GetNormal();
         if (Vector3.Dot(velocity, cpNormal) >= 0)
         {
-            player.GetRaceInfo().SetReverseEscapedTime(0.0f);
+            player.GetRaceInfo().SetReverseElapsedTime(0.0f);
             if (mNotify != null)
                 mNotify.OnRaceHideReverseTip(player);
         }
@@ -464,7 +464,7 @@ public class RaceHandlerManager{
         {
             if (Vector3.Dot(direct, cpNormal) >= 0)
             {
-                player.GetRaceInfo().SetReverseEscapedTime(0.0f);
+                player.GetRaceInfo().SetReverseElapsedTime(0.0f);
                 if (mNotify != null)
                     mNotify.OnRaceHideReverseTip(player);
             }
@@ -476,20 +476,20 @@ public class RaceHandlerManager{
                     if (mNotify != null)
                         mNotify.OnRaceShowReverseTip(player);
 
-                    player.GetRaceInfo().SetReverseEscapedTime(player.GetRaceInfo().GetReverseEscapedTime() + deltaTime);
-                    if (player.GetRaceInfo().GetReverseEscapedTime() >= mReverseTimeLimit)
+                    player.GetRaceInfo().SetReverseElapsedTime(player.GetRaceInfo().GetReverseElapsedTime() + deltaTime);
+                    if (player.GetRaceInfo().GetReverseElapsedTime() >= mReverseTimeLimit)
                     {
                         ResetToCheckPoint(player, level);
-                        player.GetRaceInfo().SetReverseEscapedTime(0.0f);
+                        player.GetRaceInfo().SetReverseElapsedTime(0.0f);
                     }
                 }
                 else
                 {
                     // Slowing below the limit while facing backward clears the timer only if it
                     // had started, so the hide notification is not sent every frame.
-                    if (player.GetRaceInfo().GetReverseEscapedTime() > 0)
+                    if (player.GetRaceInfo().GetReverseElapsedTime() > 0)
                     {
-                        player.GetRaceInfo().SetReverseEscapedTime(0.0f);
+                        player.GetRaceInfo().SetReverseElapsedTime(0.0f);
                         if (mNotify != null)
                             mNotify.OnRaceHideReverseTip(player);
                     }

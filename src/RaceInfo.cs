@@ -22,7 +22,7 @@ public class RaceInfo{
 
     public float mTotalFinishTime;                                      // 比赛结束时的总时间
 
-    public float mReverseEscapedTime;                                   // 逆行记时
+    public float mReverseElapsedTime;                                   // 逆行记时
 
     int mCurLapRank;                                                    // 当前LAP时的排名
 
@@ -72,9 +72,9 @@ public class RaceInfo{
 
 	public virtual float	GetTotalFinishTime () { return mTotalFinishTime; }
 
-    public virtual void SetReverseEscapedTime(float time) { mReverseEscapedTime = time; }
+    public virtual void SetReverseElapsedTime(float time) { mReverseElapsedTime = time; }
 
-    public virtual float GetReverseEscapedTime() { return mReverseEscapedTime; }
+    public virtual float GetReverseElapsedTime() { return mReverseElapsedTime; }
 
     public virtual int      GetCurCheckPointID(){ return mCurCheckPointID; }
 

@@ -171,10 +171,10 @@ public class RepManager
 				return false;
 			}
 		
-		string repPath = REP_PATH + id;
-		string filePath = Application.persistentDataPath;
+		string repName = REP_PATH + id;
+		string repPath = Application.persistentDataPath;
 		if( Application.isEditor )
-			filePath = Application.dataPath;
+			repPath = Application.dataPath;
 		else
 		{
 			// The path choice mirrors LoadRep. Any change here has to be made in both places, or
@@ -183,21 +183,21 @@ public class RepManager
 			    Application.platform == RuntimePlatform.OSXWebPlayer )
 					return false;
 			if( Application.platform == RuntimePlatform.Android )
-				filePath = Application.persistentDataPath; //Android平台
+				repPath = Application.persistentDataPath; //Android平台
 			else if(Application.platform == RuntimePlatform.WindowsPlayer)
-				filePath = Application.dataPath;	//Windows平台
+				repPath = Application.dataPath;	//Windows平台
 			else if(Application.platform == RuntimePlatform.IPhonePlayer)
 			{ //IOS平台
-				filePath =  Application.dataPath.Substring(0, Application.dataPath.Length - 5);
-				filePath = filePath.Substring(0, filePath.LastIndexOf("/")) + "/Documents";
+				repPath =  Application.dataPath.Substring(0, Application.dataPath.Length - 5);
+				repPath = repPath.Substring(0, repPath.LastIndexOf("/")) + "/Documents";
 			}
 		}
 		
-		string fileName = filePath + "/" + repPath;
+		string filePath = repPath + "/" + repName;
 		BinaryFileWriter fileWriter = new BinaryFileWriter();
-		if(!fileWriter.Open(fileName))
+		if(!fileWriter.Open(filePath))
 		{
-			UnityEngine.Debug.Log("RepManager.SaveRep " + fileName + " can't be created.");
+			UnityEngine.Debug.Log("RepManager.SaveRep " + filePath + " can't be created.");
 			return false;
 		}
 		

@@ -42,7 +42,7 @@ public class StationaryItemPointReader
 			return null;
 		}
 		string line = null;
-		int bombPosCount = 0;
+		int pointCount = 0;
 		int tempPos = int.MinValue;
 		// get bomb pos count
 		while (this.mStringReader.Peek() != -1)
@@ -64,15 +64,15 @@ public class StationaryItemPointReader
 				line = line.Remove(0, (int)(tempPos + 1));
 				// As in the moving reader, the spaces are trimmed before Convert.
 				line = line.Trim();
-				bombPosCount = System.Convert.ToInt32(line, 10);
+				pointCount = System.Convert.ToInt32(line, 10);
 				break;
 			}
 		}
-		if (bombPosCount <= 0)
+		if (pointCount <= 0)
 		{
 			return null;
 		}
-		StationaryItemPoint[] pointArray = new StationaryItemPoint[bombPosCount];
+		StationaryItemPoint[] pointArray = new StationaryItemPoint[pointCount];
 		// get bomb pos
 		int idx = 0;
 		while (this.mStringReader.Peek() != -1)

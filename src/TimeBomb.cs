@@ -10,7 +10,7 @@ public class TimeBomb{
 	// 资源路径
 	public  string mResourcePath;
 	//爆炸资源路径
-	public  string mExposeResPath;
+	public  string mExplodeResPath;
 
 	// 持有的游戏对象
 	protected GameObject  mGameObject;
@@ -28,7 +28,7 @@ public class TimeBomb{
 	// Function 
 	public TimeBomb (int target ,float life) {
 		mResourcePath = "Effects/Ship/JiShiDan";
-		mExposeResPath = "Effects/Ship/BaoZha";
+		mExplodeResPath = "Effects/Ship/BaoZha";
 		mBindingTargetID = -1;
 		mBindingTargetID = target;
 		mLifeTime = life;
@@ -82,11 +82,11 @@ public class TimeBomb{
 			Trigger(mBindingTargetID);
 	}
 
-	public virtual void Trigger (int exposeTarget) {
-		NPC targetNpc = G.PlayerMgr.GetPlayer(exposeTarget);
+	public virtual void Trigger (int explodeTarget) {
+		NPC targetNpc = G.PlayerMgr.GetPlayer(explodeTarget);
 		// Another boat is stopped only when it touches the bomb, and the bomb then ends for its
 		// carrier.
-		if(mBindingTargetID != exposeTarget)//钥匙者踩到的东西大家一起去死吧
+		if(mBindingTargetID != explodeTarget)//钥匙者踩到的东西大家一起去死吧
 			targetNpc.Stop(false);
 		this.mIsFinished = true;
 		

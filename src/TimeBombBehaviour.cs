@@ -7,30 +7,30 @@ public class TimeBombBehaviour : MonoBehaviour{
 	/// called, triggers are ignored.
 	/// </summary>
 	public virtual void Initialize (TimeBomb obj){
-			mSO = obj;
+			mTimeBomb = obj;
 	}
 
-	public virtual TimeBomb GetSO (){
-			return mSO;
+	public virtual TimeBomb GetTimeBomb (){
+			return mTimeBomb;
 	}
 
 	public virtual void OnTriggerEnter (Collider other){
-			if( (mSO)== (null)){
+			if( (mTimeBomb)== (null)){
 				return;
 			}
-			mSO.OnTriggerEnter(other);
+			mTimeBomb.OnTriggerEnter(other);
 	}
 
 	public virtual void OnTriggerStay (Collider other){
-			if( (mSO)== (null)){
+			if( (mTimeBomb)== (null)){
 				return;
 			}
-			mSO.OnTriggerStay(other);
+			mTimeBomb.OnTriggerStay(other);
 	}
 
 	public virtual void Main (){
 			
 	}
 
-	private TimeBomb mSO = null;	
+	private TimeBomb mTimeBomb = null;	
 }

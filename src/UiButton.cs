@@ -117,7 +117,7 @@ public class UiButton : UiControl
 				Rect globalRect = GetGlobalRect();
 				if(globalRect.Contains(mousePos))
 				{ 
-					bool _RetSet = true;
+					bool isHit = true;
 					if(mAlphaHitTest)//检查该像素点是否不透明
 					{
 						int x = (int)(mousePos.x - globalRect.x);
@@ -126,9 +126,9 @@ public class UiButton : UiControl
 						// flipped: GUI row 0 is pixel row height-1. A fully transparent pixel
 						// rejects the hit.
 						if(mAlphaHitTest.GetPixel(x, mAlphaHitTest.height-1-y).a == 0)
-							_RetSet = false;
+							isHit = false;
 					}
-					if(_RetSet== true)
+					if(isHit== true)
 					{
 						// Press captures the button. A click fires only on release over the same
 						// button that holds the capture, so dragging onto it does not click.

@@ -114,8 +114,8 @@ public class UiComboBox : UiControl
 
         // Remembers the open state before the button renders, so a click that opens the popup this
         // frame can be told from one that was already open.
-        bool wasPlopupWindow;
-        wasPlopupWindow = _isPopupChooseWindow;
+        bool wasPopupWindow;
+        wasPopupWindow = _isPopupChooseWindow;
         GUI.BeginGroup(GetRect());
         _edit.Render(renderState);
 
@@ -132,7 +132,7 @@ public class UiComboBox : UiControl
         GUI.EndGroup();
 
         // logic base on combobox
-        if (wasPlopupWindow == false && _isPopupChooseWindow == true)
+        if (wasPopupWindow == false && _isPopupChooseWindow == true)
             _isOnOpen = true;
 
         // The popup closes once it has lost focus, but never on the frame it opened, since focus
@@ -237,8 +237,8 @@ public class UiComboBox : UiControl
         _guiListButtonStyle.fixedHeight				= _itemHeight;
 
         // Kept so a change of selection can be detected after the grid handles the event.
-        int temp;
-        temp = _curSel;
+        int prevSel;
+        prevSel = _curSel;
 
         // This name is what the focus check in Draw looks for.
         GUI.SetNextControlName("_combobox_popup_");
@@ -248,7 +248,7 @@ public class UiComboBox : UiControl
         // One column, so every entry is a full-width row of _itemHeight.
         _curSel = GUI.SelectionGrid(new Rect(0, 0, _curListWidth, _realTotalHeight), _curSel, _containString.ToArray(), 1, _guiListButtonStyle);
 
-        if (_curSel != temp)
+        if (_curSel != prevSel)
         {
             if (_curSel >= 0 && _curSel <= _containString.Count)
                 _edit.SetText(_containString[_curSel]);

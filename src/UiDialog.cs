@@ -84,9 +84,9 @@ public class UiDialog : UiPage
 		
 		// The three GUI colours are saved and restored after the page draws, so mAlpha fades only
 		// this dialog.
-		Color originalBackgroundColor = GUI.color;
+		Color originalColor = GUI.color;
 		Color originalContenColor = GUI.contentColor;
-		Color originalGUIColor = GUI.backgroundColor;		
+		Color originalBackgroundColor = GUI.backgroundColor;		
 		GUI.color 					= new Color(GUI.color.r, GUI.color.g, GUI.color.b, mAlpha);
 		GUI.contentColor 			= new Color(GUI.contentColor.r, GUI.contentColor.g, GUI.contentColor.b, mAlpha);
 		GUI.backgroundColor 		= new Color(GUI.backgroundColor.r, GUI.backgroundColor.g, GUI.backgroundColor.b, mAlpha);
@@ -122,9 +122,9 @@ public class UiDialog : UiPage
 		
 		DrawPage(renderState);
 		
-		GUI.color = originalBackgroundColor;
+		GUI.color = originalColor;
 		GUI.contentColor = originalContenColor;
-		GUI.backgroundColor = originalGUIColor;
+		GUI.backgroundColor = originalBackgroundColor;
 		GUI.EndGroup();
 		
 		

@@ -42,8 +42,8 @@ public class UiFollowTips : UiControl {
         mHead[index].SetTexture(mTexture[(int)character]);
     }
 	public virtual void  CalPos() {
-        NPC raceInfo = G.PlayerMgr.GetHostPlayer();
-        float hostDis = raceInfo.GetRaceInfo().mRestDistance;
+        NPC hostPlayer = G.PlayerMgr.GetHostPlayer();
+        float hostDis = hostPlayer.GetRaceInfo().mRestDistance;
 
         NPC[] ai = G.PlayerMgr.GetAllPlayerArray();
         for (int i = 0, max = ai.Length; i < max; ++i) {

@@ -121,22 +121,21 @@ public class UiLocalRankList : UiControl
         mContainRect.height = 0;
 
         int offsetY = mContainOffset.y;
-        int maxHeight = 0;
+        int maxWidth = 0;
         for (int i = 0; i < mRankItem.Count; i++)
         {
             mRankItem[i].SetY(offsetY);
             offsetY += mRankItem[i].GetHeight() + mContainSpace;
             // Row spacing sits between rows, so it is added for each row after the first.
             mContainRect.height += mRankItem[i].GetHeight() + (i > 0 ? mContainSpace : 0);
-            // Despite its name, maxHeight tracks the widest row, which sets the content width.
-            if (mRankItem[i].GetWidth() > maxHeight)
+            if (mRankItem[i].GetWidth() > maxWidth)
             {
 
-                maxHeight = mRankItem[i].GetWidth();
+                maxWidth = mRankItem[i].GetWidth();
             }
         }
         mContainRect.height += mContainOffset.y << 1;
-        mContainRect.width = maxHeight + (mContainOffset.x << 1);
+        mContainRect.width = maxWidth + (mContainOffset.x << 1);
 
     }
     protected override void Draw(UiRenderState renderState)

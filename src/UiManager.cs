@@ -33,7 +33,7 @@ public class UiManager
     /// <summary>
     /// Last window id handed out; masked so it never reaches the range kept for special windows.
     /// </summary>
-    private int _windowIdSuite;
+    private int _lastWindowId;
 
     //// Resources
     private Texture2D mBlankTexture;
@@ -369,9 +369,9 @@ public class UiManager
     public virtual int GenerateWindowId()
     {
         // The modulo keeps ids below the special range, e.g. 0xCFFF + 1 gives 0x0000.
-        _windowIdSuite = (_windowIdSuite + 1) % 0xD000;
+        _lastWindowId = (_lastWindowId + 1) % 0xD000;
 
-        return _windowIdSuite;
+        return _lastWindowId;
     }
 
     public virtual int GetComboboxWindowId()

@@ -158,15 +158,15 @@ public class UiMinMap : UiControl {
 
 		float centerx = G.LevelMgr.GetCurrentMapCenter().x;
 		Vector2 mapcenter = new Vector2(centerx, G.LevelMgr.GetCurrentMapCenter().z);
-		Vector3 mapLeftUp = G.LevelMgr.GetCurrentMapLeftTop();
-		Vector2 mapLeftup = new Vector2(mapLeftUp.x, mapLeftUp.z);
+		Vector3 leftTop = G.LevelMgr.GetCurrentMapLeftTop();
+		Vector2 mapLeftTop = new Vector2(leftTop.x, leftTop.z);
 		
 		Vector2 mappos = new Vector2(node.position.x, node.position.z);
 		
 		// Fraction of the map width from the left-top corner, scaled to the rect: corner x 0,
 		// centre x 50, player x 25 on a 200-pixel rect gives 25/100*200 = 50.
-		float xx = Mathf.Abs(mappos.x - mapLeftup.x) / (Mathf.Abs(mapcenter.x - mapLeftup.x) * 2.0f) * rect.width;
-		float yy = Mathf.Abs(mappos.y - mapLeftup.y) / (Mathf.Abs(mapcenter.y - mapLeftup.y) * 2.0f) * rect.height;
+		float xx = Mathf.Abs(mappos.x - mapLeftTop.x) / (Mathf.Abs(mapcenter.x - mapLeftTop.x) * 2.0f) * rect.width;
+		float yy = Mathf.Abs(mappos.y - mapLeftTop.y) / (Mathf.Abs(mapcenter.y - mapLeftTop.y) * 2.0f) * rect.height;
 		
 		// Icon is centred on the computed point.
 		GUI.DrawTexture(new Rect(rect.x + System.Convert.ToInt32(xx) - node.texture.width / 2,

@@ -125,12 +125,12 @@ public class UiProcessBar : UiControl {
 				DrawFill( 1.0f );
 			}
 			else if( _curValue > _minValue ) {
-				float diffVal = _curValue;
-				float tempMinValue = _minValue;
+				float curValue = _curValue;
+				float minValue = _minValue;
 				// The fill fraction is (cur - min) / (max - min). For example, min 20, max 120 and
 				// cur 70 give 0.5. The subtraction is done in float because uint subtraction would
 				// wrap.
-				float percent = (float)( diffVal - tempMinValue ) / (float)(_maxValue - _minValue);
+				float percent = (float)( curValue - minValue ) / (float)(_maxValue - _minValue);
 				if( percent > 0 ) {
 					DrawFill( percent );
 				}
@@ -148,7 +148,7 @@ public class UiProcessBar : UiControl {
 	/// -clip.x and -clip.y so the image stays in place while only part of it shows. For example, a
 	/// 200-wide bar filled right-to-left at 0.25 gives a clip 50 wide starting at x 150.
 	/// </summary>
-	private void DrawFill( float radio ) {
+	private void DrawFill( float ratio ) {
 		Rect rect = _fillTexture.GetRect();
 		GUI.BeginGroup( rect );
 		Rect clipRect = new Rect();
@@ -157,20 +157,20 @@ public class UiProcessBar : UiControl {
 
 			switch( _processBarType ) {
 			case UiProcessBarType.Horizontal_LeftToRight:
-				clipRect.width = Mathf.Round(_fillSetting._fillRect.width * radio);
+				clipRect.width = Mathf.Round(_fillSetting._fillRect.width * ratio);
 				break;
 			case UiProcessBarType.Horizontal_RightToLeft:
-				clipRect.width = Mathf.Round(_fillSetting._fillRect.width * radio);
+				clipRect.width = Mathf.Round(_fillSetting._fillRect.width * ratio);
 				// When a fill rect is set, its own x and y offsets are kept and the fill is
 				// shifted to that rect's far edge.
 				clipRect.x += _fillSetting._fillRect.width - clipRect.width;
 				break;
 			case UiProcessBarType.Vertical_BottomToTop:
-				clipRect.height = Mathf.Round(_fillSetting._fillRect.height * radio);
+				clipRect.height = Mathf.Round(_fillSetting._fillRect.height * ratio);
 				clipRect.y += _fillSetting._fillRect.height - clipRect.height;
 				break;
 			case UiProcessBarType.Vertical_TopToBottom:
-				clipRect.height = Mathf.Round(_fillSetting._fillRect.height * radio);
+				clipRect.height = Mathf.Round(_fillSetting._fillRect.height * ratio);
 				break;
 			}
 		}
@@ -178,18 +178,18 @@ public class UiProcessBar : UiControl {
 			clipRect = new Rect( 0, 0, rect.width, rect.height );
 			switch( _processBarType ) {
 			case UiProcessBarType.Horizontal_LeftToRight:
-				clipRect.width = Mathf.Round(rect.width * radio);
+				clipRect.width = Mathf.Round(rect.width * ratio);
 				break;
 			case UiProcessBarType.Horizontal_RightToLeft:
-				clipRect.width = Mathf.Round(rect.width * radio);
+				clipRect.width = Mathf.Round(rect.width * ratio);
 				clipRect.x = rect.width - clipRect.width;
 				break;
 			case UiProcessBarType.Vertical_BottomToTop:
-				clipRect.height = Mathf.Round(rect.height * radio);
+				clipRect.height = Mathf.Round(rect.height * ratio);
 				clipRect.y = rect.height - clipRect.height;
 				break;
 			case UiProcessBarType.Vertical_TopToBottom:
-				clipRect.height = Mathf.Round(rect.height * radio);
+				clipRect.height = Mathf.Round(rect.height * ratio);
 				break;
 			}
 		}

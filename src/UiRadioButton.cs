@@ -119,7 +119,7 @@ public class UiRadioButton : UiControl {
 					
 					if (globalRect.Contains (mousepos))
 					{
-						bool isDraw = true;
+						bool isHit = true;
 						
 						if (mAlphaHitTest)
 						{
@@ -132,11 +132,11 @@ public class UiRadioButton : UiControl {
 							// Fully transparent pixels of the hit-test mask do not count as hits.
 							if (mAlphaHitTest.GetPixel (x, mAlphaHitTest.height - 1 - y).a == 0)
 							{
-								isDraw = false;
+								isHit = false;
 							}
 						}
 						
-						if (isDraw)
+						if (isHit)
 						{
 							if (Input.GetMouseButtonDown (0))
 							{

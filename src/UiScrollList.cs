@@ -9,10 +9,10 @@ public class UiScrollAnim {
 	private float mStartValue;
 	private float mEndValue;
 	private float mProcessValue;
-	private float mUseTime;
+	private float mRate;
 
 	public UiScrollAnim() {
-		mUseTime = 1.0f;
+		mRate = 1.0f;
 	}
 
 	/**@ 是否滚动 */
@@ -26,10 +26,9 @@ public class UiScrollAnim {
 		mStartValue = start;
 		mCurValue = start;
 		mEndValue = end;
-		// mUseTime holds the rate, not the duration. For example, a finishTime of 0.5 gives 2 per
-		// second, so progress reaches 1 after 0.5 s. A finishTime of 0 makes the rate infinite, so
-		// the scroll ends on the next tick.
-		mUseTime = 1.0f / finishTime;	// 转换成时间长度
+		// Progress per second: a finishTime of 0.5 gives 2 per second, so progress reaches 1 after
+		// 0.5 s. A finishTime of 0 makes the rate infinite, so the scroll ends on the next tick.
+		mRate = 1.0f / finishTime;
 		mProcessValue = 0.0f;
 	}
 	
@@ -48,7 +47,7 @@ public class UiScrollAnim {
 	/// </summary>
 	public virtual void Tick( float deltaTime ) {
 		if( mIsScrolling ) {
-			mProcessValue += deltaTime * mUseTime;
+			mProcessValue += deltaTime * mRate;
 			mCurValue = Mathf.Lerp( mStartValue, mEndValue, mProcessValue );
 			if( mProcessValue >= 1.0f ) {
 				mIsScrolling = false;

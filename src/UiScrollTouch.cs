@@ -196,21 +196,21 @@ public class UiScrollTouch : UiControl {
             if (touch.phase == UnityEngine.TouchPhase.Ended || touch.phase == UnityEngine.TouchPhase.Canceled) {
                 mLastTouchInfoY.SetTouchEnd(true);
                 mLastTouchInfoX.SetTouchEnd(true);
-                float time = 0;
-                float distance = 0;
+                float speed = 0;
+                float fraction = 0;
                 float realrun = 0;
                 float runtime = 0;
                 if (mDistanceY > 0 && mUseTimeY > 0) {
                     // Speed in pixels per second. Example: 300px in 0.2s gives 1500, which is
                     // above the default minimum of 550.
-                    time = mDistanceY / mUseTimeY;
-                    if (time > mMinRunAwaySpeed && time > 0 && mListenRect.height > 0) {
-                        distance = mListenRect.height <= 0 ? 1.0f : mDistanceY / mListenRect.height;
+                    speed = mDistanceY / mUseTimeY;
+                    if (speed > mMinRunAwaySpeed && speed > 0 && mListenRect.height > 0) {
+                        fraction = mListenRect.height <= 0 ? 1.0f : mDistanceY / mListenRect.height;
                         // Distance is speed times RUN_TIME, scaled by the fraction of the rect
                         // covered. Example: 1500 * 0.5 * (300/600) gives 375.
-                        realrun = time * RUN_TIME * distance;
+                        realrun = speed * RUN_TIME * fraction;
                         // The duration reduces to RUN_TIME, 0.5s, whatever the speed.
-                        runtime = realrun / (time * distance);
+                        runtime = realrun / (speed * fraction);
                         // Up deltas give a positive run distance and Down deltas a negative one,
                         // so the caller adds the run distance straight to its scroll position.
                         if (mVerticalDir == ETouchVerticalDir.Down)
@@ -219,11 +219,11 @@ public class UiScrollTouch : UiControl {
                     }
                 }
                 if (mDistanceX > 0 && mUseTimeX > 0) {
-                    time = mDistanceX / mUseTimeX;
-                    if (time > mMinRunAwaySpeed && time > 0 && mListenRect.width > 0) {
-                        distance = mListenRect.width <= 0 ? 1.0f : mDistanceX / mListenRect.width;
-                        realrun = time * RUN_TIME * distance;
-                        runtime = realrun / (time * distance);
+                    speed = mDistanceX / mUseTimeX;
+                    if (speed > mMinRunAwaySpeed && speed > 0 && mListenRect.width > 0) {
+                        fraction = mListenRect.width <= 0 ? 1.0f : mDistanceX / mListenRect.width;
+                        realrun = speed * RUN_TIME * fraction;
+                        runtime = realrun / (speed * fraction);
                         // On the X axis the sign is flipped for Right, so a rightward fling gives
                         // a negative run distance.
                         if (mHorizontalDir == ETouchHorizontalDir.Right)

@@ -194,17 +194,17 @@ public class UiSelect : UiControl {
 		
 		// Each row gets its own copies of the time and point templates, so each row can be given
 		// its own position and value.
-		UiTimeCount count = new UiTimeCount();
+		UiTimeCount rowTime = new UiTimeCount();
 		
-		count.CopyFrom (uiNumber);
+		rowTime.CopyFrom (uiNumber);
 		
-		UiNumber count1 = new UiNumber();
+		UiNumber rowPoints = new UiNumber();
 		
-		count1.CopyFrom (mPoint);
+		rowPoints.CopyFrom (mPoint);
 		
-		listPointList.Add (count1);
+		listPointList.Add (rowPoints);
 		
-		listTimeList.Add (count);
+		listTimeList.Add (rowTime);
 	}
 	
 	/// <summary>
@@ -308,17 +308,17 @@ public class UiSelect : UiControl {
 		{
 			ShowItem (mCurSelected);
 			
-			bool bValue = false;
+			bool bCanSelect = false;
 			
 			if (listLevelData != null)
-				bValue = !listLevelData[mCurSelected].bIsLock;
+				bCanSelect = !listLevelData[mCurSelected].bIsLock;
 			else if (listBoatData != null)
-				bValue = !listBoatData[mCurSelected].bIsLock;
+				bCanSelect = !listBoatData[mCurSelected].bIsLock;
 			
 			mOldSelected = mCurSelected;
 			
 			if (mNotify != null)
-				mNotify.OnChange (this, bValue);
+				mNotify.OnChange (this, bCanSelect);
 		
 			if (GameParam.SOUND_ON == true)
 			G.SoundMgr.PlayGuiSound (ESndUiSound.ButtonClick);
@@ -335,7 +335,7 @@ public class UiSelect : UiControl {
 	
 	protected override void Draw (UiRenderState renderState)
 	{
-		bool bDetectNoMove = false;
+		bool bIgnoreClick = false;
 
 		// A release after a drag marks this frame's clicks as ignored, so scrolling does not
 		// select a row.
@@ -349,7 +349,7 @@ public class UiSelect : UiControl {
 				{
 					if (mScrollTouch.GetLastTouchY().HasMoved ())
 					{
-						bDetectNoMove = true;
+						bIgnoreClick = true;
 			
 						mScrollTouch.ResetLastTouchY ();
 					}
@@ -389,11 +389,11 @@ public class UiSelect : UiControl {
 		
 		if (listLevelData != null)
 		{
-			DrawLevel (bDetectNoMove, renderState);
+			DrawLevel (bIgnoreClick, renderState);
 		}
 		else if (listBoatData != null)
 		{
-			DrawBoat (bDetectNoMove);
+			DrawBoat (bIgnoreClick);
 		}
 		
 		GUI.EndScrollView ();

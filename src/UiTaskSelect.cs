@@ -162,15 +162,15 @@ public class UiTaskSelect : UiControl {
                 }
             }
         }
-        UnityEngine.Vector2 oldPosition = UnityEngine.GUI.BeginScrollView(GetRect(), mScrollPosition, _containRect.ToRect());
+        UnityEngine.Vector2 newPosition = UnityEngine.GUI.BeginScrollView(GetRect(), mScrollPosition, _containRect.ToRect());
         // If the GUI scroll view moved the position, for example through user dragging, that wins
         // over a running animation.
-        if (oldPosition != mScrollPosition) {
+        if (newPosition != mScrollPosition) {
             //如果手指端起来更据跳动速度值算出来还在滚动
             //此时如果手指又点了上去开始拖动会瞬间停住
             if (mScrollAnim.IsScrolling())
                 mScrollAnim.StopScroll();
-                mScrollPosition = oldPosition;
+                mScrollPosition = newPosition;
         }
         for (int i = 0; i < _controlList.Count; i++) {
             _controlList[i].Render(renderState);
@@ -220,11 +220,11 @@ public class UiTaskSelect : UiControl {
         if (mScrollTouch.IsListen()) {
             bool lastState = mScrollTouch.IsTouch();
             mScrollTouch.Tick(deltaTime);
-            bool mCurTouch = mScrollTouch.IsTouch();
+            bool curState = mScrollTouch.IsTouch();
             //用户手指起来后不但还能继续滚动
             //而且如果手指又按下去时还会闪一下
             if (!lastState) {
-                if (mCurTouch && mScrollAnim.IsScrolling())
+                if (curState && mScrollAnim.IsScrolling())
                     mScrollAnim.StopScroll();
             }
             // The delta is added as is, so dragging upward on screen increases the scroll y.

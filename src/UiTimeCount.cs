@@ -17,7 +17,7 @@ public class UiTimeCount : UiControl
 	public int _splitOffsetY;
 	private UiNumber _minuteNum;
 	private UiNumber _secondNum;
-	private UiNumber _millisecondNum;
+	private UiNumber _hundredthsNum;
 	private UiBox _minuteSplit;
 	private UiBox _secondSplit;
 	/// <summary>
@@ -27,7 +27,7 @@ public class UiTimeCount : UiControl
 	{
 		int minute;
 		int second;
-		int millisecond;
+		int hundredths;
 		if (time != -1f)
 		{
 			// Minutes clamp to 0..59, so 3725 seconds shows 59 minutes instead of 62.
@@ -35,17 +35,17 @@ public class UiTimeCount : UiControl
 			second = (int)(time % 60);
 			// Only the fraction is kept, scaled to hundredths: 83.456 gives minute 1, second 23,
 			// hundredths 45.
-			millisecond = (int)((time - Mathf.Floor(time)) * 100);
+			hundredths = (int)((time - Mathf.Floor(time)) * 100);
 		}
 		else
 		{
 			minute = 59;
 			second = 59;
-			millisecond = 99;
+			hundredths = 99;
 		}
 		_minuteNum.SetCurValue((uint)minute);
 		_secondNum.SetCurValue((uint)second);
-		_millisecondNum.SetCurValue((uint)millisecond);
+		_hundredthsNum.SetCurValue((uint)hundredths);
 	}
 
 	/// <summary>
@@ -93,7 +93,7 @@ public class UiTimeCount : UiControl
 
 		_minuteNum.Render(renderState);
 		_secondNum.Render(renderState);
-		_millisecondNum.Render(renderState);
+		_hundredthsNum.Render(renderState);
 		_minuteSplit.Render(renderState);
 		_secondSplit.Render(renderState);
 
@@ -124,14 +124,14 @@ public class UiTimeCount : UiControl
 		_secondNum._padSetting._needPad = true;
 		_secondNum._padSetting._maxDigitCount = 2;
 		_secondNum.SetRect(numberWidth + splitWidth + _splitLeftSpace + _splitRightSpace, 0, numberWidth, height);
-		if (_millisecondNum == null) _millisecondNum = new UiNumber();
-		_millisecondNum._textureRect = _numberTextureRect;
-		_millisecondNum._numberTexture = _numberTexture;
-		_millisecondNum._numberSpace = _numberSpace;
-		_millisecondNum._padSetting._needPad = true;
-		_millisecondNum._padSetting._maxDigitCount = 2;
+		if (_hundredthsNum == null) _hundredthsNum = new UiNumber();
+		_hundredthsNum._textureRect = _numberTextureRect;
+		_hundredthsNum._numberTexture = _numberTexture;
+		_hundredthsNum._numberSpace = _numberSpace;
+		_hundredthsNum._padSetting._needPad = true;
+		_hundredthsNum._padSetting._maxDigitCount = 2;
 		// The hundredths group starts after two digit groups and two full separator slots.
-		_millisecondNum.SetRect((numberWidth << 1) + (splitWidth << 1) + (_splitLeftSpace << 1) + (_splitRightSpace << 1), 0, numberWidth, height);
+		_hundredthsNum.SetRect((numberWidth << 1) + (splitWidth << 1) + (_splitLeftSpace << 1) + (_splitRightSpace << 1), 0, numberWidth, height);
 		if (_minuteSplit == null) _minuteSplit = new UiBox();
 		_minuteSplit._texture = _splitTexture;
 		_minuteSplit.SetRect(numberWidth + _splitLeftSpace, _splitOffsetY, splitWidth, splitHeight);

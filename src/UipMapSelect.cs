@@ -66,9 +66,9 @@ public class UipMapSelect : UiPage, IUiChangeSelectNotify {
 		{
 			// After a won race, move the cursor to the next level if it is unlocked, otherwise
 			// stay on the last played one.
-			LevelData auLevelInfo = G.LevelMgr.GetLevelData( G.GetLastLevel()+1);
-			if ( auLevelInfo != null )
-				if ( auLevelInfo.bIsLock == false && GameParam.GAME_PLAY == true &&  GameParam.IsWin() == true )
+			LevelData nextLevelData = G.LevelMgr.GetLevelData( G.GetLastLevel()+1);
+			if ( nextLevelData != null )
+				if ( nextLevelData.bIsLock == false && GameParam.GAME_PLAY == true &&  GameParam.IsWin() == true )
 				{
 					mMapList.SetCurSel( G.GetLastLevel()+1);
 				}

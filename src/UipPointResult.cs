@@ -59,7 +59,7 @@ public class UipPointResult : UiPage
 	/// with the same id.
 	/// </summary>
 	private readonly System.Collections.ArrayList unlockBoatArray = new System.Collections.ArrayList(new int[]{180, 190, 250, 285});
-	private bool bHit;
+	private bool bPointShown;
 	// The host's highlight row as the scene places it, before OnShow moves it to the host's rank.
 	private int mPlayerBGY;
 
@@ -123,7 +123,7 @@ public class UipPointResult : UiPage
 	
 	protected override void OnShow()
 	{
-		bHit = false;
+		bPointShown = false;
 		mBG.Show();
 		mUnlockTitle.Hide();
 		mRank.Show();
@@ -352,12 +352,12 @@ public class UipPointResult : UiPage
 	}
 	
 	/// <summary>
-	/// bHit is cleared in OnShow and set by ShowPoint, so the taps go list, then score, then main
-	/// menu.
+	/// bPointShown is cleared in OnShow and set by ShowPoint, so the taps go list, then score, then
+	/// main menu.
 	/// </summary>
 	private void DoButtonAction(UiControl button)
 	{
-		if(bHit)
+		if(bPointShown)
 			GotoMainMenu();
 		else
 			ShowPoint();
@@ -433,7 +433,7 @@ public class UipPointResult : UiPage
 		else
 			mBG.SetTexture(texBG[2]);
 		
-		bHit = true;
+		bPointShown = true;
 	}
 	
 	private void FadePage(UiPage next)

@@ -29,7 +29,7 @@ public class UipScreenButton : UiPage, IUiMinMapNotify {
 	
 	private float dist;
 	private bool bHide = false;
-	private int tempRank = -1;
+	private int lastAheadHost = -1;
 	
 	//create control here
 	protected override void CreateChild ()
@@ -117,11 +117,11 @@ public class UipScreenButton : UiPage, IUiMinMapNotify {
 	{
 		if (!bHide) {
 			int i;
-			int temp = 0;
-			int temp2 = 0;
-			int temp3 = 0;
-			int temp4 = 0;
-			int temp5 = 0;
+			int aheadHost = 0;
+			int aheadE1 = 0;
+			int aheadE2 = 0;
+			int aheadE3 = 0;
+			int aheadE4 = 0;
 
 			for (i = 0 ; i < G.PlayerMgr.PLAYER_COUNT ; i ++)
 				if (G.PlayerMgr.GetAllPlayerArray() != null)
@@ -138,15 +138,15 @@ public class UipScreenButton : UiPage, IUiMinMapNotify {
 					if (i == 0) 
 						dist = G.PlayerMgr.GetPlayer(i).GetRaceInfo().GetRestDistance();
 					else if (G.PlayerMgr.GetPlayer(i).GetRaceInfo().IsFinish()) 
-						temp++;
+						aheadHost++;
 					else if(dist > G.PlayerMgr.GetPlayer(i).GetRaceInfo().GetRestDistance())
-						temp ++;
+						aheadHost ++;
 				}
-				mRank.SetCurRank(temp+1);
+				mRank.SetCurRank(aheadHost+1);
 				// The lap rank is pushed to race info only when it changes, not every frame.
-				if (tempRank != temp) {
-					G.PlayerMgr.GetPlayer(0).GetRaceInfo().SetCurLapRank(temp + 1);
-					tempRank = temp;
+				if (lastAheadHost != aheadHost) {
+					G.PlayerMgr.GetPlayer(0).GetRaceInfo().SetCurLapRank(aheadHost + 1);
+					lastAheadHost = aheadHost;
 				}
 				
 				mTips.CalPos();
@@ -160,11 +160,11 @@ public class UipScreenButton : UiPage, IUiMinMapNotify {
 					for (i = 0 ; i < G.PlayerMgr.PLAYER_COUNT ; i ++) {
 						if (i == 1) continue;
 						if (G.PlayerMgr.GetPlayer(i).GetRaceInfo().IsFinish()) 
-							temp2++;
+							aheadE1++;
 						else if (distanceE1 > G.PlayerMgr.GetPlayer(i).GetRaceInfo().GetRestDistance())
-							temp2 ++;						
+							aheadE1 ++;						
 					}
-					G.PlayerMgr.GetPlayer(1).GetRaceInfo().SetCurLapRank(temp2 + 1);
+					G.PlayerMgr.GetPlayer(1).GetRaceInfo().SetCurLapRank(aheadE1 + 1);
 				}
 				
 				//ME2
@@ -173,11 +173,11 @@ public class UipScreenButton : UiPage, IUiMinMapNotify {
 					for (i = 0 ; i < G.PlayerMgr.PLAYER_COUNT ; i ++){
 						if ( i == 2) continue;
 						if (G.PlayerMgr.GetPlayer(i).GetRaceInfo().IsFinish())
-							temp3 ++;
+							aheadE2 ++;
 						else if (distanceE2 > G.PlayerMgr.GetPlayer(i).GetRaceInfo().GetRestDistance())
-							temp3 ++;
+							aheadE2 ++;
 					}
-					G.PlayerMgr.GetPlayer(2).GetRaceInfo().SetCurLapRank(temp3 + 1);
+					G.PlayerMgr.GetPlayer(2).GetRaceInfo().SetCurLapRank(aheadE2 + 1);
 				}
 				
 				//ME3
@@ -186,11 +186,11 @@ public class UipScreenButton : UiPage, IUiMinMapNotify {
 					for (i = 0; i < G.PlayerMgr.PLAYER_COUNT ; i ++) {
 						if ( i == 3) continue;
 						if (G.PlayerMgr.GetPlayer(i).GetRaceInfo().IsFinish())
-							temp4 ++;
+							aheadE3 ++;
 						else if (distanceE3 > G.PlayerMgr.GetPlayer(i).GetRaceInfo().GetRestDistance())
-							temp4 ++;
+							aheadE3 ++;
 					}
-					G.PlayerMgr.GetPlayer(3).GetRaceInfo().SetCurLapRank(temp4 + 1);
+					G.PlayerMgr.GetPlayer(3).GetRaceInfo().SetCurLapRank(aheadE3 + 1);
 				}
 				
 				//ME4
@@ -199,12 +199,12 @@ public class UipScreenButton : UiPage, IUiMinMapNotify {
 					for (i = 0 ; i < G.PlayerMgr.PLAYER_COUNT ; i ++) {
 						if ( i == 4) continue;
 						if (G.PlayerMgr.GetPlayer(i).GetRaceInfo().IsFinish()) {
-							temp5 ++;
+							aheadE4 ++;
 						}else if (distanceE4 > G.PlayerMgr.GetPlayer(i).GetRaceInfo().GetRestDistance()) {
-							temp5 ++;
+							aheadE4 ++;
 						}
 					}
-					G.PlayerMgr.GetPlayer(4).GetRaceInfo().SetCurLapRank(temp5 + 1);
+					G.PlayerMgr.GetPlayer(4).GetRaceInfo().SetCurLapRank(aheadE4 + 1);
 				}
 			}
 			
@@ -293,10 +293,10 @@ public class UipScreenButton : UiPage, IUiMinMapNotify {
 	{
 		
 		BtnPause.Enable(!bClick);
-		int mClick;
-		if (bClick) mClick = 0;
-		else mClick = 1;
-		Time.timeScale = mClick;
+		int timeScale;
+		if (bClick) timeScale = 0;
+		else timeScale = 1;
+		Time.timeScale = timeScale;
 	}
 	
 	private void OpenSetting()
