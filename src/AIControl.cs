@@ -22,7 +22,7 @@ public class AIControl : MonoBehaviour, IPlayerControl
 			return ;
 		}
 
-		aiplayer.SetNotify((IPlayerControl)this);
+		aiplayer.SetNotify(this);
 		// Marks the lap as begun, so the first line crossing adds no lap.
 		aiplayer.GetRaceInfo().SetBeginLap(true);
 	}

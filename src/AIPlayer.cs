@@ -37,7 +37,7 @@ public class AIPlayer : NPC
 		// Character ids for computer boats sit 9 above the player's, so the offset is added for
 		// Init and taken off again at the end.
 		fHighLagTime = 2;
-		base.Init( boatname, (CharacterName)((int)charactername + 9), sp, index );; // 设置NPC船属性
+		base.Init( boatname, (CharacterName)((int)charactername + 9), sp, index ); // 设置NPC船属性
 		if ( null != transform )
 		{
 			MaxSpeed = RuntimeServices.UnboxSingle( Speed_Type[ (int)boatname ] );
@@ -61,13 +61,12 @@ public class AIPlayer : NPC
 
 	public override    void  FixedUpdate( float  deltaTime  ) 
 	{
-		AIPlayer self = this;
 		if ( null != transform )
 		{
 			if ( !raceinfo.IsFinish() && G.RhMgr.IsBeginRace() )
 			{
-				self.UpdateDirection( deltaTime );
-				self.UpdateForce( deltaTime );
+				UpdateDirection( deltaTime );
+				UpdateForce( deltaTime );
 				Vector3 movement = moveDirection * moveSpeed;
 				if(!isJump)
 				{
@@ -93,19 +92,18 @@ public class AIPlayer : NPC
 	
 	public override    void  Update( float  deltaTime  ) 
 	{
-		AIPlayer self = this;
 		
 		if ( null != transform  )
 		{
 			base.Update( deltaTime );
 			if ( !raceinfo.IsFinish() && G.RhMgr.IsBeginRace() )
 			{
-				self.ThinkAboutMotion( deltaTime );
-				self.AiInput();
+				ThinkAboutMotion( deltaTime );
+				AiInput();
 			}
 			
 			//hide
-			if((transform.position-((NPC)(G.PlayerMgr.GetHostPlayer())).GetPosition()).sqrMagnitude>35*35)
+			if((transform.position-G.PlayerMgr.GetHostPlayer().GetPosition()).sqrMagnitude>35*35)
 				bHide = true;
 			else bHide = false;
 			//hide
@@ -159,7 +157,7 @@ public class AIPlayer : NPC
 		movement += right * h + v * forward; //向左水平力+向前水平力。。。。不像玩家操作：向左就是左，向前就是前，
 		
 		//这里球型空间插入运算
-        Vector3 direct = Vector3.RotateTowards(moveDirection, movement, AngleSpeed * (float)Mathf.PI / 180f * deltaTime, (float)1000);
+        Vector3 direct = Vector3.RotateTowards(moveDirection, movement, AngleSpeed * Mathf.PI / 180f * deltaTime, 1000);
 		
 		direct = direct.normalized;
 		// y is cleared after normalising, so on a slope the length can fall slightly below 1.
@@ -220,24 +218,22 @@ public class AIPlayer : NPC
 	
 	private 	void  ThinkAboutMotion( float  deltaTime  ) 
 	{
-		AIPlayer self = this;
-		self.ResetKeyStatus();
-        self.MotionNormal(deltaTime);
+		ResetKeyStatus();
+        MotionNormal(deltaTime);
 	}
 	
 	private void  MotionNormal( float  deltaTime  ) 
 	{
 		
-		AIPlayer self = this;
-		List<CheckPoint> targets = self.GetTargetCheckPoints();
-		if ( RuntimeServices.EqualityOperator( targets, null ) || targets.Count <= 0  ) return ;
+		List<CheckPoint> targets = GetTargetCheckPoints();
+		if ( targets == null || targets.Count <= 0  ) return ;
 		Vector3 targetpos = Vector3.zero;
 		int count = 0;
 		int i;
 		// Null checkpoints are left out of both the sum and the count.
-		for ( i = 0; i < targets.Count; i++ ) if ( null != targets[i]  ) {{ targetpos += targets[i].mPoint; }{ count += 1; }}
+		for ( i = 0; i < targets.Count; i++ ) if ( null != targets[i]  ) { targetpos += targets[i].mPoint; count += 1; }
 		// If every target is null, count is 0 and the division gives NaN.
-		targetpos = (targetpos / (float)count);
+		targetpos = (targetpos / count);
 		Vector3 vec = targetpos - transform.position;
 
 		// Moving over 10 units since the last mark resets the stuck timer; otherwise after 3 s, or
@@ -296,21 +292,19 @@ public class AIPlayer : NPC
 
 	private List<CheckPoint> GetTargetCheckPoints(  ) 
 	{
-		AIPlayer self = this;
-		return self.GetAiTargetCheckPoints( raceinfo.GetCurCheckPointID() );
+		return GetAiTargetCheckPoints( raceinfo.GetCurCheckPointID() );
 	}
 	
 	private List<CheckPoint> GetAiTargetCheckPoints( int curId  ) 
 	{
-			AIPlayer self = this;
 			if ( mAICPCount > 0  )
 			{
 				List<CheckPoint> cret = new List<CheckPoint>();
-				CheckPoint cur = self.GetCpData( curId );
+				CheckPoint cur = GetCpData( curId );
 				if ( null != cur  )
 				{
 					int realcount = 0;
-					int i = default(int);
+					int i;
 					CheckPoint last = cur;
 					CheckPoint act = null;
 					// At a fork (more than one next point) 3 steps are looked ahead along branch
@@ -320,11 +314,11 @@ public class AIPlayer : NPC
 					{
 						if ( last.mNextPoint.Length > 1 )
 						{
-							act = self.GetCpData( last.mNextPoint[1] );
+							act = GetCpData( last.mNextPoint[1] );
 						}
 						else
 						{
-							act = self.GetCpData( last.GetNextPointId(0) );
+							act = GetCpData( last.GetNextPointId(0) );
 						}
 						if ( null != act )
 						{
@@ -348,7 +342,7 @@ public class AIPlayer : NPC
 					{
 						// The collected targets follow the branch that was counted: branch 1 at
 						// forks.
-						cur = self.GetCpData( cur.GetNextPointId( ( cur.mNextPoint.Length > 1 ) ? 1 : 0 ) );
+						cur = GetCpData( cur.GetNextPointId( ( cur.mNextPoint.Length > 1 ) ? 1 : 0 ) );
 						if ( null == cur  ) break;
 						cret.Add( cur.Clone() );
 					}

@@ -12,7 +12,7 @@ public class Basics : MonoBehaviour
 	/// </summary>
 	public static float RoundToFloat(float num, int length)
 	{
-		float baseNum = Mathf.Pow((System.Single) 10, (System.Single) length);
+		float baseNum = Mathf.Pow(10, length);
 		return (Mathf.Round(num * baseNum) / baseNum);
 	}
 	public static float Deg2RadSin(float Deg)
@@ -32,14 +32,14 @@ public class Basics : MonoBehaviour
 	public static bool IsPointInRect(Vector2 point, Rect rect)
 	{
 		// Edges are excluded, so a point lying on the border is outside.
-		return !(!(point.x > rect.x && point.x < rect.x + rect.width && point.y > rect.y && point.y < rect.y + rect.height));
+		return point.x > rect.x && point.x < rect.x + rect.width && point.y > rect.y && point.y < rect.y + rect.height;
 	}
 	public static String ToTime(float time)
 	{
 		// For example 125.456 seconds gives "2:5.46". Seconds are not zero-padded.
 		int min = (int) (time / 60);
 		float sec = Basics.RoundToFloat(time % 60, 2);
-		return (object) min + ":" + sec;
+		return min + ":" + sec;
 	}
 	public virtual void Main()
 	{

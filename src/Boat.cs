@@ -358,7 +358,7 @@ public class Boat
 	/// </summary>
 	public virtual void Invincible(bool show)
 	{
-		MeshRenderer[] meshes = this.BoatBody.GetComponentsInChildren<MeshRenderer>() as MeshRenderer[];
+		MeshRenderer[] meshes = this.BoatBody.GetComponentsInChildren<MeshRenderer>();
 		if (meshes != null)
 		{
 			for (int i = 0; i < meshes.Length; i++)

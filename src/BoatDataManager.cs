@@ -10,7 +10,7 @@ public class BoatDataManager{
 		int i = 0;
 		while( i<5){
 				mBoatData[i] = new BoatData(i);
-				i = ((int)(i))+1;
+				i = i+1;
 		}
 	}
 

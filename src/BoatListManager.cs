@@ -19,7 +19,6 @@ public class BoatListManager{
 
 	public virtual void Show (){
 			Transform t = null;
-				t = null;
 				IEnumerator iter = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(mBoatList.transform);
 				while( iter.MoveNext())
 				{

@@ -83,7 +83,7 @@ public class Character{
 	
 
 	public virtual void Show (bool show) {
-		SkinnedMeshRenderer[] rl = objCharacter.GetComponentsInChildren<SkinnedMeshRenderer>() as SkinnedMeshRenderer[];
+		SkinnedMeshRenderer[] rl = objCharacter.GetComponentsInChildren<SkinnedMeshRenderer>();
 		if (rl != null) {
 			foreach (SkinnedMeshRenderer r in rl){
 				r.enabled = show;

@@ -30,7 +30,7 @@ public class Effect{
 	// 播放动画
 	public virtual void PlayAnimation(bool bPlay){
 		if(objEffect){
-			Animation[] at = objEffect.GetComponentsInChildren<Animation>() as Animation[];
+			Animation[] at = objEffect.GetComponentsInChildren<Animation>();
 			if(at!=null){
 				foreach (Animation a in at){
 					if(a){
@@ -49,7 +49,7 @@ public class Effect{
 	// 专门为金币写的没有办法创建好久的元素删除
 	public virtual void PlayCoinAnimation(bool bPlay){
 		if(objEffect){
-			Animation[] at = (objEffect.GetComponentsInChildren<Animation>() as Animation[]);
+			Animation[] at = objEffect.GetComponentsInChildren<Animation>();
 			
 			if(at!=null){
 				foreach (Animation a in at){
@@ -75,7 +75,7 @@ public class Effect{
 	// 播放粒子动画
 	public virtual void PlayParticle(bool bPlay){
 		if(objEffect){
-			ParticleEmitter[] pt = objEffect.GetComponentsInChildren<ParticleEmitter>() as ParticleEmitter[];
+			ParticleEmitter[] pt = objEffect.GetComponentsInChildren<ParticleEmitter>();
 			if(pt!=null){
 				foreach (ParticleEmitter p in pt){
 					if(p)

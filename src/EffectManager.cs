@@ -180,7 +180,7 @@ public class EffectManager{
 	}
 
 	public virtual int GenerateObjectId (){
-			mLastId = ((int)(mLastId))+1;
+			mLastId = mLastId+1;
 			return mLastId;
 	}
 

@@ -52,12 +52,10 @@ public class GameParam{
 	/// Casts the float constant to an int for pixel APIs; 960 becomes exactly 960.
 	/// </summary>
 	public static int GetDefaultWidth(){
-		float dw = DEFAULT_WIDTH;
-		return (int)dw;
+		return (int)DEFAULT_WIDTH;
 	}
 
 	public static int  GetDefaultHeight(){
-		float dh = DEFAULT_HEIGHT;
-		return (int)dh;
+		return (int)DEFAULT_HEIGHT;
 	}
 }

@@ -35,7 +35,7 @@ public class Item{
 	/// </summary>
 	public virtual void Init(string name)                             
 	{
-		mItem = (ObjectLoader.LoadGameObject(ITEM_PATH + name)) as GameObject;        //加载resource的物体
+		mItem = ObjectLoader.LoadGameObject(ITEM_PATH + name);        //加载resource的物体
 		if( mItem){
 			if(name=="FireWall")
 				mBox = mItem.AddComponent(BOX_COLLIDER) as BoxCollider;

@@ -178,7 +178,7 @@ public class ItemManager{
 				if (null != ShuiLeiItem)
 				{
 					StationaryItemList.Add(ShuiLeiItem);
-					ShuiLeiItem.SetRebornTime((float)(-1));
+					ShuiLeiItem.SetRebornTime(-1);
 					ShuiLeiItem.Kill();
 				}
 			}
@@ -191,7 +191,7 @@ public class ItemManager{
 				if (null != JpyItem)
 				{
 					MoveItemList.Add(JpyItem);
-					JpyItem.SetRebornTime((float)(-1));
+					JpyItem.SetRebornTime(-1);
 					JpyItem.Kill();
 				}
 			}
@@ -204,14 +204,14 @@ public class ItemManager{
 			if( ( (index) < (0) ) || ( (index) >= (MoveItemList.Count) ) ){
 				return null;
 			}
-			return ((MoveItem)(MoveItemList[index]));
+			return MoveItemList[index];
 	}
 
 	public virtual StationaryItem GetStationaryItem (int index){
 			if( ( (index) < (0) ) || ( (index) >= (StationaryItemList.Count) ) ){
 				return null;
 			}
-			return ((StationaryItem)(StationaryItemList[index]));
+			return StationaryItemList[index];
 	}
 
 	public virtual void Update (float deltaTime)
@@ -234,7 +234,7 @@ public class ItemManager{
 						{
 							// The fire wall is killed about 22 seconds after it is triggered. The
 							// timer uses Time.deltaTime, not the deltaTime argument.
-							fireTime = ((float)(fireTime))+Time.deltaTime;
+							fireTime = fireTime+Time.deltaTime;
 							if( (fireTime > (22)))
 							{
 								if (FireWallItem != null)
@@ -252,7 +252,7 @@ public class ItemManager{
 				// The triggered mine's timer advances once per frame.
 				if( this.isTriggerShuiLei==true)
 				{
-					shuiLeiTime = ((float)(shuiLeiTime))+Time.deltaTime;
+					shuiLeiTime = shuiLeiTime+Time.deltaTime;
 					// Once triggered, the mine is shown again about every 8 seconds.
 					if( (shuiLeiTime > (8)))
 					{
@@ -282,12 +282,12 @@ public class ItemManager{
 					}
 					bOpenNum = false;
 				}
-				mItemTimePass = ((float)(mItemTimePass))+Time.deltaTime;
+				mItemTimePass = mItemTimePass+Time.deltaTime;
 				// The pick happens 3 seconds after the story point is hit.
 				if( (mItemTimePass > (3))){
 					// Random.Range with int bounds excludes the upper bound, so every pool entry
 					// can be drawn.
-					itemType = ((int)(numList[Random.Range(0, numList.Count)]));
+					itemType = numList[Random.Range(0, numList.Count)];
 					Debug.LogWarning( ("---------itemType:"+itemType));
 					switch (itemType)
 					{

@@ -15,7 +15,7 @@ public class LevelManager{
 			int i = 0;
 			while( i<7){
 					leveldata[i] = new LevelData(i+1);
-					i = ((int)(i))+1;
+					i = i+1;
 			}
 	}
 

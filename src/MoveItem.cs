@@ -69,7 +69,7 @@ public class MoveItem : Item
 		this.mTransform.rotation = Quaternion.LookRotation(this.moveDirection);
 		// The control stores the same index so its trigger can find this item again through the
 		// item manager.
-		MoveItemControl control = (MoveItemControl)(this.mItem.AddComponent(typeof(MoveItemControl)) as MoveItemControl);
+		MoveItemControl control = this.mItem.AddComponent(typeof(MoveItemControl)) as MoveItemControl;
 		if (control)
 		{
 			control.SetIndex(index);

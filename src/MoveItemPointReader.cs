@@ -29,7 +29,7 @@ public class MoveItemPointReader
 	}
 	public virtual MoveItemPoint[] Load(string path)
 	{
-		TextAsset textAsset = (TextAsset) UnityEngine.Resources.Load(path, typeof(TextAsset)) as TextAsset;
+		TextAsset textAsset = UnityEngine.Resources.Load(path, typeof(TextAsset)) as TextAsset;
 		if (!textAsset)
 		{
 			Debug.Log("MoveItemPointReader: fail to get resource \"" + path + "\"");
@@ -65,7 +65,7 @@ public class MoveItemPointReader
 				{
 					continue;
 				}
-				line = line.Remove(0, (int)(tempPos + 1));
+				line = line.Remove(0, tempPos + 1);
 				// Convert.ToInt32 rejects surrounding whitespace, so "FishPos = 3" is trimmed first.
 				line = line.Trim();
 				fishPosCount = System.Convert.ToInt32(line, 10);
@@ -133,7 +133,7 @@ public class MoveItemPointReader
 			char[] buf = new char[tempPos];
 			this.mCurReadString.CopyTo(0, buf, 0, tempPos);
 			this.mItemString = new string(buf);
-			this.mCurReadString = this.mCurReadString.Remove(0, (int)(tempPos + 1));
+			this.mCurReadString = this.mCurReadString.Remove(0, tempPos + 1);
 		}
 	}
 	protected virtual float ReadFloat()

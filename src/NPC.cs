@@ -218,7 +218,7 @@ public class NPC {
 			if (Vector3.Angle(moveDirection,GetVelocity()) > 20 && GetNowSpeed()*drag+10 > MaxSpeed)
 			{
 				// h of zero counts as a right drift.
-				mDT = (DrifType)(h >= 0 ? DrifType.Right : DrifType.Left);
+				mDT = h >= 0 ? DrifType.Right : DrifType.Left;
 				if (isJump == false && SpeedUp == false)
 				if (mDT == DrifType.Left) {
 				boat.LeftDrift(true);
@@ -351,7 +351,7 @@ public class NPC {
 		//必须先设移动方向再设位置，不设的话直接放到检查点位置的话，回复移动可能与其它车子冲突
 		transform.position = cp.GetPoint();
 		moveDirection = cp.GetNormal();
-		moveDirection.y = (float)0;
+		moveDirection.y = 0;
 	}
 	protected virtual void AddSpeed (float deltaTime) {
 		timePass += deltaTime;
@@ -559,7 +559,7 @@ public class NPC {
 								// Knocks the boat backward and up against its heading, scaled by
 								// mass so the result does not depend on the rigidbody's mass; it
 								// also grants invincibility.
-								transform.rigidbody.AddForce(new Vector3((float)-moveDirection.x * 4, (float)1, -moveDirection.z * 4) * JumpPower * transform.rigidbody.mass);
+								transform.rigidbody.AddForce(new Vector3(-moveDirection.x * 4, 1, -moveDirection.z * 4) * JumpPower * transform.rigidbody.mass);
 								bFish = true;
 								bInvincible = true;
 								SpeedUp = false;
@@ -583,7 +583,7 @@ public class NPC {
 							} 
 							else {
 								if (colliderInfo.CompareTag("Point")) {
-									StationaryItemControl sic = colliderInfo.gameObject.GetComponent<StationaryItemControl>() as StationaryItemControl;
+									StationaryItemControl sic = colliderInfo.gameObject.GetComponent<StationaryItemControl>();
 									if (sic) {
 										StationaryItem si = G.ItemMgr.GetStationaryItem(sic.mIndex);
 										if (si != null) {
@@ -721,7 +721,7 @@ public class NPC {
 			if (GameParam.SOUND_ON){
 				// The explosion sound plays only within 20 units of the host player (400 is the
 				// squared distance).
-				if ((transform.position - (G.PlayerMgr.GetHostPlayer() as NPC).GetPosition()).sqrMagnitude < 400)
+				if ((transform.position - G.PlayerMgr.GetHostPlayer().GetPosition()).sqrMagnitude < 400)
 				G.SoundMgr.PlaySound(ESndGameSound.Bomb);
 			}
 		}

@@ -32,7 +32,7 @@ public class PlayerManager{
 							playerList[i] = new AIPlayer( BoatName.KAIXIN_TING, CharacterName.KaiXin, sp[i], i);
 						}
 					}
-					i = ((int)(i))+1;
+					i = i+1;
 			}
 			GetHostPlayer().InitCamera();
 	}
@@ -60,7 +60,7 @@ public class PlayerManager{
 						playerList[i] = new ShadowPlayer( ((BoatName)(i)),
 							((CharacterName)(i)), null, i);
 					}
-					i = ((int)(i))+1;
+					i = i+1;
 			}
 			GetHostPlayer().InitCamera();
 	}

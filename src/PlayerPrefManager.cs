@@ -46,7 +46,7 @@ public class PlayerPrefManager
 	public virtual  float  GetMapBestTime( int  mapId  ) 
 	{
 		// -1 means no best time is recorded; callers compare against -1 before using it.
-		return UnityEngine.PlayerPrefs.GetFloat( MAP_TIME + mapId, (float)(-1) );
+		return UnityEngine.PlayerPrefs.GetFloat( MAP_TIME + mapId, -1 );
 	}
 	
 	public virtual  int  GetMapBestPoint( int  mapId  ) 
@@ -68,18 +68,18 @@ public class PlayerPrefManager
 	public virtual  bool  GetSoundStatus(   ) 
 	{
 		// Sound is on until explicitly turned off; any nonzero stored value reads as on.
-		return ( UnityEngine.PlayerPrefs.GetInt( SOUND_STATUS, 1 ) != 0 ? 1 : 0 ) != 0;
+		return ( UnityEngine.PlayerPrefs.GetInt( SOUND_STATUS, 1 ) != 0 );
 	}
 	
 	public virtual  bool  GetFirstplay( int  map  ) 
 	{
 		// A map counts as first play until SetFirstPlay writes 0 for it.
-		return ( UnityEngine.PlayerPrefs.GetInt( FIRST_PLAY + map, 1 ) != 0 ? 1 : 0 ) != 0;
+		return ( UnityEngine.PlayerPrefs.GetInt( FIRST_PLAY + map, 1 ) != 0 );
 	}
 	
 	public virtual  bool  GetMusicStatus(   ) 
 	{
-		return ( UnityEngine.PlayerPrefs.GetInt( MUSIC_STATUS, 1 ) != 0 ? 1 : 0 ) != 0;
+		return ( UnityEngine.PlayerPrefs.GetInt( MUSIC_STATUS, 1 ) != 0 );
 	}
 	
 	public virtual  int  GetControlStatus(   ) 

@@ -142,13 +142,11 @@ public class Rep {
 	}
 
 	public virtual Vector3 GetStartPosition() {
-		Vector3 position = new Vector3();
-		return position;
+		return new Vector3();
 	}
 	
 	public virtual Quaternion GetStartRotation() {
-		Quaternion rotation = new Quaternion();
-		return rotation;
+		return new Quaternion();
 	}
 
 	

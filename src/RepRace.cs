@@ -32,7 +32,7 @@ public class RepRace : Rep {
 		// Samples are copied one by one so the clone never shares sample objects.
 		for (int i = 0; i < mTrace.Count; i++)
 			ret.mTrace.Add(mTrace[i].Clone());
-		return ret as Rep;
+		return ret;
 	}
 
 	[Serializable] public class SampleInfo {

@@ -21,7 +21,7 @@ public class ShadowMatch : INotifyRaceHander
 	{
 		// This object is registered as the race event handler before players are initialised, so
 		// their events come here.
-		G.RhMgr.ReadyNewRace( (INotifyRaceHander)this );
+		G.RhMgr.ReadyNewRace( this );
 		G.RhMgr.InitAllPlayerRace();
 		G.RaceMgr.RaceInit( 2 );
 		// Recording and playback of the ghost are both started for the current level; the shadow
@@ -36,7 +36,7 @@ public class ShadowMatch : INotifyRaceHander
 
 	public virtual  void  BeginMatch(  )
 	{
-		G.RhMgr.BeginRace();;
+		G.RhMgr.BeginRace();
 	}
 
 	public virtual  void  Release(  )
@@ -57,7 +57,7 @@ public class ShadowMatch : INotifyRaceHander
 			if(G.RaceMgr.GetRace().GetCurrentTime()>G.LevelMgr.GetLevelData(G.GetLevel()-1).nBestTime)
 			{
 				if((!G.UiMgr.GetUiPage("UipEndCountDown").IsVisible()) &&
-					(!((NPC)G.PlayerMgr.GetHostPlayer()).GetRaceInfo().IsFinish()))
+					(!G.PlayerMgr.GetHostPlayer().GetRaceInfo().IsFinish()))
 					G.UiMgr.GetUiPage("UipEndCountDown").Show();
 			}
 		}

@@ -18,7 +18,7 @@ public class SpeedMatch : INotifyRaceHander
 		// Player count is set before InitPlayer so all five boats get start points.
 		G.PlayerMgr.SetPlayerCount( 5 );
 		G.PlayerMgr.InitPlayer( G.LevelMgr.GetCurrentLevel().GetStartpointList() );
-		G.RhMgr.ReadyNewRace( (INotifyRaceHander)this );
+		G.RhMgr.ReadyNewRace( this );
 		G.RhMgr.InitAllPlayerRace();
 		G.RaceMgr.RaceInit( 2 );
 		G.ShadowRec.StartRecord( 1, G.GetLevel() );
@@ -26,7 +26,7 @@ public class SpeedMatch : INotifyRaceHander
 
 	public virtual  void  BeginMatch(  )
 	{
-		G.RhMgr.BeginRace();;
+		G.RhMgr.BeginRace();
 	}
 
 	public virtual  void  FixedUpdate( float  deltaTime  )

@@ -31,7 +31,7 @@ public class StationaryItem : Item
 			this.rebornTime = sip.GetRebornTime();
 			this.extraInfo = sip.mExtraInfo;
 		}
-		StationaryItemControl control = (StationaryItemControl)(this.mItem.AddComponent(typeof(StationaryItemControl)) as StationaryItemControl);
+		StationaryItemControl control = this.mItem.AddComponent(typeof(StationaryItemControl)) as StationaryItemControl;
 		if (control)
 		{
 			control.SetIndex(index);

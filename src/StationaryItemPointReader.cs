@@ -25,7 +25,7 @@ public class StationaryItemPointReader
 	}
 	public virtual StationaryItemPoint[] Load(string path)
 	{
-		TextAsset textAsset = (TextAsset) UnityEngine.Resources.Load(path, typeof(TextAsset)) as TextAsset;
+		TextAsset textAsset = UnityEngine.Resources.Load(path, typeof(TextAsset)) as TextAsset;
 		if (!textAsset)
 		{
 			Debug.Log("MoveItemPointReader: fail to get resource \"" + path + "\"");
@@ -61,7 +61,7 @@ public class StationaryItemPointReader
 				{
 					continue;
 				}
-				line = line.Remove(0, (int)(tempPos + 1));
+				line = line.Remove(0, tempPos + 1);
 				// As in the moving reader, the spaces are trimmed before Convert.
 				line = line.Trim();
 				pointCount = System.Convert.ToInt32(line, 10);
@@ -117,7 +117,7 @@ public class StationaryItemPointReader
 			char[] buf = new char[tempPos];
 			this.mCurReadString.CopyTo(0, buf, 0, tempPos);
 			this.mItemString = new string(buf);
-			this.mCurReadString = this.mCurReadString.Remove(0, (int)(tempPos + 1));
+			this.mCurReadString = this.mCurReadString.Remove(0, tempPos + 1);
 		}
 	}
 	protected virtual float ReadFloat()

@@ -105,14 +105,14 @@ public class TimeBomb{
 		if(rootgo == null)
 			return;
 		// Identity comes from the root of the collider, so a hit on any child of a boat counts.
-		AIControl ai = rootgo.GetComponent<AIControl>() as AIControl;
+		AIControl ai = rootgo.GetComponent<AIControl>();
 		if(ai){
 			// exposed
 			int aiID = ai.GetId();
 			if(mBindingTargetID != aiID)
 				Trigger(aiID);
 		}else{
-			var pc = rootgo.GetComponent<PlayerControl>() as PlayerControl;
+			var pc = rootgo.GetComponent<PlayerControl>();
 			if(pc){
 				int pcID = pc.GetId();
 				if(mBindingTargetID != pcID)

@@ -48,9 +48,7 @@ public class UiControl
 		if (_parent)
 		{
 			// get global global space
-			Rect rect;
-			rect						= new Rect(_posX + _parent.GetX(), _posY + _parent.GetY(),_width, _height);
-			return rect;
+			return new Rect(_posX + _parent.GetX(), _posY + _parent.GetY(),_width, _height);
 		}
 		else if (_parentCtrl != null)
 		{

@@ -140,11 +140,7 @@ public class UiLocalRankList : UiControl
     }
     protected override void Draw(UiRenderState renderState)
     {
-        Vector2 svTemp = GUI.BeginScrollView(GetRect(), mScrollPosition, mContainRect.ToRect());
-        if (svTemp != mScrollPosition)
-        {
-            mScrollPosition = svTemp;
-        }
+        mScrollPosition = GUI.BeginScrollView(GetRect(), mScrollPosition, mContainRect.ToRect());
         for (int i = 0; i < mRankItem.Count; i++)
         {
             mRankItem[i].Render(renderState);

@@ -54,8 +54,7 @@ public class UiPage : MonoBehaviour, IUiMsg {
 	}
 	
 	public virtual Rect GetRect() {
-		Rect rect = new Rect((float)_posX, (float)_posY, (float)_width, (float)_height);
-		return rect;
+		return new Rect(_posX, _posY, _width, _height);
 	}
 	
 	public virtual UiRect GetUiRect() {
@@ -152,11 +151,7 @@ public class UiPage : MonoBehaviour, IUiMsg {
 	/// Hide change both together.
 	/// </summary>
 	public virtual bool IsVisible() {
-		bool ret = this.enabled;
-		if( ret ) {
-			ret = _isVisible;
-		}
-		return ret;
+		return this.enabled && _isVisible;
 	}
 	
 	public virtual void AddControl( UiControl ctrl ) {

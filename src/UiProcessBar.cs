@@ -130,7 +130,7 @@ public class UiProcessBar : UiControl {
 				// The fill fraction is (cur - min) / (max - min). For example, min 20, max 120 and
 				// cur 70 give 0.5. The subtraction is done in float because uint subtraction would
 				// wrap.
-				float percent = (float)( curValue - minValue ) / (float)(_maxValue - _minValue);
+				float percent = ( curValue - minValue ) / (float)(_maxValue - _minValue);
 				if( percent > 0 ) {
 					DrawFill( percent );
 				}

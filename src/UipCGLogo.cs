@@ -13,8 +13,7 @@ public class UipCGLogo : Logo
 
     protected override void Init()
     {
-        GameObject tempObject = null;
-        tempObject = Resources.Load(LOGO_PATH, typeof(GameObject)) as GameObject;
+        GameObject tempObject = Resources.Load(LOGO_PATH, typeof(GameObject)) as GameObject;
 
         if (tempObject)
             logo = tempObject.GetComponent("LogoTex") as LogoTex;

@@ -190,122 +190,122 @@ public class UipPointResult : UiPage
 		}
 		
 		// set playerBG position
-		mPlayerBG.SetPos((int)mPlayerBG.GetRect().x,(int)( mPlayerBGY+((NPC)G.PlayerMgr.GetHostPlayer()).GetRaceInfo().mFinishRank*offsetPlayerBG.y));
+		mPlayerBG.SetPos((int)mPlayerBG.GetRect().x,mPlayerBGY+G.PlayerMgr.GetHostPlayer().GetRaceInfo().mFinishRank*offsetPlayerBG.y);
 		
 		// player record BestTime
-		LevelData ld = G.LevelMgr.GetLevelData((int)(G.GetLevel()-1));
+		LevelData ld = G.LevelMgr.GetLevelData(G.GetLevel()-1);
 		// -1 means no best time has been recorded yet, so any finish sets it. Otherwise only a
 		// strictly faster finish replaces it. The ghost replay is saved only with a new best and
 		// is discarded in every other case.
 		if(ld.nBestTime != -1)
 		{
-			if(((NPC)G.PlayerMgr.GetHostPlayer()).GetRaceInfo().IsFinish() && ((NPC)G.PlayerMgr.GetHostPlayer()).GetRaceInfo().GetTotalFinishTime() < ld.nBestTime)
+			if(G.PlayerMgr.GetHostPlayer().GetRaceInfo().IsFinish() && G.PlayerMgr.GetHostPlayer().GetRaceInfo().GetTotalFinishTime() < ld.nBestTime)
 				{
-					G.PlayerPreMgr.SetMapBestTime((int)G.GetLevel(), ((NPC)G.PlayerMgr.GetHostPlayer()).GetRaceInfo().GetTotalFinishTime());
+					G.PlayerPreMgr.SetMapBestTime(G.GetLevel(), G.PlayerMgr.GetHostPlayer().GetRaceInfo().GetTotalFinishTime());
 					G.ShadowRec.FinishRecord(G.GetLevel());
 					G.ShadowRec.SaveRep(G.GetLevel());
-					ld.nBestTime = ((NPC)G.PlayerMgr.GetHostPlayer()).GetRaceInfo().GetTotalFinishTime();
+					ld.nBestTime = G.PlayerMgr.GetHostPlayer().GetRaceInfo().GetTotalFinishTime();
 				}
 				else
 					G.ShadowRec.ClearActingReps ();
 		}
 		else
 		{
-			if(((NPC)G.PlayerMgr.GetHostPlayer()).GetRaceInfo().IsFinish())
+			if(G.PlayerMgr.GetHostPlayer().GetRaceInfo().IsFinish())
 			{
-				G.PlayerPreMgr.SetMapBestTime((int)G.GetLevel(), ((NPC)G.PlayerMgr.GetHostPlayer()).GetRaceInfo().GetTotalFinishTime());
+				G.PlayerPreMgr.SetMapBestTime(G.GetLevel(), G.PlayerMgr.GetHostPlayer().GetRaceInfo().GetTotalFinishTime());
 				G.ShadowRec.FinishRecord(G.GetLevel());
 				G.ShadowRec.SaveRep(G.GetLevel());
-				ld.nBestTime = ((NPC)G.PlayerMgr.GetHostPlayer()).GetRaceInfo().GetTotalFinishTime();
+				ld.nBestTime = G.PlayerMgr.GetHostPlayer().GetRaceInfo().GetTotalFinishTime();
 			}
 			else
 				G.ShadowRec.ClearActingReps ();
 		}
 
 		// point
-		if(((NPC)G.PlayerMgr.GetHostPlayer()).GetRaceInfo().IsFinish())
+		if(G.PlayerMgr.GetHostPlayer().GetRaceInfo().IsFinish())
 		{
 			int GameLevel = G.GetLevel();
 			if(GameLevel == 1)
 			{
-				if(((NPC)G.PlayerMgr.GetHostPlayer()).GetRaceInfo().mFinishRank == 0)
+				if(G.PlayerMgr.GetHostPlayer().GetRaceInfo().mFinishRank == 0)
 					mPoints[0].SetCurValue(150);
-				else if(((NPC)G.PlayerMgr.GetHostPlayer()).GetRaceInfo().mFinishRank == 1)
+				else if(G.PlayerMgr.GetHostPlayer().GetRaceInfo().mFinishRank == 1)
 					mPoints[0].SetCurValue(130);
-				else if(((NPC)G.PlayerMgr.GetHostPlayer()).GetRaceInfo().mFinishRank == 2)
+				else if(G.PlayerMgr.GetHostPlayer().GetRaceInfo().mFinishRank == 2)
 					mPoints[0].SetCurValue(110);
 				else
 					mPoints[0].SetCurValue(100);		
 			}
 			else if(GameLevel == 2)
 			{
-				if(((NPC)G.PlayerMgr.GetHostPlayer()).GetRaceInfo().mFinishRank == 0)
+				if(G.PlayerMgr.GetHostPlayer().GetRaceInfo().mFinishRank == 0)
 					mPoints[0].SetCurValue(150);
-				else if(((NPC)G.PlayerMgr.GetHostPlayer()).GetRaceInfo().mFinishRank == 1)
+				else if(G.PlayerMgr.GetHostPlayer().GetRaceInfo().mFinishRank == 1)
 					mPoints[0].SetCurValue(130);
-				else if(((NPC)G.PlayerMgr.GetHostPlayer()).GetRaceInfo().mFinishRank == 2)
+				else if(G.PlayerMgr.GetHostPlayer().GetRaceInfo().mFinishRank == 2)
 					mPoints[0].SetCurValue(110);
 				else
 					mPoints[0].SetCurValue(100);
 			}
 			else if(GameLevel == 3)
 			{
-				if(((NPC)G.PlayerMgr.GetHostPlayer()).GetRaceInfo().mFinishRank == 0)
+				if(G.PlayerMgr.GetHostPlayer().GetRaceInfo().mFinishRank == 0)
 					mPoints[0].SetCurValue(200);
-				else if(((NPC)G.PlayerMgr.GetHostPlayer()).GetRaceInfo().mFinishRank == 1)
+				else if(G.PlayerMgr.GetHostPlayer().GetRaceInfo().mFinishRank == 1)
 					mPoints[0].SetCurValue(170);
-				else if(((NPC)G.PlayerMgr.GetHostPlayer()).GetRaceInfo().mFinishRank == 2)
+				else if(G.PlayerMgr.GetHostPlayer().GetRaceInfo().mFinishRank == 2)
 					mPoints[0].SetCurValue(140);
 				else
 					mPoints[0].SetCurValue(120);
 			}
 			else if(GameLevel == 4)
 			{
-				if(((NPC)G.PlayerMgr.GetHostPlayer()).GetRaceInfo().mFinishRank == 0)
+				if(G.PlayerMgr.GetHostPlayer().GetRaceInfo().mFinishRank == 0)
 					mPoints[0].SetCurValue(230);
-				else if(((NPC)G.PlayerMgr.GetHostPlayer()).GetRaceInfo().mFinishRank == 1)
+				else if(G.PlayerMgr.GetHostPlayer().GetRaceInfo().mFinishRank == 1)
 					mPoints[0].SetCurValue(170);
-				else if(((NPC)G.PlayerMgr.GetHostPlayer()).GetRaceInfo().mFinishRank == 2)
+				else if(G.PlayerMgr.GetHostPlayer().GetRaceInfo().mFinishRank == 2)
 					mPoints[0].SetCurValue(140);
 				else
 					mPoints[0].SetCurValue(120);
 			}
 			else if(GameLevel == 5)
 			{
-				if(((NPC)G.PlayerMgr.GetHostPlayer()).GetRaceInfo().mFinishRank == 0)
+				if(G.PlayerMgr.GetHostPlayer().GetRaceInfo().mFinishRank == 0)
 					mPoints[0].SetCurValue(250);
-				else if(((NPC)G.PlayerMgr.GetHostPlayer()).GetRaceInfo().mFinishRank == 1)
+				else if(G.PlayerMgr.GetHostPlayer().GetRaceInfo().mFinishRank == 1)
 					mPoints[0].SetCurValue(210);
-				else if(((NPC)G.PlayerMgr.GetHostPlayer()).GetRaceInfo().mFinishRank == 2)
+				else if(G.PlayerMgr.GetHostPlayer().GetRaceInfo().mFinishRank == 2)
 					mPoints[0].SetCurValue(180);
 				else
 					mPoints[0].SetCurValue(160);
 			}
 			else if(GameLevel == 6)
 			{
-				if(((NPC)G.PlayerMgr.GetHostPlayer()).GetRaceInfo().mFinishRank == 0)
+				if(G.PlayerMgr.GetHostPlayer().GetRaceInfo().mFinishRank == 0)
 					mPoints[0].SetCurValue(260);
-				else if(((NPC)G.PlayerMgr.GetHostPlayer()).GetRaceInfo().mFinishRank == 1)
+				else if(G.PlayerMgr.GetHostPlayer().GetRaceInfo().mFinishRank == 1)
 					mPoints[0].SetCurValue(200);
-				else if(((NPC)G.PlayerMgr.GetHostPlayer()).GetRaceInfo().mFinishRank == 2)
+				else if(G.PlayerMgr.GetHostPlayer().GetRaceInfo().mFinishRank == 2)
 					mPoints[0].SetCurValue(180);
 				else
 					mPoints[0].SetCurValue(160);
 			}
 			else if(GameLevel == 7)
 			{
-				if(((NPC)G.PlayerMgr.GetHostPlayer()).GetRaceInfo().mFinishRank == 0)
+				if(G.PlayerMgr.GetHostPlayer().GetRaceInfo().mFinishRank == 0)
 					mPoints[0].SetCurValue(270);
-				else if(((NPC)G.PlayerMgr.GetHostPlayer()).GetRaceInfo().mFinishRank == 1)
+				else if(G.PlayerMgr.GetHostPlayer().GetRaceInfo().mFinishRank == 1)
 					mPoints[0].SetCurValue(220);
-				else if(((NPC)G.PlayerMgr.GetHostPlayer()).GetRaceInfo().mFinishRank == 2)
+				else if(G.PlayerMgr.GetHostPlayer().GetRaceInfo().mFinishRank == 2)
 					mPoints[0].SetCurValue(200);
 				else
 					mPoints[0].SetCurValue(180);
 			}
 			
-			mPoints[1].SetCurValue((uint)((NPC)G.PlayerMgr.GetHostPlayer()).GetPoint());
-			GameParam.SetWin (((NPC)G.PlayerMgr.GetHostPlayer()).GetRaceInfo().IsFinish());
+			mPoints[1].SetCurValue((uint)G.PlayerMgr.GetHostPlayer().GetPoint());
+			GameParam.SetWin (G.PlayerMgr.GetHostPlayer().GetRaceInfo().IsFinish());
 		}
 		else
 		{
@@ -318,18 +318,18 @@ public class UipPointResult : UiPage
 		
 		// This must run after the total is set, because the unlock thresholds are compared against
 		// it.
-		bUnLock = CheckUnLock((int)G.GetLevel(), (int)mPoints[2].GetCurValue());
+		bUnLock = CheckUnLock(G.GetLevel(), (int)mPoints[2].GetCurValue());
 		
 		// The best score only increases, and an equal score is not saved again.
 		if((int)mPoints[2].GetCurValue() > ld.nBestPoint)
 		{
-			G.PlayerPreMgr.SetMapBestPoint((int)G.GetLevel(), (int)mPoints[2].GetCurValue());
+			G.PlayerPreMgr.SetMapBestPoint(G.GetLevel(), (int)mPoints[2].GetCurValue());
 			ld.nBestPoint = (int)(mPoints[2].GetCurValue());
 		}
 		
 		// sound
 		if (GameParam.SOUND_ON)
-		if(((NPC)G.PlayerMgr.GetHostPlayer()).GetRaceInfo().mFinishRank == 0)
+		if(G.PlayerMgr.GetHostPlayer().GetRaceInfo().mFinishRank == 0)
 			G.SoundMgr.PlaySound(ESndGameSound.Win);
 		else
 			G.SoundMgr.PlaySound(ESndGameSound.Lost);
@@ -396,7 +396,7 @@ public class UipPointResult : UiPage
 		mMyRank.Show();
 		mPlayerBG.Hide();
 		
-		mMyRank.SetTexture(texRank[((NPC)G.PlayerMgr.GetHostPlayer()).GetRaceInfo().mFinishRank]);
+		mMyRank.SetTexture(texRank[G.PlayerMgr.GetHostPlayer().GetRaceInfo().mFinishRank]);
 		
 		int i=0;
 		
@@ -413,7 +413,7 @@ public class UipPointResult : UiPage
 		if(bUnLock)
 			mUnlockTitle.Show();
 		
-		int gameLevel = (int)G.GetLevel();
+		int gameLevel = G.GetLevel();
 		// Level data is zero-based, so index gameLevel is the next map. If that map is still
 		// locked, its lock picture is shown.
 		if(gameLevel < 7)

@@ -127,11 +127,11 @@ public class UipScreenButton : UiPage, IUiMinMapNotify {
 				if (G.PlayerMgr.GetAllPlayerArray() != null)
 					minMap.UpdatePos(G.PlayerMgr.GetPlayer(i).GetPosition(), i);
 			// Raw speed is scaled by 12 for display, e.g. 10.5 shows as 126.
-			mSpeed.SetSpeed( (int)(((NPC)G.PlayerMgr.GetHostPlayer()).GetNowSpeed()*12));		
+			mSpeed.SetSpeed( (int)(G.PlayerMgr.GetHostPlayer().GetNowSpeed()*12));		
 			
 			// Host rank is 1 plus the number of rivals that have finished or have less distance
 			// left; it freezes once the host finishes.
-			if (!((NPC)G.PlayerMgr.GetHostPlayer()).GetRaceInfo().IsFinish( )) {			
+			if (!G.PlayerMgr.GetHostPlayer().GetRaceInfo().IsFinish( )) {			
 				for (i = 0; i < G.PlayerMgr.PLAYER_COUNT ; i++) {
 					// Index 0 is treated as the host here; its rest distance is the reference for
 					// every other player.
@@ -209,12 +209,12 @@ public class UipScreenButton : UiPage, IUiMinMapNotify {
 			}
 			
 			//race one
-			mLap.SetCurRound( (uint)(((NPC)G.PlayerMgr.GetHostPlayer()).GetRaceInfo().GetCurLap() + 1));
+			mLap.SetCurRound( (uint)(G.PlayerMgr.GetHostPlayer().GetRaceInfo().GetCurLap() + 1));
 			// Timer stops updating once the host finishes, so it keeps showing the finish time.
-			if (!((NPC)G.PlayerMgr.GetHostPlayer()).GetRaceInfo().IsFinish())			
+			if (!G.PlayerMgr.GetHostPlayer().GetRaceInfo().IsFinish())			
 				mTime.SetTime(G.RaceMgr.GetRace().GetCurrentTime());
 				
-			mPoint.SetCurValue((uint)((NPC)G.PlayerMgr.GetHostPlayer()).GetPoint());
+			mPoint.SetCurValue((uint)G.PlayerMgr.GetHostPlayer().GetPoint());
 		}else {
 			// Settings is opened from the pause menu with the game still paused, so OnActive only
 			// restores the overlay buttons.
@@ -293,10 +293,7 @@ public class UipScreenButton : UiPage, IUiMinMapNotify {
 	{
 		
 		BtnPause.Enable(!bClick);
-		int timeScale;
-		if (bClick) timeScale = 0;
-		else timeScale = 1;
-		Time.timeScale = timeScale;
+		Time.timeScale = bClick ? 0 : 1;
 	}
 	
 	private void OpenSetting()

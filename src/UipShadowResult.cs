@@ -53,11 +53,11 @@ public class UipShadowResult : UiPage {
 		
 		// A best time of -1 means none is set yet, so any finish counts as a win.
 		if (ld.nBestTime == -1) {
-			if (((NPC)G.PlayerMgr.GetHostPlayer()).GetRaceInfo().IsFinish())
+			if (G.PlayerMgr.GetHostPlayer().GetRaceInfo().IsFinish())
 				isWin = true;
 		}else{
-			if (((NPC)G.PlayerMgr.GetHostPlayer()).GetRaceInfo().IsFinish()) 
-				isWin = (((NPC)G.PlayerMgr.GetHostPlayer()).GetRaceInfo().GetTotalFinishTime() < ld.nBestTime);
+			if (G.PlayerMgr.GetHostPlayer().GetRaceInfo().IsFinish()) 
+				isWin = (G.PlayerMgr.GetHostPlayer().GetRaceInfo().GetTotalFinishTime() < ld.nBestTime);
 		}
 		
 		// Texture index 0 is the win image, 1 the loss image.
@@ -74,21 +74,21 @@ public class UipShadowResult : UiPage {
 			SaveRecord(curLv);
 			
 			LevelData LV = G.LevelMgr.GetLevelData(G.GetLevel()-1);
-			G.PlayerPreMgr.SetMapBestTime(G.GetLevel(), ((NPC)G.PlayerMgr.GetHostPlayer()).GetRaceInfo().GetTotalFinishTime() );
+			G.PlayerPreMgr.SetMapBestTime(G.GetLevel(), G.PlayerMgr.GetHostPlayer().GetRaceInfo().GetTotalFinishTime() );
 			G.ShadowRec.FinishRecord(G.GetLevel());
 			G.ShadowRec.SaveRep(G.GetLevel());
-			LV.nBestTime = ((NPC)G.PlayerMgr.GetHostPlayer()).GetRaceInfo().GetTotalFinishTime();
+			LV.nBestTime = G.PlayerMgr.GetHostPlayer().GetRaceInfo().GetTotalFinishTime();
 
-			mMyTime.SetTime(((NPC)G.PlayerMgr.GetHostPlayer()).GetRaceInfo().GetTotalFinishTime());
+			mMyTime.SetTime(G.PlayerMgr.GetHostPlayer().GetRaceInfo().GetTotalFinishTime());
 			
 			if (GameParam.SOUND_ON) G.SoundMgr.PlaySound(ESndGameSound.Win);
 			GameParam.SetWin(true);
 		}else
 		{
-			if (!((NPC)G.PlayerMgr.GetHostPlayer()).GetRaceInfo().IsFinish()) 
+			if (!G.PlayerMgr.GetHostPlayer().GetRaceInfo().IsFinish()) 
 				mMyTime.SetTime(-1);
 			else
-				mMyTime.SetTime(((NPC)G.PlayerMgr.GetHostPlayer()).GetRaceInfo().GetTotalFinishTime());
+				mMyTime.SetTime(G.PlayerMgr.GetHostPlayer().GetRaceInfo().GetTotalFinishTime());
 
 			if (GameParam.SOUND_ON) G.SoundMgr.PlaySound(ESndGameSound.Lost);
 		}

@@ -14,9 +14,8 @@ public class UipSolnenoLogo : Logo
 
     protected override void Init()
     {
-        GameObject tempObject = null;
         // Only the IPAD path is loaded; IPHONE_PATH is never read here.
-        tempObject = Resources.Load(IPAD_PATH, typeof(GameObject)) as GameObject;
+        GameObject tempObject = Resources.Load(IPAD_PATH, typeof(GameObject)) as GameObject;
 
         if (tempObject)
             logo = tempObject.GetComponent("LogoTex") as LogoTex;

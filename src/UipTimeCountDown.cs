@@ -48,7 +48,7 @@ public class UipTimeCountDown : UiPage {
 		_Box.GetY() , _Box.GetTexture().width, _Box.GetTexture().height));
 		_Show = true;
 		if (!G.RhMgr.IsBeginRace())
-			Star = ObjectLoader.LoadGameObject("Effects/Ship/Star",((NPC)G.PlayerMgr.GetHostPlayer()).GetPosition());
+			Star = ObjectLoader.LoadGameObject("Effects/Ship/Star",G.PlayerMgr.GetHostPlayer().GetPosition());
 		if (GameParam.SOUND_ON) 
 		{
 			if (!G.RhMgr.IsBeginRace())

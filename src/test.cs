@@ -106,7 +106,7 @@ public class test : MonoBehaviour {
 	/// </summary>
 	public void Kill()
 	{
-		MeshRenderer[] mr = this.transform.GetComponentsInChildren<MeshRenderer>() as MeshRenderer[];
+		MeshRenderer[] mr = this.transform.GetComponentsInChildren<MeshRenderer>();
 		if(mr != null)
 		{
 				foreach(var sm in mr)
@@ -119,7 +119,7 @@ public class test : MonoBehaviour {
 		transform.position = oldPos;
 		alive = true;
 		
-		MeshRenderer[] mr = this.transform.GetComponentsInChildren<MeshRenderer>() as MeshRenderer[];
+		MeshRenderer[] mr = this.transform.GetComponentsInChildren<MeshRenderer>();
 		if(mr != null)
 		{
 				foreach(var sm in mr)

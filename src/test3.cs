@@ -14,7 +14,7 @@ public class test3 : MonoBehaviour {
 		
 		if(Input.GetKey("a"))
 		{
-			Animation[] animators = this.transform.GetComponentsInChildren<Animation>() as Animation[];
+			Animation[] animators = this.transform.GetComponentsInChildren<Animation>();
 			if(animators != null)
 			{
 				// Tests only this object's own animation; when it is not playing, every child

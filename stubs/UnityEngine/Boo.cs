@@ -13,14 +13,6 @@ namespace Boo.Lang.Runtime
 	public static class RuntimeServices
 	{
 		public static float UnboxSingle(object value) { return Convert.ToSingle(value, System.Globalization.CultureInfo.InvariantCulture); }
-		// Equality as UnityScript's ==: numbers by value, everything else by Equals.
-		public static bool EqualityOperator(object lhs, object rhs)
-		{
-			if (lhs == null || rhs == null) return Equals(lhs, rhs) || (lhs is UnityEngine.Object && !(UnityEngine.Object)lhs) || (rhs is UnityEngine.Object && !(UnityEngine.Object)rhs);
-			if (lhs is IConvertible && rhs is IConvertible && !(lhs is string) && !(rhs is string))
-				return Convert.ToDouble(lhs) == Convert.ToDouble(rhs);
-			return lhs.Equals(rhs);
-		}
 	}
 }
 
