@@ -37,7 +37,7 @@ public class AIPlayer : NPC
 		// Character ids for computer boats sit 9 above the player's, so the offset is added for
 		// Init and taken off again at the end.
 		fHighLagTime = 2;
-		base.Init( boatname, (CharacterName)((int)charactername + 9), sp, index ); // 设置NPC船属性
+		base.Init( boatname, (CharacterName)((int)charactername + (int)CharacterName.KaiXin_NB), sp, index ); // 设置NPC船属性
 		if ( null != transform )
 		{
 			MaxSpeed = RuntimeServices.UnboxSingle( Speed_Type[ (int)boatname ] );
@@ -378,9 +378,9 @@ public class AIPlayer : NPC
 					// mCurLap starts at 0, so adding 1 gives the lap being run; dialogue shows
 					// only on laps 1 to 3 when rank is 2 or better.
 					int nRaceFinishCircle = raceinfo.mCurLap+1;
-					if (raceinfo.GetCurLapRank()<=2&&nRaceFinishCircle==1){mUiDlg.SetDialogContent(0, 0);}
-					else if(raceinfo.GetCurLapRank()<=2&&nRaceFinishCircle==2){mUiDlg.SetDialogContent(1, 0);}
-					else if(raceinfo.GetCurLapRank()<=2&&nRaceFinishCircle==3){mUiDlg.SetDialogContent(2, 0);}
+					if (raceinfo.GetCurLapRank()<=2&&nRaceFinishCircle==1){mUiDlg.SetDialogContent(DIALOG_CONTENT.FRONT_NPCLEFT_FIGHT1, DIALOG_CONTENT.STARTINGPOS_LEFT_1);}
+					else if(raceinfo.GetCurLapRank()<=2&&nRaceFinishCircle==2){mUiDlg.SetDialogContent(DIALOG_CONTENT.FRONT_NPCLEFT_FIGHT2, DIALOG_CONTENT.STARTINGPOS_LEFT_1);}
+					else if(raceinfo.GetCurLapRank()<=2&&nRaceFinishCircle==3){mUiDlg.SetDialogContent(DIALOG_CONTENT.FRONT_NPCLEFT_FIGHT3, DIALOG_CONTENT.STARTINGPOS_LEFT_1);}
 				}
 			}
 			else if(colliderInfo.CompareTag("FireWall"))

@@ -6,16 +6,16 @@ public class BoatDataManager{
 	public BoatDataManager (){
 		// Five boat slots are created up front, so GetBoatData never has to allocate and returns
 		// null outside 0..4.
-		mBoatData = new BoatData[5];
+		mBoatData = new BoatData[PlayerData.BOAT_COUNT];
 		int i = 0;
-		while( i<5){
+		while( i<PlayerData.BOAT_COUNT){
 				mBoatData[i] = new BoatData(i);
 				i = i+1;
 		}
 	}
 
 	public virtual BoatData GetBoatData (int index){
-			if( ( (index) < (0) ) || ( (index) >= (5) ) ){
+			if( ( (index) < (0) ) || ( (index) >= (PlayerData.BOAT_COUNT) ) ){
 				return null;
 			}
 			return mBoatData[index];

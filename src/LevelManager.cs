@@ -11,9 +11,9 @@ public class LevelManager{
 	public LevelManager ()
 	{
 			// Seven levels are numbered 1..7, but leveldata is indexed from 0.
-			leveldata = new LevelData[7];
+			leveldata = new LevelData[PlayerData.MAX_MAP];
 			int i = 0;
-			while( i<7){
+			while( i<PlayerData.MAX_MAP){
 					leveldata[i] = new LevelData(i+1);
 					i = i+1;
 			}
@@ -43,7 +43,7 @@ public class LevelManager{
 
 	public virtual LevelData GetLevelData (int lvl)
 	{
-			if( ( (lvl) < (0) ) || ( (lvl) >= (7) ) ){
+			if( ( (lvl) < (0) ) || ( (lvl) >= (PlayerData.MAX_MAP) ) ){
 				return null;
 			}
 			return leveldata[lvl];

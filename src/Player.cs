@@ -169,7 +169,7 @@ public class Player : NPC {
 		}
 
 		// Steering is read here only for control type 1; otherwise h is set through SetHorizontal.
-		if(PlayerData.CONTROL_TYPE==1)
+		if(PlayerData.CONTROL_TYPE==TouchControlType.CONTROL_TYPE_AXIS)
 		{
 			if(mNotify!=null)	h=mNotify.Horizontal()*mTurnFactor;
 			else h=Input.GetAxis("Horizontal") * mTurnFactor;

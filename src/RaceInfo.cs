@@ -40,9 +40,8 @@ public class RaceInfo{
 
     public RaceInfo()
     {
-        // Matches MAX_REST_DISTANCE so players with no estimate yet sort as farthest from the
-        // finish.
-        mRestDistance = 99999.0f;
+        // Players with no estimate yet sort as farthest from the finish.
+        mRestDistance = RaceHandlerManager.MAX_REST_DISTANCE;
         mTickPossibleCPStatus = new Dictionary<int, CheckPointStatus>();
         mTickPassCP = new List<int>();
         mLapPassedCP = new HashSet<int>();

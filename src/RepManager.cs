@@ -61,7 +61,7 @@ public class RepManager
 	{
 		switch(repType)
 		{
-		case 1:
+		case (int)RepType.Race:
 			return new RepRace(repID);
 		default:
 			return null;

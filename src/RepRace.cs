@@ -13,7 +13,7 @@ public class RepRace : Rep {
 	public RepRace(int id):base(id)
 	{
 		mTrace = new List<SampleInfo>();
-		mType = 1;
+		mType = (int)RepType.Race;
 	}
 
 	public override Rep Clone()
@@ -87,7 +87,7 @@ public class RepRace : Rep {
 	{
 		// Layout: type 1, id, sample count, then per sample time, flag, position, velocity,
 		// rotation.
-		fileWriter.WriteInt(1);
+		fileWriter.WriteInt((int)RepType.Race);
 		
 		fileWriter.WriteInt(mID);
 		

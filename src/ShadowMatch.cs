@@ -26,7 +26,7 @@ public class ShadowMatch : INotifyRaceHander
 		G.RaceMgr.RaceInit( 2 );
 		// Recording and playback of the ghost are both started for the current level; the shadow
 		// player at index 1 must exist before ReadyToPlay gets it.
-		G.ShadowRec.StartRecord( 1, G.GetLevel() );
+		G.ShadowRec.StartRecord( (int)RepType.Race, G.GetLevel() );
 		G.PlayerMgr.SetPlayerCount( 2 );
 		G.ShadowRec.StartPlay( G.GetLevel() );
 		G.PlayerMgr.InitShadow( G.LevelMgr.GetCurrentLevel().GetStartpointList() );

@@ -16,12 +16,12 @@ public class SpeedMatch : INotifyRaceHander
 	{
 		mRank = 0;
 		// Player count is set before InitPlayer so all five boats get start points.
-		G.PlayerMgr.SetPlayerCount( 5 );
+		G.PlayerMgr.SetPlayerCount( PlayerData.PLAYER_COUNT );
 		G.PlayerMgr.InitPlayer( G.LevelMgr.GetCurrentLevel().GetStartpointList() );
 		G.RhMgr.ReadyNewRace( this );
 		G.RhMgr.InitAllPlayerRace();
 		G.RaceMgr.RaceInit( 2 );
-		G.ShadowRec.StartRecord( 1, G.GetLevel() );
+		G.ShadowRec.StartRecord( (int)RepType.Race, G.GetLevel() );
 	}
 
 	public virtual  void  BeginMatch(  )

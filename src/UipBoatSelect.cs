@@ -55,7 +55,7 @@ public class UipBoatSelect : UiPage, IUiChangeSelectNotify
     {
         int i;
         // Five boats are listed, indices 0 to 4.
-        for (i = 0; i < 5; ++i)
+        for (i = 0; i < PlayerData.BOAT_COUNT; ++i)
             mBoatList.AddBoatDataControl(i);
         mBoatList.CalculateContainRect();
     }

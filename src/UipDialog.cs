@@ -134,7 +134,7 @@ public class UipDialog : UiPage
             return;
         }
 
-		if(tStyle == 0)
+		if(tStyle == DIALOG_CONTENT.STARTINGPOS_LEFT_1)
 		{
 			if(!mAllTalk[talkType])
 			{
@@ -148,7 +148,7 @@ public class UipDialog : UiPage
 			mCurTalk[0].SetTexture(mAllTalk[talkType]);
 
 		}
-		else if(tStyle == 1)
+		else if(tStyle == DIALOG_CONTENT.STARTINGPOS_RIGHT_1)
 		{
 			if(!mAllTalk[talkType])
 			{

@@ -38,7 +38,7 @@ public class UipLoading : UiPage {
 		
 		
 		// The int overload of Random.Range excludes the max, so index is 0 to 5, one per texture.
-		int index = UnityEngine.Random.Range(0, 6);
+		int index = UnityEngine.Random.Range(0, TEX_COUNT);
 		
 		
 		

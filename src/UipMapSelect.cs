@@ -44,7 +44,7 @@ public class UipMapSelect : UiPage, IUiChangeSelectNotify {
 	{
 		int i;	
 		// Seven level entries, indices 0 to 6; the selection index is level number minus one.
-		for (i = 0; i < 7; i++)
+		for (i = 0; i < PlayerData.MAX_MAP; i++)
 		{
 			mMapList.AddLevelDataControl(i);
 		}

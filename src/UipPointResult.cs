@@ -141,14 +141,14 @@ public class UipPointResult : UiPage
 		G.UiMgr.GetUiPage("UipTapToContinue").Show();
 		
 		// set finish counter
-		for(i=0; i<5; ++i)
+		for(i=0; i<PlayerData.PLAYER_COUNT; ++i)
 		{
 			if(G.PlayerMgr.GetPlayer((ENUM_PLAYER_ID)i).GetRaceInfo().IsFinish())
 				++finishCounter;			
 		}
 		
 		// set finish rank
-		for(i=0; i<5; ++i)
+		for(i=0; i<PlayerData.PLAYER_COUNT; ++i)
 		{
 			if(!G.PlayerMgr.GetPlayer((ENUM_PLAYER_ID)i).GetRaceInfo().IsFinish())
 			{
@@ -157,7 +157,7 @@ public class UipPointResult : UiPage
 		}
 		
 		// show timecounts
-		for(i=0; i<5; ++i)
+		for(i=0; i<PlayerData.PLAYER_COUNT; ++i)
 		{
 			// The rank is used as the row index, so rows appear in finish order whatever the
 			// player id.
@@ -400,7 +400,7 @@ public class UipPointResult : UiPage
 		
 		int i=0;
 		
-		for(i=0; i<5; ++i)
+		for(i=0; i<PlayerData.PLAYER_COUNT; ++i)
 		{
 			mTimeCounts[i].Hide();
 			mNames[i].Hide();
@@ -416,7 +416,7 @@ public class UipPointResult : UiPage
 		int gameLevel = G.GetLevel();
 		// Level data is zero-based, so index gameLevel is the next map. If that map is still
 		// locked, its lock picture is shown.
-		if(gameLevel < 7)
+		if(gameLevel < PlayerData.MAX_MAP)
 			if(G.LevelMgr.GetLevelData(gameLevel).bIsLock)
 			{
 				mLock.SetTexture(texLock[gameLevel-1]);
@@ -450,7 +450,7 @@ public class UipPointResult : UiPage
 		bool unlock = false;
 		
 	#region MAP UNLOCK
-		if(mapId < 7 && point >= System.Convert.ToInt32(unlockMapArray[mapId-1]))
+		if(mapId < PlayerData.MAX_MAP && point >= System.Convert.ToInt32(unlockMapArray[mapId-1]))
 		{
 			// The unlock mark never goes down, so replaying an earlier map cannot lock a later one
 			// again.

@@ -140,7 +140,7 @@ public class UipTimeCountDown : UiPage {
 					if (G.GetIsShadow()) 
 						upBound = 1;
 					else
-						upBound = 5;
+						upBound = PlayerData.PLAYER_COUNT;
 					for (int i = 0 ; i < upBound ; i ++)
 					{
 						judgeResult = G.PlayerMgr.GetPlayer(i).GetRaceInfo().IsFinish();
