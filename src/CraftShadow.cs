@@ -37,10 +37,6 @@ public class CraftShadow{
 		if(this.mShadowCaster ==null)
 			return;
 		
-		Vector3 forwarddir = this.mCraftToAttach.transform.forward;
-		forwarddir.y = 0.0f;
-		forwarddir.Normalize();
-		
 		this.mShadowCaster.transform.position = this.mCraftToAttach.transform.position;
 		Vector3 shadowPos = this.mShadowCaster.transform.position;
 		// Keeps the craft's x and z but always puts the shadow at y 0.

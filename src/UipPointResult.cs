@@ -48,7 +48,6 @@ public class UipPointResult : UiPage
 	
 	private int mOldZOrder;
 	private bool bUnLock;
-	private int tempId = -1;
 	/// <summary>
 	/// Indexed by map id minus one: the minimum total score on that map that unlocks the next map.
 	/// Index 5 is never read, because only maps below 7 are checked.
