@@ -116,12 +116,12 @@ public class CameraControl{
 		Quaternion	yRotation = Quaternion.LookRotation(new Vector3(offsetToCenter.x, 0,offsetToCenter.z));
 		
 		// 计算 X 轴根据角色的高度的向上或则向下的旋转角度。
-		Vector3	worldPos = (Vector3.forward * distance) + (Vector3.down * realHeight);
+		Vector3	localDir = (Vector3.forward * distance) + (Vector3.down * realHeight);
 		// The pitch depends only on distance and realHeight and not on where the boat actually is.
-		Quaternion	relativePosition = Quaternion.LookRotation(worldPos);
+		Quaternion	xRotation = Quaternion.LookRotation(localDir);
 		
 		//获得镜头的最总方向
-		CameraTransform.rotation = yRotation * relativePosition;
+		CameraTransform.rotation = yRotation * xRotation;
 	}
 	
 	public virtual void UpdateDistance(Player _target,float deltaTime){
