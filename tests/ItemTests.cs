@@ -1,5 +1,3 @@
-using System.Globalization;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -206,26 +204,21 @@ public class ItemTests : GameTest
 	public void ReadersTakeSpacedHeadersBlankLinesShortLinesAndInvariantNumbers()
 	{
 		UseTestResources();
-		CultureInfo old = Thread.CurrentThread.CurrentCulture;
-		Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
-		try
-		{
-			StationaryItemPoint[] sp = new StationaryItemPointReader().Load("Items/spaced");
-			Assert.Equal(new Vector3(1.5f, 0, -2), sp[0].GetPos());
-			Assert.Equal(5, sp[0].mExtraInfo);
-			Assert.Equal(new Vector3(0, 90, 0), sp[0].mRot);
-			Assert.Equal(new Vector3(3, 0, 4), sp[1].GetPos());
-			Assert.Equal(8f, sp[1].GetRebornTime());
-			Assert.Equal(0, sp[1].mExtraInfo);
-			Assert.Equal(Vector3.zero, sp[1].mRot);
+		UseCommaDecimals();
+		StationaryItemPoint[] sp = new StationaryItemPointReader().Load("Items/spaced");
+		Assert.Equal(new Vector3(1.5f, 0, -2), sp[0].GetPos());
+		Assert.Equal(5, sp[0].mExtraInfo);
+		Assert.Equal(new Vector3(0, 90, 0), sp[0].mRot);
+		Assert.Equal(new Vector3(3, 0, 4), sp[1].GetPos());
+		Assert.Equal(8f, sp[1].GetRebornTime());
+		Assert.Equal(0, sp[1].mExtraInfo);
+		Assert.Equal(Vector3.zero, sp[1].mRot);
 
-			MoveItemPoint[] mp = new MoveItemPointReader().Load("Items/fastfish");
-			Assert.Equal(new Vector3(0, 0, 10), mp[0].GetEndPos());
-			Assert.Equal(0.5f, mp[0].GetRebornTime());
-			Assert.Equal(300f, mp[0].GetSpeed());
-			Assert.Equal(Vector3.zero, mp[0].mExitPortPos);
-		}
-		finally { Thread.CurrentThread.CurrentCulture = old; }
+		MoveItemPoint[] mp = new MoveItemPointReader().Load("Items/fastfish");
+		Assert.Equal(new Vector3(0, 0, 10), mp[0].GetEndPos());
+		Assert.Equal(0.5f, mp[0].GetRebornTime());
+		Assert.Equal(300f, mp[0].GetSpeed());
+		Assert.Equal(Vector3.zero, mp[0].mExitPortPos);
 	}
 
 	// A fish too fast to come within a unit of its end still goes back to its start, and swims again.

@@ -1,6 +1,4 @@
-using System.Globalization;
 using System.IO;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -151,19 +149,14 @@ public class MapSelectTests : GameTest
 	public void CourseReadersStopAtTheCountSkipBlankLinesAndReadPointDecimals()
 	{
 		UseTestResources();
-		CultureInfo culture = Thread.CurrentThread.CurrentCulture;
-		Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
-		try
-		{
-			CheckPoint[] cps = new CheckPointReader().Load("Course/cp_extra");
-			Assert.Equal(2, cps.Length);
-			Assert.Equal("a", cps[0].mName);
-			Assert.Empty(cps[0].mPrevPoint);
-			Assert.Equal(1.5f, cps[1].mPoint.x);
-			StartPoint[] sps = new StartPointReader().Load("Course/sp_extra");
-			Assert.Equal("s0", sps[0].mName);
-			Assert.Equal(-4.5f, sps[1].GetPoint().x);
-		}
-		finally { Thread.CurrentThread.CurrentCulture = culture; }
+		UseCommaDecimals();
+		CheckPoint[] cps = new CheckPointReader().Load("Course/cp_extra");
+		Assert.Equal(2, cps.Length);
+		Assert.Equal("a", cps[0].mName);
+		Assert.Empty(cps[0].mPrevPoint);
+		Assert.Equal(1.5f, cps[1].mPoint.x);
+		StartPoint[] sps = new StartPointReader().Load("Course/sp_extra");
+		Assert.Equal("s0", sps[0].mName);
+		Assert.Equal(-4.5f, sps[1].GetPoint().x);
 	}
 }

@@ -1,6 +1,4 @@
 using System;
-using System.Globalization;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -121,25 +119,20 @@ public class ScriptTests : GameTest
 	public void CheckPointChangerWritesAnOldTrackFileThatTheCurrentReaderReads()
 	{
 		UseTestResources();
-		CultureInfo culture = Thread.CurrentThread.CurrentCulture;
-		Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE"); // decimals stay points in the files
-		try
-		{
-			GameObject track = new GameObject("track");
-			track.transform.position = new Vector3(10, 0, 0);
-			CheckPointChanger changer = new GameObject("changer").AddComponent<CheckPointChanger>();
-			changer.thisTrack = track.transform;
-			changer.mapName = "old_map";
-			Wait(Engine.FrameStep);
-			Environment.SetEnvironmentVariable("GAME_RESOURCES", DataDir);
-			CheckPoint[] cps = new CheckPointReader().Load("old_map");
-			Assert.Equal(2, cps.Length);
-			// old {x,z,y} {1.5,2,3}: (1.5,3,2) turned half round the up axis, less the track's position
-			Assert.Equal(new Vector3(-11.5f, 3, -2), cps[0].mPoint);
-			Assert.Equal(new Vector3(0, 0, -1), cps[0].mNormal);
-			Assert.Equal(new Vector3(-6, 0.25f, -6), cps[1].mPoint);
-			Assert.Equal(new[] { 0 }, cps[1].mNextPoint);
-		}
-		finally { Thread.CurrentThread.CurrentCulture = culture; }
+		UseCommaDecimals();
+		GameObject track = new GameObject("track");
+		track.transform.position = new Vector3(10, 0, 0);
+		CheckPointChanger changer = new GameObject("changer").AddComponent<CheckPointChanger>();
+		changer.thisTrack = track.transform;
+		changer.mapName = "old_map";
+		Wait(Engine.FrameStep);
+		Environment.SetEnvironmentVariable("GAME_RESOURCES", DataDir);
+		CheckPoint[] cps = new CheckPointReader().Load("old_map");
+		Assert.Equal(2, cps.Length);
+		// old {x,z,y} {1.5,2,3}: (1.5,3,2) turned half round the up axis, less the track's position
+		Assert.Equal(new Vector3(-11.5f, 3, -2), cps[0].mPoint);
+		Assert.Equal(new Vector3(0, 0, -1), cps[0].mNormal);
+		Assert.Equal(new Vector3(-6, 0.25f, -6), cps[1].mPoint);
+		Assert.Equal(new[] { 0 }, cps[1].mNextPoint);
 	}
 }
